@@ -1,0 +1,12 @@
+ 
+namespace BO
+{
+    /// <summary>
+    /// Holds a single service address name as text.
+    /// </summary>
+    public class WebService_BO
+    {
+        public string _URL_Name { get; set; }
+      
+    }
+}

@@ -1,0 +1,62 @@
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using System.Collections.Generic;
+using Android.Views.Animations;
+
+
+namespace ERP
+{
+    /// <summary>
+    /// Lists product categories without a view holder, so every bind looks up its views again.
+    /// </summary>
+    public class Adapter_Listview_Product_Category : ArrayAdapter
+    {
+        Context _context;
+        private List<BO.Master_BO> _lists;
+
+        int resource;    
+        LayoutInflater inflater;
+        int Option;
+
+        public Adapter_Listview_Product_Category(Context context, int resource, List<BO.Master_BO> _lists, int Option)
+            : base(context, resource, _lists)
+        {
+            this._context = context;
+            this.resource = resource;
+            this._lists = _lists;
+            this.Option = Option;
+        }
+
+        public override long GetItemId(int position)
+        {
+            return position;
+        }
+
+        public override int Count
+        {
+            get { return _lists.Count; }
+        }
+
+        public override View GetView(int position, View _view, ViewGroup parent)
+        {
+            BO.Master_BO _object = _lists[position];
+            
+            if (inflater == null)
+                inflater = (LayoutInflater)_context.GetSystemService(Context.LayoutInflaterService);
+            if (_view == null)
+            {
+                _view = inflater.Inflate(resource, parent, false);
+            }
+
+            _view.FindViewById<TextView>(Resource.Id.tv_id).Text = _object._Unique_ID;
+            _view.FindViewById<TextView>(Resource.Id.tv_name).Text = _object._Name;
+            // Only the status code "A" shows Active; any other value, null included, shows
+            // Inactive.
+            _view.FindViewById<TextView>(Resource.Id.tv_status).Text = "Status : " + (_object._Status_Desc == "A" ? "Active" : "Inactive");
+            
+            _view.StartAnimation(AnimationUtils.LoadAnimation(_context, Resource.Animation.anim3));
+            return _view;
+        }
+    }
+}

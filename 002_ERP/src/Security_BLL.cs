@@ -1,0 +1,12 @@
+using BO;
+using DAL;
+
+namespace ERP
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class Security_BLL
+    {
+    }
+}
