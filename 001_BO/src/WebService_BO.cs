@@ -7,6 +7,7 @@ namespace BO
     public class WebService_BO
     {
         public string _URL_Name { get; set; }
+        public string _User_Id { get; set; }
       
     }
 }

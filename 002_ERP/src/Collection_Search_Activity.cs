@@ -11,7 +11,6 @@ using Android.Views;
 
 using System.Threading;
 using BO;
-using MyCalculationBLL;
 
 namespace ERP
 {

@@ -15,7 +15,6 @@ using FFImageLoading.Transformations;
 using Android.Provider;
 using Android.Graphics.Drawables;
 using Xamarin.Essentials;
-using Model;
 using Java.Net;
 using Newtonsoft.Json.Linq;
 using Android.Net;

@@ -13,12 +13,7 @@ using Android.Graphics;
 using Android;
 using Android.Net.Http;
 using BO;
-using BusinessLayer;
 using Android.Util;
-using Widget;
-using Widget.Adapters;
-using ERP.Main.Transaction;
-using ERP.BLL.WS;
 
 namespace ERP
 {

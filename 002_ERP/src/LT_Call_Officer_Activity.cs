@@ -9,8 +9,6 @@ using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
 using System.Linq;
-using static BO.MyDynamicArray;
-using static BO.DropDown_List_BO;
 using Android.Content.PM;
 using RadialProgress;
 using System.IO;

@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BO;
-using ERP.MyClass;
 using Newtonsoft.Json;
 using System;
 using System.Globalization;

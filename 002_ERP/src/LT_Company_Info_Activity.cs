@@ -9,8 +9,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
 using Android.Widget;
-using BusinessObject;
-using BusinessObject.Digi_Assignment;
 
 namespace ERP
 {

@@ -9,7 +9,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using ERP.BO;
+using BO;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 

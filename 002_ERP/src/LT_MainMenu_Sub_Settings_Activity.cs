@@ -6,7 +6,7 @@ using AndroidX.CardView.Widget;
 using Android.Content;
 using Android.Views;
 using Android.Net;
-using ERP.BO;
+using BO;
 
 namespace ERP
 {

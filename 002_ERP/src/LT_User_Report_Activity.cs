@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using BO;
 using System.Collections.Generic;
-using DataAccess;
 using System.Threading;
 using Android.Views.InputMethods;
 

@@ -10,7 +10,6 @@ using Android.Preferences;
 using Android.Widget;
 using Android.Views;
 using Android.App;
-using ERP.Controls.ProductImageControlGroup.ImageControlModels;
 
 namespace ERP
 {

@@ -9,7 +9,6 @@ namespace ERP
     using System.Linq;
     using Xamarin.Essentials;
     using System.Net;
-    using static Android.Views.Inputmethods.InputMethodManager;
     using System.Threading.Tasks;
     using System.Runtime.Serialization.Json;
 
@@ -19,7 +18,7 @@ namespace ERP
     /// throws to its caller: any network, HTTP or parsing failure is swallowed, and the caller gets
     /// the default object or empty list made at the top of that method.
     /// </summary>
-    public class LT_WebService_Access
+    public partial class LT_WebService_Access
     {
         /// <summary>
         /// Holds the signed-in user's own record. It starts as an empty object so later reads of

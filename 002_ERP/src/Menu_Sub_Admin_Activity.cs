@@ -12,7 +12,6 @@ using Android.Widget;
 using AndroidX.CardView.Widget;
 using AndroidX.RecyclerView.Widget;
 using BO;
-using ERP.MyClass;
 using FFImageLoading.Views;
 using System;
 using static System.Net.Mime.MediaTypeNames;

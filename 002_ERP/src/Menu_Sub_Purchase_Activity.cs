@@ -7,10 +7,8 @@ using Android.Content.PM;
 using Android.Locations;
 using Android.Graphics;
 using Newtonsoft.Json;
-using ImageBadgeView;
 using Android.Views;
 using Xamarin.Essentials;
-using ERPModern;
 namespace ERP
 {
     /// <summary>

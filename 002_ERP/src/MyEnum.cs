@@ -253,7 +253,8 @@ namespace ERP
             handover_pending = 9,
             delivery_view = 10,
             print = 11,
-            manual_invoice_by_admin = 12
+            manual_invoice_by_admin = 12,
+            default_menu = 13
         }
         public enum OrderReport
         {
@@ -284,6 +285,67 @@ namespace ERP
             completed=2,
             hold=3,
             option=4
+        }
+        public enum WS_Op
+        {
+            LT_User_Access = 1
+        }
+        public enum GPS_Call_Function
+        {
+            site_info = 1
+        }
+        /// <summary>
+        /// The _option codes the order screens send with Set_Sales_Order_Customer: 1 insert, 2
+        /// update, 3 delete, 4 invoice, 5 delivery, 6 handover, 7 cancel, 8 feedback.
+        /// </summary>
+        public enum SQLite_CRUD_Operation
+        {
+            Delivery_pending = 5,
+            Handover_pending = 6
+        }
+        public enum Buttons
+        {
+            Sales = 2
+        }
+        public enum OrderStatus
+        {
+            Cancel = 7
+        }
+        public enum Grid
+        {
+            One = 1,
+            Two = 2,
+            Three = 3
+        }
+        public enum OPeration
+        {
+            OP_Sales_Order = 1
+        }
+        public enum Lang_Type
+        {
+            native = 1,
+            english = 2
+        }
+        public enum RequestCode1
+        {
+            PendingFor = 1,
+            DeliveryFor = 2
+        }
+        /// <summary>
+        /// The _op1 codes of Get_Sales_Order_Customer: which set of orders the service returns.
+        /// </summary>
+        public enum Order_SP
+        {
+            Get_Sales_Order_For_App_ViewScreen_WithFilter_Date = 1,
+            Sales_Order_Invoice_Pending_View_For_App = 2,
+            Sales_Order_Delivery_Pending_View_For_App = 3,
+            Sales_Order_Handover_Pending_View_For_App = 4,
+            Sales_Order_Feedback = 5,
+            Sales_Order_All_Invoice_View = 6
+        }
+        public enum SpinnerOption
+        {
+            Option1 = 1
         }
     }
 }

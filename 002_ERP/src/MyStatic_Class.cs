@@ -21,6 +21,7 @@ namespace ERP
 
 
         public static string _OTP_token = "";
+        public static int _resend_time = 60;
         public static Sales_BO _sales_order = new Sales_BO();
         public static List<Product_BO> _list_product_active = new List<Product_BO>();
         public static List<Product_BO> _list_product_all = new List<Product_BO>();
@@ -68,6 +69,7 @@ namespace ERP
         public static string no_internet_conn = "No internet connection found.";
         public static string loading_report = "Loading Report....";
         public static string loading_wait = "Loading Wait....";
+        public static string app_name = "ERP";
 
     }
 

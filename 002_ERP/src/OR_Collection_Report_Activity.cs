@@ -8,7 +8,6 @@ using Android.Widget;
 
 using System.Threading;
 using BO;
-using MyCalculationBLL;
 
 
 namespace ERP

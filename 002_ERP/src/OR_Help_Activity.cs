@@ -4,9 +4,7 @@ using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
 using Android.Widget;
-using ERPModern;
 using Xamarin.Essentials;
-using ImageBadgeView;
 using Android.Locations;
 using Android.Views;
 

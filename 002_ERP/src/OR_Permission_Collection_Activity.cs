@@ -15,7 +15,7 @@ using Android.Graphics;
 using FFImageLoading;
 using FFImageLoading.Views;
 using System.Threading.Tasks;
-using ERP.BO;
+using BO;
 
 namespace ERP
 {

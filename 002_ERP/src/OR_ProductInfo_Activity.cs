@@ -7,20 +7,17 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using pelvinix.Dalveren;
 using Android.Content.PM;
 using Android.Locations;
 using Android.Telephony;
 using System.Threading.Tasks;
 using System.Threading;
-using DataAccess;
 using Android.Text;
 using Android.Text.Style;
 using Java.Text;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using BusinessObject;
 using Java.Util;
 
 namespace ERP

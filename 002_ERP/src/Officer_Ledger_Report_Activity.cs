@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BO;
-using BusinessLayer;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -12,15 +11,8 @@ using Android.Views;
 using Android.Widget;
 using Android.Graphics;
 using Android;
-using ERP.Adapter;
 using Android.Graphics.Drawables;
 using Android.Net.Http;
-using Widget.Adapters;
-using Widget;
-using ERP.Main.Transaction;
-using ERP.BLL.Domain;
-using ERP.BLL.WS;
-using ERP.Intro;
 
 namespace ERP
 {

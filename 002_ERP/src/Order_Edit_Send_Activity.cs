@@ -12,7 +12,6 @@ using Android.Content;
 using Android.Views;
 using AlertDialog = Android.App.AlertDialog;
 using FFImageLoading;
-using static BO.GlobalVariables;
 using System.Data;
 using Uri = Android.Net.Uri;
 

@@ -10,7 +10,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using BO;
-using DAL;
 
 namespace ERP
 {

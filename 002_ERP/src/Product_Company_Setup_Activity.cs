@@ -10,6 +10,7 @@ using BO;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using System.Threading;
 using System.Threading.Tasks;
 

@@ -4,7 +4,6 @@ using Android.Widget;
 using System;
 using System.IO;
 using Newtonsoft.Json;
-using BusinessObject;
 using BO;
 using Android.Content;
 using Android.Views;

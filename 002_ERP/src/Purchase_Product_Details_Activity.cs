@@ -2,7 +2,6 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using System;
-using BusinessObject;
 using BO;
 using Android.Views;
 using Android.Content.PM;

@@ -7,8 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BO;
-using BLL;
-using DataAccess;
 
 namespace ERP
 {

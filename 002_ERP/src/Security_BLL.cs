@@ -1,5 +1,4 @@
 using BO;
-using DAL;
 
 namespace ERP
 {

@@ -10,7 +10,6 @@ using static Android.App.FragmentManager;
 using Android.Runtime;
 using FFImageLoading;
 using Newtonsoft.Json;
-using DataLogic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Generic;

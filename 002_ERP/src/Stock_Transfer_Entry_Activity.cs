@@ -10,8 +10,6 @@ using Android.Views;
 using Android.Widget;
 
 using BO;
-using MyDatabase;
-using BLL;
 using System.Data;
 
 using static Android.Widget.AdapterView;

@@ -13,8 +13,6 @@ using System.Threading.Tasks;
 using System.Threading;
 
 using BO;
-using MyDatabase;
-using BLL;
 
 namespace ERP
 {

@@ -13,7 +13,6 @@ using Android.Content.Res;
 using Android.Locations;
 using FFImageLoading;
 using Android.Graphics;
-using BusinessObject;
 
 namespace ERP
 {

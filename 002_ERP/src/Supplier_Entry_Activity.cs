@@ -6,10 +6,10 @@ using Android.Widget;
 using Java.Util;
 using Android.Content.PM;
 using Android.Views;
+using Android.Runtime;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Xamarin.Essentials;
-using ERPModern;
 namespace ERP
 {
     /// <summary>

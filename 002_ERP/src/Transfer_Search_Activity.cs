@@ -1,5 +1,4 @@
 using BO;
-using DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -14,10 +14,8 @@ using Java.Lang;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Provider;
-using Fenverio.Mobile.ERP;
 using BO;
 using Android.Text.Method;
-using Fenverio.Mobile.ERP.Common;
 using Environment = Android.OS.Environment;
 
 namespace ERP

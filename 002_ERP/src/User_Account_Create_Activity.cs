@@ -6,7 +6,6 @@ using Android.Views.Animations;
 using Android.Widget;
 using Android.OS;
 using Firebase.Auth;
-using BusinessObject;
 using BO;
 using ERP;
 using Firebase.Iid;

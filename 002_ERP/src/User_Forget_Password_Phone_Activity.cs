@@ -4,10 +4,8 @@ using Android.Net;
 using Android.OS;
 using Android.Widget;
 using BO;
-using MyDalveRenApp;
 using Firebase.Iid;
 
-using MyDalveRenApp.BusinessLogic;
 using Newtonsoft.Json;
 using System;
 using System.Threading;

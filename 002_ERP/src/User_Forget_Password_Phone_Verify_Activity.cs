@@ -3,10 +3,8 @@ using Android.Content;
 using Android.Net;
 using Android.OS;
 using Android.Widget;
-using MyDalveRenApp;
 using Firebase.Iid;
 
-using MyDalveRenApp.BusinessLogic;
 using Newtonsoft.Json;
 using System;
 using System.Threading;

@@ -1,0 +1,44 @@
+// Stand-in only: a camera, gallery or crop request of the app, waiting for the phone's photo command.
+// The photo command answers the waiting request (or, with none waiting, is kept for the next
+// Plugin.Media call).
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+
+namespace StandIn
+{
+    public static class Phone_Picks
+    {
+        static (Activity activity, Intent intent, int code)? waiting;
+        static TaskCompletionSource<string> waiting_media;
+
+        internal static void Wait_For(Activity caller, Intent intent, int requestCode) => waiting = (caller, intent, requestCode);
+
+        internal static Task<string> Wait_For_Media()
+        {
+            if (Phone.Photo_File != null) { var f = Phone.Photo_File; Phone.Photo_File = null; return Task.FromResult(f); }
+            waiting_media = new TaskCompletionSource<string>();
+            Phone.Print("camera: waiting for a photo");
+            return waiting_media.Task;
+        }
+
+        /// <summary>The phone's photo command: the file goes to whatever is waiting for a picture.</summary>
+        public static void Photo(string file)
+        {
+            if (waiting_media != null) { var w = waiting_media; waiting_media = null; w.SetResult(file); return; }
+            if (waiting is (Activity activity, Intent intent, int code))
+            {
+                waiting = null;
+                var data = new Intent();
+                data.Data = Android.Net.Uri.FromFile(new Java.IO.File(file));
+                var bitmap = Android.Graphics.BitmapFactory.DecodeFile(file);
+                if (bitmap != null) data.PutExtra("data", bitmap);
+                activity.Deliver_Result(code, Result.Ok, data);
+                return;
+            }
+            Phone.Photo_File = file;
+        }
+
+        public static void Reset() { waiting = null; waiting_media = null; }
+    }
+}
