@@ -63,8 +63,8 @@ namespace ERP {
             if (_view == null) {
                 _view = inflater.Inflate(resource, parent, false);
                 viewHolder = new ViewHolder();
-                viewHolder.tv_ref = _view.FindViewById<TextView>(Resource.Id.LT_Adapter_Supplier_Opening_tv_ref);
-                viewHolder.tv_amount = _view.FindViewById<TextView>(Resource.Id.LT_Adapter_Supplier_Opening_tv_amount);
+                viewHolder.tv_ref = _view.FindViewById<TextView>(Resource.Id.txt_id);
+                viewHolder.tv_amount = _view.FindViewById<TextView>(Resource.Id.txt_visit_time);
                 viewHolder.tv_name = _view.FindViewById<TextView>(Resource.Id.LT_Adapter_Supplier_Opening_tv_name);
                 viewHolder.tv_address = _view.FindViewById<TextView>(Resource.Id.LT_Adapter_Supplier_Opening_tv_address);
                 viewHolder.tv_number = _view.FindViewById<TextView>(Resource.Id.LT_Adapter_Supplier_Opening_tv_number);

@@ -30,7 +30,17 @@ namespace ERP
         /// Base address shared by most calls. The method name is appended directly, so the value
         /// must keep its trailing slash.
         /// </summary>
-        string _webservice_url = "https://tracking.example/PCL.svc/"; //Live GPS Location Admin Web Service URL
+        string _webservice_url = PCL_Svc("https://tracking.example/PCL.svc/"); //Live GPS Location Admin Web Service URL
+
+        /// <summary>
+        /// The address of the PCL service: the environment variable PCL_SVC_URL where it is set,
+        /// else the address written in the code. Every call that names PCL.svc goes through here.
+        /// </summary>
+        static string PCL_Svc(string written_url)
+        {
+            string url = Environment.GetEnvironmentVariable("PCL_SVC_URL");
+            return string.IsNullOrEmpty(url) ? written_url : url.TrimEnd('/') + "/";
+        }
         #endregion
         public LT_WebService_Access()
         {
@@ -293,7 +303,7 @@ namespace ERP
                 ser.WriteObject(stream1, _bo);
                 // Uses an absolute address rather than the shared base, so it must be updated on
                 // its own.
-                byte[] data = webclient.UploadData("https://countries.example/PCL.svc/LT_Get_Country_List", "POST", stream1.ToArray());
+                byte[] data = webclient.UploadData(PCL_Svc("https://countries.example/PCL.svc/") + "LT_Get_Country_List", "POST", stream1.ToArray());
                 Stream stream = new MemoryStream(data);
                 DataContractJsonSerializer obj = new DataContractJsonSerializer(typeof(List<Master_BO>));
                 ret_obj = obj.ReadObject(stream) as List<Master_BO>;
@@ -551,7 +561,7 @@ namespace ERP
                 var ser = new DataContractJsonSerializer(typeof(LT_User_Access_BO));
                 ser.WriteObject(stream1, bo);
                 // Hard-coded address. Keep it in step with _webservice_url by hand.
-                byte[] data = webclient.UploadData("https://tracking.example/PCL.svc/Get_LT_Valid_User_Login", "POST", stream1.ToArray());
+                byte[] data = webclient.UploadData(PCL_Svc("https://tracking.example/PCL.svc/") + "Get_LT_Valid_User_Login", "POST", stream1.ToArray());
                 Stream stream = new MemoryStream(data);
                 DataContractJsonSerializer obj = new DataContractJsonSerializer(typeof(LT_User_Access_BO));
                 ret_obj = obj.ReadObject(stream) as LT_User_Access_BO;
@@ -576,7 +586,7 @@ namespace ERP
                 MemoryStream stream1 = new MemoryStream();
                 var ser = new DataContractJsonSerializer(typeof(LT_User_Access_BO));
                 ser.WriteObject(stream1, bo);
-                byte[] data = webclient.UploadData("https://tracking.example/PCL.svc/Get_LT_Valid_User", "POST", stream1.ToArray());
+                byte[] data = webclient.UploadData(PCL_Svc("https://tracking.example/PCL.svc/") + "Get_LT_Valid_User", "POST", stream1.ToArray());
                 Stream stream = new MemoryStream(data);
                 DataContractJsonSerializer obj = new DataContractJsonSerializer(typeof(LT_User_Access_BO));
                 ret_obj = obj.ReadObject(stream) as LT_User_Access_BO;

@@ -20,7 +20,7 @@ namespace Android.Content
         public virtual LayoutInflater LayoutInflater => new LayoutInflater(this);
         public Context ApplicationContext => Android.App.Application.Context;
         public Res.Resources Resources => Res.Resources.System;
-        public string PackageName => "com.example.erp";
+        public string PackageName => StandIn.Resources.Package_Name;
         public PM.PackageManager PackageManager { get; } = new PM.PackageManager();
         public ContentResolver ContentResolver { get; } = new ContentResolver();
         public Java.IO.File FilesDir => new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(StandIn.Phone_Storage.Root, "files")).FullName);

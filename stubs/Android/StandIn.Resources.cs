@@ -18,9 +18,14 @@ namespace StandIn
         static Assembly app;
         static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
 
+        /// <summary>The app's package name, from its manifest.</summary>
+        public static string Package_Name { get; private set; } = "com.example.app";
+
         public static void Load(Assembly assembly)
         {
             app = assembly;
+            using (var manifest = assembly.GetManifestResourceStream("AndroidManifest.xml"))
+                if (manifest != null) Package_Name = (string)XDocument.Load(manifest).Root.Attribute("package") ?? Package_Name;
             names.Clear(); ids.Clear();
             var resource = assembly.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.DeclaringType == null);
             if (resource == null) return;

@@ -38,12 +38,24 @@ namespace StandIn.Device
         public string Run(string line)
         {
             int before;
+            Phone.Take_UI_Thread();
             lock (Phone.Printed) before = Phone.Printed.Count;
+            Trace("> " + line);
             try { Do(Split(line)); }
             catch (Command_Error e) { Phone.Print("? " + e.Message); }
             catch (Exception e) { Phone.Print("! app error: " + e.GetType().Name + ": " + e.Message); }
             Phone.Run_Until_Idle();
-            lock (Phone.Printed) return string.Join("\n", Phone.Printed.Skip(before));
+            string printed;
+            lock (Phone.Printed) printed = string.Join("\n", Phone.Printed.Skip(before));
+            Trace(printed);
+            return printed;
+        }
+
+        /// <summary>With PHONE_TRACE set to a file, each command and what it printed is added to that file.</summary>
+        static void Trace(string text)
+        {
+            string file = Environment.GetEnvironmentVariable("PHONE_TRACE");
+            if (!string.IsNullOrEmpty(file) && text != "") File.AppendAllText(file, text + "\n");
         }
 
         public bool Quit { get; private set; }

@@ -1,0 +1,124 @@
+// Stand-in only: login against the stored users, and the master lists (Get_Master_All) the app keeps
+// locally: the lists other calls store (warehouses, categories, suppliers, officers...) and the
+// service's own seed lists. The ordering module's licence flag (_has_access_mm) is always "0".
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+
+namespace PCL_Service
+{
+    /// <summary>Marks a function that gives the rows of one master type for a company.</summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class MasterAttribute : Attribute
+    {
+        public MasterAttribute(int type) { Type = type; }
+        public int Type { get; }
+    }
+
+    public static class Endpoints_Login
+    {
+        static readonly List<(int type, Func<Store, string, IEnumerable<JsonObject>> rows)> masters =
+            typeof(Service).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .SelectMany(m => m.GetCustomAttributes<MasterAttribute>().Select(a => (a.Type, (Func<Store, string, IEnumerable<JsonObject>>)m.CreateDelegate(typeof(Func<Store, string, IEnumerable<JsonObject>>)))))
+                .ToList();
+
+        /// <summary>A master row (Master_BO) of the given type.</summary>
+        public static JsonObject Master_Row(int type, string code, string name, string parent = null, string name_own = null) =>
+            new JsonObject { ["_Code"] = code, ["_Name"] = name, ["_Name_Own"] = name_own ?? name, ["_Unique_ID"] = type.ToString(), ["_Parent_Code"] = parent, ["_Status_Desc"] = "Active" };
+
+        /// <summary>Every master row of the company: the seed lists, then each stored list.</summary>
+        public static IEnumerable<JsonObject> All_Masters(Store s, string cc)
+        {
+            var seed = s.Seed["masters"]?.AsObject().Select(kv => kv.Key) ?? Enumerable.Empty<string>();
+            foreach (var type in seed)
+                foreach (var row in s.Master(type)) yield return row;
+            foreach (var (type, rows) in masters)
+                foreach (var row in rows(s, cc)) { row["_Unique_ID"] = type.ToString(); yield return row; }
+        }
+
+        public static JsonObject User_Of(Store s, string uid) =>
+            s.Records("LT_User_BO").FirstOrDefault(u => Json.Filled(uid) && (string.Equals(u.Str("_user_name"), uid, StringComparison.OrdinalIgnoreCase) || u.Str("_user_id") == uid || u.Str("_mob") == uid));
+
+        static JsonObject Refused(string message) => new JsonObject { ["_isvalid_user"] = "0", ["_message"] = message, ["_has_access_mm"] = "0" };
+
+        /// <summary>The user's id and password are checked against the stored users; the answer is the stored user, with its company's products and master lists.</summary>
+        [Endpoint("Get_LT_Valid_User_Login")]
+        [Endpoint("Get_LT_Valid_User")]
+        static JsonNode Valid_User(Store s, JsonNode req)
+        {
+            string uid = req.Str("_uid")?.Trim();
+            var user = User_Of(s, uid);
+            if (user == null) return Refused("Invalid user id.");
+            if (user.Str("_pwd") != req.Str("_pwd")) return Refused("Invalid password.");
+            if (user.Str("_st") == "I") return Refused("Your account is inactive.");
+            string cc = user.Str("_cc");
+            var company = s.Records("LT_Company_BO").FirstOrDefault(c => c.Str("_c_code") == cc);
+            var setup = s.Records("Company_Setup_BO").Where(c => c.Str("_c_code") == cc || c.Str("_cc") == cc).ToList();
+            var dept = s.Records("LT_Department_BO").FirstOrDefault(d => d.Str("_dept_uni_code") == user.Str("_dept_code") || d.Str("_dept_code") == user.Str("_dept_code"));
+            string group = user.Str("_user_group_id");
+            var answer = new JsonObject
+            {
+                ["_isvalid_user"] = "1",
+                ["_message"] = "Login successful.",
+                ["_uid"] = user.Str("_user_id"),
+                ["_name"] = user.Str("_full_name"),
+                ["_cc"] = cc,
+                ["_pwd"] = user.Str("_pwd"),
+                ["_fn"] = user.Str("_full_name"),
+                ["_isadmin"] = user.Str("_admin_status") == "1" ? "1" : "0",
+                ["_is_sup_admin"] = user.Str("_is_sup_admin") ?? "0",
+                ["_cust_id"] = user.Str("_user_id"),
+                ["_login_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                ["_st"] = dept?.Str("_st") ?? "09:00",
+                ["_et"] = dept?.Str("_et") ?? "18:00",
+                ["_int"] = dept?.Str("_int") ?? "30",
+                ["_is_need_trace"] = "1",
+                ["_attendance_found"] = "0",
+                ["_pending_application"] = "0",
+                ["_has_access_mm"] = "0",
+                ["_has_vd_mm"] = "0",
+                ["_som_date"] = company?.Str("_expiry_date"),
+                ["_coll_permission"] = Has_Permission(s, "Permission_Collection", cc, user.Str("_user_id")),
+                ["_invoice_permission"] = Has_Permission(s, "Permission_Invoice", cc, user.Str("_user_id")),
+                ["_delivery_permission"] = Has_Permission(s, "Permission_Delivery", cc, user.Str("_user_id")),
+                ["_attendance_image"] = Setup_Flag(setup, "3"),
+                ["_customer_image"] = Setup_Flag(setup, "4"),
+                ["_meter_image"] = Setup_Flag(setup, "5"),
+                ["_lang_type"] = user.Str("_lang_type") ?? "2",
+                ["_mobile"] = user.Str("_mob"),
+                ["_address"] = user.Str("_address"),
+                ["_user_group_id"] = group,
+                ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == group)?.Str("_Name"),
+                ["_status"] = user.Str("_st"),
+                ["_prd_image_show"] = "1",
+                ["_delivery_charge"] = 0,
+                ["_loc_id"] = user.Str("_loc_id"),
+                ["_loc_name"] = user.Str("_loc_name"),
+                ["_app_version"] = "15",
+                ["_list_product"] = Records.Array(s.Records("Product_BO").Where(p => p.Str("_cc") == cc)),
+                ["_list_master"] = new JsonArray(All_Masters(s, cc).Select(r => (JsonNode)r).ToArray()),
+                ["_list_theme"] = new JsonArray(),
+            };
+            return answer;
+        }
+
+        static string Has_Permission(Store s, string kind, string cc, string uid) =>
+            s.Records(kind).Any(p => p.Str("_c_code") == cc && p.Str("_user_id") == uid) ? "1" : "0";
+
+        static string Setup_Flag(List<JsonObject> setup, string option) =>
+            setup.FirstOrDefault(c => c.Str("_option") == option)?.Str("_value") ?? "0";
+
+        /// <summary>Every master row of the company; _op1 is the module (1 tracking, 2 ordering), which lists the same rows here.</summary>
+        [Endpoint("Get_Master_All")]
+        static JsonNode Get_Master_All(Store s, JsonNode req) =>
+            new JsonArray(All_Masters(s, req.Str("_c_code")).Select(r => (JsonNode)r).ToArray());
+
+        /// <summary>The officers (type 8): the company's users who are not customers.</summary>
+        [Master(8)]
+        static IEnumerable<JsonObject> Officers(Store s, string cc) =>
+            s.Records("LT_User_BO").Where(u => u.Str("_cc") == cc && u.Str("_user_group_id") != "4")
+                .Select(u => Master_Row(8, u.Str("_user_id"), u.Str("_full_name")));
+    }
+}
