@@ -86,7 +86,7 @@ namespace StandIn
         /// Runs the UI thread's work until the app is idle: nothing queued, no request in flight, no
         /// progress dialog up and no delayed work due within a few seconds, for a quiet moment.
         /// </summary>
-        public static void Run_Until_Idle(int limit_ms = 30000)
+        public static void Run_Until_Idle(int limit_ms = 15000)
         {
             var until = DateTime.UtcNow.AddMilliseconds(limit_ms);
             var quiet_since = DateTime.UtcNow;
@@ -96,7 +96,7 @@ namespace StandIn
                 bool soon;
                 lock (delayed) soon = delayed.Any(d => d.due <= DateTime.UtcNow.AddSeconds(3));
                 if (Busy || soon) { quiet_since = DateTime.UtcNow; continue; }
-                if ((DateTime.UtcNow - quiet_since).TotalMilliseconds >= 120) return;
+                if ((DateTime.UtcNow - quiet_since).TotalMilliseconds >= 60) return;
             }
         }
 

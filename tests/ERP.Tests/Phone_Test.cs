@@ -70,6 +70,14 @@ namespace ERP.Tests
         /// <summary>Awaits an async call of the app off the phone's UI thread, as a screen's worker thread does.</summary>
         protected static T Off_UI<T>(Func<System.Threading.Tasks.Task<T>> call) => System.Threading.Tasks.Task.Run(call).GetAwaiter().GetResult();
 
+        /// <summary>A small PNG picture in the test's folder, for the phone's photo command.</summary>
+        protected string Photo_File(string name = "photo.png")
+        {
+            string file = Path.Combine(Folder, name);
+            File.WriteAllBytes(file, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAIAAAACCAIAAAD91JpzAAAAFklEQVR4nGP8z8DAwMDAxMDAwMDAAAANHQEDasKb6QAAAABJRU5ErkJggg=="));
+            return file;
+        }
+
         /// <summary>The service's stored records of a kind.</summary>
         protected List<JsonObject> Stored(string kind)
         {
