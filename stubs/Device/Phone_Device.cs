@@ -1,6 +1,6 @@
 // Stand-in only: the phone's command loop. It starts the app's launcher activity (or, with the start
-// command, any screen) and acts on the screen as a user would: show, type, tap, pick, check, date,
-// answer, back, menu, gps, photo, start, wait, quit. Tests drive this class in-process.
+// command, any screen) and acts on the screen as a user would: show, type, tap, pick, check, scroll,
+// date, answer, back, menu, gps, photo, start, wait, quit. Tests drive this class in-process.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -114,6 +114,11 @@ namespace StandIn.Device
                     if (n < 0 || n >= list.Count) throw new Command_Error(w[1] + " has " + list.Count + " rows");
                     list.Pick(n);
                     break;
+                case "scroll":
+                    Need(w, 1);
+                    var scrolled = Find<AbsListView>(w[1], w);
+                    scrolled.Scroll_To_End();
+                    break;
                 case "date":
                     Need(w, 1);
                     var dialog = Top_Dialog();
@@ -155,7 +160,7 @@ namespace StandIn.Device
                     Phone.Run_For(Int(w[1]));
                     break;
                 case "quit": Quit = true; break;
-                default: throw new Command_Error("unknown command " + w[0] + " (show, type, tap, pick, check, date, answer, back, menu, gps, photo, start, wait, quit)");
+                default: throw new Command_Error("unknown command " + w[0] + " (show, type, tap, pick, check, scroll, date, answer, back, menu, gps, photo, start, wait, quit)");
             }
         }
 
