@@ -32,7 +32,8 @@ namespace PCL_Service
             {
                 case 1:
                     if (!Json.Filled(id) || old != null)
-                        id = prefix + s.Next_Number(kind).ToString(CultureInfo.InvariantCulture);
+                        do id = prefix + s.Next_Number(kind).ToString(CultureInfo.InvariantCulture);
+                        while (s.Records(kind).Any(r => r.Str(id_field) == id));
                     record[id_field] = id;
                     list.Add(record);
                     s.Save();

@@ -1,0 +1,76 @@
+// Stand-in only: the users of a company (LT_User_BO records, which login checks): insert, update
+// and delete them, and find them by id or by a piece of their name, user name or mobile.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace PCL_Service
+{
+    public static class Endpoints_Users
+    {
+        /// <summary>
+        /// _op 1 inserts (a user name already taken is refused), 3 deletes, any other op updates:
+        /// the fields sent replace the stored ones, and those left out (a password not sent) stay.
+        /// </summary>
+        [Endpoint("Set_Lt_User_Ins_Upd_Del")]
+        static JsonNode Set_User(Store s, JsonNode req)
+        {
+            int op = req.Int("_op");
+            string name = req.Str("_user_name");
+            var users = s.Of("LT_User_BO");
+            var old = s.Records("LT_User_BO").FirstOrDefault(u => Json.Filled(req.Str("_user_id")) && u.Str("_user_id") == req.Str("_user_id"))
+                ?? (op != 1 && Json.Filled(name) ? Endpoints_Login.User_Of(s, name) : null);
+            if (op == 1)
+            {
+                if (Json.Filled(name) && Endpoints_Login.User_Of(s, name) != null) return Records.Result(false, "This user name is already taken.");
+                if (!Json.Filled(req.Str("_cc"))) req["_cc"] = "1";
+                if (!Json.Filled(req.Str("_st"))) req["_st"] = "A";
+                return Records.Set(s, "LT_User_BO", req, "_user_id", "_op", "", "_op");
+            }
+            if (old == null) return Records.Result(false, "No such user.");
+            if (op == 3)
+            {
+                users.Remove(old);
+                s.Save();
+                return Records.Result(true, "Information Deleted Successfully.", old.Str("_user_id"));
+            }
+            foreach (var kv in req.AsObject())
+                if (kv.Key != "_op" && kv.Key != "_user_id" && kv.Value != null && !(kv.Value is JsonValue v && v.TryGetValue(out string str) && str == ""))
+                    old[kv.Key] = kv.Value.DeepClone();
+            s.Save();
+            return Records.Result(true, "Information Updated Successfully.", old.Str("_user_id"));
+        }
+
+        /// <summary>Users of the company as LT_User_Access_BO: _op 1 the user _uid, _op 4 those whose id, name, user name or mobile holds the text in _uid (all with no text).</summary>
+        [Endpoint("Get_User_Info")]
+        static JsonNode Get_User_Info(Store s, JsonNode req)
+        {
+            string text = req.Str("_uid")?.Trim() ?? "";
+            var found = s.Records("LT_User_BO").Where(u => Records.Match(u, req, "_cc"));
+            found = req.Int("_op") == 1
+                ? found.Where(u => u.Str("_user_id") == text || string.Equals(u.Str("_user_name"), text, StringComparison.OrdinalIgnoreCase))
+                : found.Where(u => text == "" || new[] { "_user_id", "_full_name", "_user_name", "_mob" }.Any(f => (u.Str(f) ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
+            return new JsonArray(found.Select(u => (JsonNode)Access_Of(s, u)).ToArray());
+        }
+
+        /// <summary>A stored user in the shape of LT_User_Access_BO.</summary>
+        public static JsonObject Access_Of(Store s, JsonObject u) => new JsonObject
+        {
+            ["_uid"] = u.Str("_user_id"),
+            ["_name"] = u.Str("_full_name"),
+            ["_fn"] = u.Str("_full_name"),
+            ["_cc"] = u.Str("_cc"),
+            ["_mobile"] = u.Str("_mob"),
+            ["_address"] = u.Str("_address"),
+            ["_user_group_id"] = u.Str("_user_group_id"),
+            ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == u.Str("_user_group_id"))?.Str("_Name"),
+            ["_status"] = u.Str("_status") ?? u.Str("_st"),
+            ["_isadmin"] = u.Str("_admin_status") == "1" ? "1" : "0",
+            ["_loc_id"] = u.Str("_loc_id"),
+            ["_loc_name"] = u.Str("_loc_name"),
+            ["_prd_image_show"] = u.Str("_img_show"),
+            ["_lang_type"] = u.Str("_lang_type"),
+        };
+    }
+}
