@@ -736,5 +736,37 @@ namespace ERP
             return ret_obj;
         }
         #endregion
+        #region Theme
+        /// <summary>
+        /// The company's theme (colours and app name) for _c_code. An empty list on failure.
+        /// </summary>
+        public async Task<List<Theme_BO>> Get_Theme_Information(Theme_BO bo)
+        {
+            List<Theme_BO> ret_obj = new List<Theme_BO>();
+            WebClient webclient = new WebClient();
+            try
+            {
+                webclient.Headers["Content-type"] = "application/json";
+                webclient.Encoding = Encoding.UTF8;
+                MemoryStream stream1 = new MemoryStream();
+                var ser = new DataContractJsonSerializer(typeof(Theme_BO));
+                ser.WriteObject(stream1, bo);
+                byte[] data = await webclient.UploadDataTaskAsync(_webservice_url + "Get_Theme_Information", "POST", stream1.ToArray());
+                Stream stream = new MemoryStream(data);
+                DataContractJsonSerializer obj = new DataContractJsonSerializer(typeof(List<Theme_BO>));
+                ret_obj = obj.ReadObject(stream) as List<Theme_BO>;
+            }
+            catch { }
+            finally
+            {
+                if (webclient != null)
+                {
+                    webclient.Dispose();
+                    webclient = null;
+                }
+            }
+            return ret_obj;
+        }
+        #endregion
     }
 }
