@@ -685,5 +685,103 @@ namespace ERP
         }
 
         #endregion 
+
+        #region Purchase and FG Transfer
+
+        public async System.Threading.Tasks.Task<List<BO.Purchase_BO>> Get_Supplier_Purchase(BO.Purchase_BO bo)
+        {
+            List<BO.Purchase_BO> ret_obj = new List<BO.Purchase_BO>();
+            using (WebClient webclient = new WebClient())
+            {
+                try
+                {
+                    webclient.Headers["Content-type"] = "application/json";
+                    webclient.Encoding = Encoding.UTF8;
+                    MemoryStream mem = new MemoryStream();
+                    DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(BO.Purchase_BO));
+                    serializer.WriteObject(mem, bo);
+
+                    Stream stream = new MemoryStream(await webclient.UploadDataTaskAsync(_webservice_url + "Get_Supplier_Purchase", "POST", mem.ToArray()));
+
+                    serializer = new DataContractJsonSerializer(typeof(List<BO.Purchase_BO>));
+
+                    ret_obj = serializer.ReadObject(stream) as List<BO.Purchase_BO>;
+
+                }
+                catch { }
+            }
+            return ret_obj;
+        }
+
+        public BO.Result_BO Set_FGTransfer(BO.FGTransfer_BO bo)
+        {
+            BO.Result_BO ret_obj = new BO.Result_BO();
+            try
+            {
+                WebClient webclient = new WebClient();
+                webclient.Headers["Content-type"] = "application/json";
+                webclient.Encoding = Encoding.UTF8;
+                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(BO.FGTransfer_BO));
+                MemoryStream mem = new MemoryStream();
+                serializer.WriteObject(mem, bo);
+
+                Stream stream = new MemoryStream(webclient.UploadData(_webservice_url + "Set_FGTransfer", "POST", mem.ToArray()));
+                serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
+
+                ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
+
+            }
+            catch { }
+            return ret_obj;
+        }
+
+        public async System.Threading.Tasks.Task<List<BO.FGTransfer_BO>> Get_FGTransfer(BO.FGTransfer_BO bo)
+        {
+            List<BO.FGTransfer_BO> ret_obj = new List<BO.FGTransfer_BO>();
+            using (WebClient webclient = new WebClient())
+            {
+                try
+                {
+                    webclient.Headers["Content-type"] = "application/json";
+                    webclient.Encoding = Encoding.UTF8;
+                    MemoryStream mem = new MemoryStream();
+                    DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(BO.FGTransfer_BO));
+                    serializer.WriteObject(mem, bo);
+
+                    Stream stream = new MemoryStream(await webclient.UploadDataTaskAsync(_webservice_url + "Get_FGTransfer", "POST", mem.ToArray()));
+
+                    serializer = new DataContractJsonSerializer(typeof(List<BO.FGTransfer_BO>));
+
+                    ret_obj = serializer.ReadObject(stream) as List<BO.FGTransfer_BO>;
+
+                }
+                catch { }
+            }
+            return ret_obj;
+        }
+
+        public BO.Report_BO Report_Get_FGTransfer(BO.FGTransfer_BO bo)
+        {
+            BO.Report_BO ret_obj = new BO.Report_BO();
+            try
+            {
+                WebClient webclient = new WebClient();
+                webclient.Headers["Content-type"] = "application/json";
+                webclient.Encoding = Encoding.UTF8;
+                DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(BO.FGTransfer_BO));
+                MemoryStream mem = new MemoryStream();
+                serializer.WriteObject(mem, bo);
+
+                Stream stream = new MemoryStream(webclient.UploadData(_webservice_url + "Report_Get_FGTransfer", "POST", mem.ToArray()));
+                serializer = new DataContractJsonSerializer(typeof(BO.Report_BO));
+
+                ret_obj = serializer.ReadObject(stream) as BO.Report_BO;
+
+            }
+            catch { }
+            return ret_obj;
+        }
+
+        #endregion
     }
 }

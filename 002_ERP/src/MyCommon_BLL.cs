@@ -535,12 +535,12 @@ namespace ERP
                 }
 
                 // Only code and name are copied into new objects, so changing the result does not
-                // change the cached list.
+                // change the cached list. Get_Product_List keeps the product id in _Unique_ID.
                 Master_BO row = new Master_BO();
                 foreach (Master_BO _product in _list_product)
                 {
                     row = new Master_BO();
-                    row._Code = _product._Code;
+                    row._Code = _product._Unique_ID;
                     row._Name = _product._Name;
                     product.Add(row);
                 }

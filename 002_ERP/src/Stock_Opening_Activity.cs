@@ -121,7 +121,7 @@ namespace ERP
                 Button btn_minus = inflatedLayout.FindViewById<Button>(Resource.Id.btn_minus);
                 EditText et_input = inflatedLayout.FindViewById<EditText>(Resource.Id.et_input);
                 // The dialog starts from the quantity currently shown in the tapped row.
-                et_input.Text = e.View.FindViewById<TextView>(Resource.Id.tvsaleqty).Text;
+                et_input.Text = e.View.FindViewById<TextView>(Resource.Id.LT_Adapter_Product_Opening_tv_qty).Text;
                 alert.SetView(inflatedLayout);
                 AlertDialog ad = alert.Create();
                 ad.Show();
@@ -141,14 +141,14 @@ namespace ERP
                     // entered while filtering still goes into the set that is sent. If no id
                     // matches, FirstOrDefault returns null and the assignment throws, which the
                     // outer try does not catch inside this handler.
-                    string _prdid = e.View.FindViewById<TextView>(Resource.Id.lblProductId).Text;
+                    string _prdid = e.View.FindViewById<TextView>(Resource.Id.LT_Adapter_Product_Opening_tv_prdid).Text;
                     var _prdbo = _list_all.Where(x => x._pid == _prdid).FirstOrDefault();
                     // The text is parsed as decimal for plus and minus but saved as an integer.
                     _prdbo._sale_qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
                     ad.Hide();
                     // Only the visible row is updated, not the adapter. If the list is rebuilt
                     // later, the row shows the value from _sale_qty again.
-                    e.View.FindViewById<TextView>(Resource.Id.tvsaleqty).Text = et_input.Text;
+                    e.View.FindViewById<TextView>(Resource.Id.LT_Adapter_Product_Opening_tv_qty).Text = et_input.Text;
                 };
                 btn_no.Click += delegate
                 {
@@ -258,7 +258,7 @@ namespace ERP
                 try
                 {
                     prodialog.Show();
-                    new Thread(async delegate
+                    new Thread(async delegate ()
                     {
                         try
                         {
@@ -322,7 +322,7 @@ namespace ERP
                 try
                 {
                     prodialog.Show();
-                    new Thread(async delegate
+                    new Thread(async delegate ()
                     {
                         try
                         {

@@ -132,7 +132,7 @@ namespace ERP
                 catch { }
                 Android.App.ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
-                new Thread(async delegate
+                new Thread(async delegate ()
                 {
                     try
                     {
