@@ -534,13 +534,13 @@ namespace ERP
                                      select cust).ToList();
                 }
 
-                // Only code and name are copied into new objects, so changing the result does not
-                // change the cached list.
+                // Only code (the product id, which Get_Product_List keeps in _Unique_ID) and name
+                // are copied into new objects, so changing the result does not change the cached list.
                 Master_BO row = new Master_BO();
                 foreach (Master_BO _product in _list_product)
                 {
                     row = new Master_BO();
-                    row._Code = _product._Code;
+                    row._Code = _product._Unique_ID;
                     row._Name = _product._Name;
                     product.Add(row);
                 }
