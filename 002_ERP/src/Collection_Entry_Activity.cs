@@ -573,7 +573,7 @@ namespace ERP
                 _ref = tv_ref_no.Text,
                 _dt = DateTime.Parse(tv_fr_date.Text).ToString("yyyy-MM-dd"),
                 _trans_type_id = "1",
-                _fr_id = _user_bo._uid,
+                _fr_id = _user_bo._uid ?? "",
                 _to_id = list_mode[spinner_collection_Mode.SelectedItemPosition]._Code,
                 _branch_id = list_branch[spinner_branch.SelectedItemPosition]._Code,
                 _amt = new MyCommon_BLL().Convert_Decimal_Value(et_amount.Text),

@@ -221,10 +221,8 @@ namespace ERP
         {
             try
             {
-                // The row is looked up in the full result list, not the filtered one. After a
-                // search narrows the list, a position can point at a different collection than the
-                // one shown.
-                Accounts_BO bo = _list_collection[e.Position];
+                // The row is looked up in the list shown, which a search may have narrowed.
+                Accounts_BO bo = _list_collection_current[e.Position];
                 if (_from_option == MyEnum.Accounts.collection_entry.ToString())
                 {
                     Intent intent = new Intent(this, typeof(Collection_Entry_Activity));
@@ -312,6 +310,7 @@ namespace ERP
                         {
                             try
                             {
+                                _list_collection_current = _list_collection;
                                 adapter_listview = new Adapter_Listview_Accounts(this, Resource.Layout.serch_list_item_Sales, _list_collection, 1);
                                 lv_sales_order.Adapter = adapter_listview;
                                 if (_list_collection.Count == 0)

@@ -221,7 +221,7 @@ namespace ERP
         {
             try
             {
-                BO.Accounts_BO bo_individual = _list_collection[e.Position];
+                BO.Accounts_BO bo_individual = _list_collection_current[e.Position];
                 // The "option" extra decides what a tap does. In entry mode the reference is sent
                 // back as the result and this screen closes. In view mode the record opens on top
                 // of this screen, which stays open.
@@ -320,6 +320,7 @@ namespace ERP
                     {
                         try
                         {
+                            _list_collection_current = _list_collection;
                             adapter_listview = new Adapter_Listview_Accounts(this, Resource.Layout.LT_For_SO_Status_List, _list_collection, 2);
                             lv_sales_order.Adapter = adapter_listview;
 

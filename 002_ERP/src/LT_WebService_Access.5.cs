@@ -731,9 +731,116 @@ namespace ERP
             }
             catch { }
 
+                        return ret_obj;
+        }
+
+        #endregion
+
+        #region "Accounts"
+        /// <summary>
+        /// Collection, expense, payment and transfer entries (_trans_type_id) go through these
+        /// blocking calls; _op1 says insert, update or delete for Set_Accounts and which entries
+        /// Get_Accounts and the reports select. On failure the caller gets the default object.
+        /// </summary>
+        public Result_BO Set_Accounts(Accounts_BO bo)
+        {
+            Result_BO ret_obj = new Result_BO();
+            try
+            {
+                using (WebClient webclient = new WebClient())
+                {
+                    webclient.Headers["Content-type"] = "application/json";
+                    webclient.Encoding = Encoding.UTF8;
+
+                    MemoryStream mem = new MemoryStream();
+                    var ser = new DataContractJsonSerializer(typeof(Accounts_BO));
+                    ser.WriteObject(mem, bo);
+                    Stream stream = new MemoryStream(webclient.UploadData(_webservice_url + "Set_Accounts"
+                                                                         , "POST", mem.ToArray()));
+
+                    ser = new DataContractJsonSerializer(typeof(Result_BO));
+                    ret_obj = ser.ReadObject(stream) as Result_BO;
+                }
+            }
+            catch { }
+
             return ret_obj;
         }
 
+        public List<Accounts_BO> Get_Accounts(Accounts_BO bo)
+        {
+            List<Accounts_BO> ret_obj = new List<Accounts_BO>();
+            try
+            {
+                using (WebClient webclient = new WebClient())
+                {
+                    webclient.Headers["Content-type"] = "application/json";
+                    webclient.Encoding = Encoding.UTF8;
+
+                    MemoryStream mem = new MemoryStream();
+                    var ser = new DataContractJsonSerializer(typeof(Accounts_BO));
+                    ser.WriteObject(mem, bo);
+                    Stream stream = new MemoryStream(webclient.UploadData(_webservice_url + "Get_Accounts"
+                                                                         , "POST", mem.ToArray()));
+
+                    ser = new DataContractJsonSerializer(typeof(List<Accounts_BO>));
+                    ret_obj = ser.ReadObject(stream) as List<Accounts_BO>;
+                }
+            }
+            catch { }
+
+            return ret_obj;
+        }
+
+        public Report_BO Report_Get_Accounts(Accounts_BO bo)
+        {
+            Report_BO ret_obj = new Report_BO();
+            try
+            {
+                using (WebClient webclient = new WebClient())
+                {
+                    webclient.Headers["Content-type"] = "application/json";
+                    webclient.Encoding = Encoding.UTF8;
+
+                    MemoryStream mem = new MemoryStream();
+                    var ser = new DataContractJsonSerializer(typeof(Accounts_BO));
+                    ser.WriteObject(mem, bo);
+                    Stream stream = new MemoryStream(webclient.UploadData(_webservice_url + "Report_Get_Accounts"
+                                                                         , "POST", mem.ToArray()));
+
+                    ser = new DataContractJsonSerializer(typeof(Report_BO));
+                    ret_obj = ser.ReadObject(stream) as Report_BO;
+                }
+            }
+            catch { }
+
+            return ret_obj;
+        }
+
+        public Report_BO Report_Get_Accounts_Balance(Accounts_BO bo)
+        {
+            Report_BO ret_obj = new Report_BO();
+            try
+            {
+                using (WebClient webclient = new WebClient())
+                {
+                    webclient.Headers["Content-type"] = "application/json";
+                    webclient.Encoding = Encoding.UTF8;
+
+                    MemoryStream mem = new MemoryStream();
+                    var ser = new DataContractJsonSerializer(typeof(Accounts_BO));
+                    ser.WriteObject(mem, bo);
+                    Stream stream = new MemoryStream(webclient.UploadData(_webservice_url + "Report_Get_Accounts_Balance"
+                                                                         , "POST", mem.ToArray()));
+
+                    ser = new DataContractJsonSerializer(typeof(Report_BO));
+                    ret_obj = ser.ReadObject(stream) as Report_BO;
+                }
+            }
+            catch { }
+
+            return ret_obj;
+        }
         #endregion
     }
 }

@@ -200,9 +200,9 @@ namespace ERP
                     // The format list is fetched again here and indexed by spinner position, so it
                     // must match the list Load_Report_Format put in the spinner.
                     bo._rpt_fmt = new TempDatabase_Update().Get_Report_Format_List() [spinner_rpt_format.SelectedItemPosition]._Code;
-                    // "8" is the operation code sent with the request; the expense screen sends
-                    // "4" through the same call.
-                    bo._op1 = "8";
+                    // "6" is the operation code sent with the request, as the payment search sends
+                    // it; the expense screen sends "4" through the same call.
+                    bo._op1 = "6";
 
 
                 }

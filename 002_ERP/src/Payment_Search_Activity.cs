@@ -204,9 +204,8 @@ namespace ERP
         {
             try
             {
-                // Indexes the full result list, not the filtered one, so after a search-box query
-                // e.Position can point at a different record than the row tapped.
-                var GetSelectedItem_bo = _list_collection[e.Position];
+                // Indexes the list shown, which a search-box query may have narrowed.
+                var GetSelectedItem_bo = _list_collection_current[e.Position];
 
                 // The "option" extra decides the tap behaviour: payment_entry returns the
                 // reference to the caller and closes, payment_view opens the record. Any other
@@ -297,6 +296,7 @@ namespace ERP
                         {
                             try
                             {
+                                _list_collection_current = _list_collection;
                                 adapter_listview = new Adapter_Listview_Accounts(this, Resource.Layout.Sales_Order_Listview, _list_collection, 2);
                                 lv_sales_order.Adapter = adapter_listview;
                                 // An empty result keeps the search box hidden, since there is

@@ -419,7 +419,7 @@ namespace ERP
             {
                 _ref = tv_ref_no.Text,
                 _dt = Convert.ToDateTime(tv_fr_date.Text).ToString("yyyy-MM-dd"),
-                _trans_type_id = "3",
+                _trans_type_id = "4",
                 _fr_id = list_from[spinner_from.SelectedItemPosition]._Code,
                 _to_id = list_to[spinner_to.SelectedItemPosition]._Code,
                 _branch_id = list_branch[spinner_branch.SelectedItemPosition]._Code,
