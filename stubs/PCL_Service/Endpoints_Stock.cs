@@ -64,11 +64,6 @@ namespace PCL_Service
             Records.Match(line, req, "_prdid", pid_field)
             && (!Json.Filled(req.Str("_type_id")) || Product(s, cc, line.Str(pid_field))?.Str("_tid") == req.Str("_type_id"));
 
-        /// <summary>The warehouses (type 17) of the company.</summary>
-        [Master(17)]
-        static IEnumerable<JsonObject> Warehouse_List(Store s, string cc) =>
-            s.Records("Warehouse").Where(w => w.Str("_c_code") == cc).Select(w => Endpoints_Login.Master_Row(17, w.Str("_Code"), w.Str("_Name")));
-
         #endregion
 
         #region Opening stock
