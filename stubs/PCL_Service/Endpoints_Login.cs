@@ -56,7 +56,7 @@ namespace PCL_Service
             string cc = user.Str("_cc");
             var company = s.Records("LT_Company_BO").FirstOrDefault(c => c.Str("_c_code") == cc);
             var setup = s.Records("Company_Setup_BO").Where(c => c.Str("_c_code") == cc || c.Str("_cc") == cc).ToList();
-            var dept = s.Records("LT_Department_BO").FirstOrDefault(d => d.Str("_dept_uni_code") == user.Str("_dept_code") || d.Str("_dept_code") == user.Str("_dept_code"));
+            var dept = Endpoints_Tracker.Department_Of(s, user);
             string group = user.Str("_user_group_id");
             var answer = new JsonObject
             {
@@ -71,9 +71,9 @@ namespace PCL_Service
                 ["_is_sup_admin"] = user.Str("_is_sup_admin") ?? "0",
                 ["_cust_id"] = user.Str("_user_id"),
                 ["_login_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-                ["_st"] = dept?.Str("_st") ?? "09:00",
-                ["_et"] = dept?.Str("_et") ?? "18:00",
-                ["_int"] = dept?.Str("_int") ?? "30",
+                ["_st"] = dept?.Str("_from") ?? "09:00",
+                ["_et"] = dept?.Str("_to") ?? "18:00",
+                ["_int"] = dept?.Str("_interval") ?? "30",
                 ["_is_need_trace"] = "1",
                 ["_attendance_found"] = "0",
                 ["_pending_application"] = "0",
