@@ -14,7 +14,10 @@ namespace StandIn
     public static class Resources
     {
         static readonly Dictionary<int, string> names = new Dictionary<int, string>();
-        static readonly Dictionary<string, int> ids = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        // Ids are case-sensitive, as on Android (tv_CID and tv_cid are two ids); a name in another case
+        // is found when no id has it exactly.
+        static readonly Dictionary<string, int> ids = new Dictionary<string, int>(StringComparer.Ordinal);
+        static readonly Dictionary<string, int> ids_any_case = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
         static Assembly app;
         static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
 
@@ -26,7 +29,7 @@ namespace StandIn
             app = assembly;
             using (var manifest = assembly.GetManifestResourceStream("AndroidManifest.xml"))
                 if (manifest != null) Package_Name = (string)XDocument.Load(manifest).Root.Attribute("package") ?? Package_Name;
-            names.Clear(); ids.Clear();
+            names.Clear(); ids.Clear(); ids_any_case.Clear();
             var resource = assembly.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.DeclaringType == null);
             if (resource == null) return;
             foreach (var kind in resource.GetNestedTypes())
@@ -36,6 +39,7 @@ namespace StandIn
                     string key = kind.Name.ToLowerInvariant() + "/" + f.Name;
                     names[value] = key;
                     ids[key] = value;
+                    ids_any_case.TryAdd(key, value);
                 }
         }
 
@@ -43,7 +47,7 @@ namespace StandIn
         public static string Name_Of(int id) => names.TryGetValue(id, out var n) ? n : Android_Resource_Name(id);
 
         public static int Id_Of(string kind, string name) =>
-            ids.TryGetValue(kind + "/" + name, out var v) ? v : Android_Resource_Id(kind, name);
+            ids.TryGetValue(kind + "/" + name, out var v) || ids_any_case.TryGetValue(kind + "/" + name, out v) ? v : Android_Resource_Id(kind, name);
 
         /// <summary>The short name of a view id ("btn_send"), or the number when it has none.</summary>
         public static string Id_Name(int id)
