@@ -42,6 +42,16 @@ namespace PCL_Service
             return Records.Result(true, "Information Updated Successfully.", old.Str("_user_id"));
         }
 
+        /// <summary>_Result true when a user has the user name sent (else the mobile sent) as user name, id or mobile.</summary>
+        [Endpoint("Get_Lt_User_Name_Check")]
+        static JsonNode Name_Check(Store s, JsonNode req)
+        {
+            string name = Json.Filled(req.Str("_user_name")) ? req.Str("_user_name") : req.Str("_mob");
+            return Endpoints_Login.User_Of(s, name?.Trim()) != null
+                ? Records.Result(true, "This user name is already registered.")
+                : Records.Result(false, "This user name is not registered.");
+        }
+
         /// <summary>Users of the company as LT_User_Access_BO: _op 1 the user _uid, _op 4 those whose id, name, user name or mobile holds the text in _uid (all with no text).</summary>
         [Endpoint("Get_User_Info")]
         static JsonNode Get_User_Info(Store s, JsonNode req)
@@ -58,7 +68,7 @@ namespace PCL_Service
         public static JsonObject Access_Of(Store s, JsonObject u) => new JsonObject
         {
             ["_uid"] = u.Str("_user_id"),
-            ["_name"] = u.Str("_full_name"),
+            ["_name"] = u.Str("_user_name"),
             ["_fn"] = u.Str("_full_name"),
             ["_cc"] = u.Str("_cc"),
             ["_mobile"] = u.Str("_mob"),
