@@ -260,7 +260,7 @@ namespace ERP
                 // change inside it must go through RunOnUiThread.
                 Thread thread = new Thread(async delegate ()
                 {
-                    rbo = await new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(bo);
+                    rbo = new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(bo);
                     if (rbo._Result)
                     {
                         RunOnUiThread(delegate ()
