@@ -131,7 +131,8 @@ namespace ERP
                 bO._user_id = this._user_id;
                 bO._c_code = this._me._cc;
                 bO._entry_by = this._me._uid.ToString();
-                bO._op1 = 1;
+                // Operation 2: the user's branches (warehouses), not the tracker's locations.
+                bO._op1 = 2;
                 bO._xml_str = this.Get_Xml_String();
             }
             catch (System.Exception ex)
@@ -171,7 +172,7 @@ namespace ERP
                         LT_User_Location_BO bO = new LT_User_Location_BO();
                         bO._user_id = this._user_id;
                         bO._c_code = this._me._cc;
-                        bO._op1 = 1;
+                        bO._op1 = 2;
                         list_branch = await new LT_WebService_Access().Get_Lt_UserLocation_Permission(bO);
 
                         this.RunOnUiThread(delegate ()

@@ -130,9 +130,8 @@ namespace PCL_Service
         [Endpoint("Set_Permission_Delivery")] static JsonNode Set_Permission_Delivery(Store s, JsonNode req) => Set_Permission(s, "Permission_Delivery", req);
         [Endpoint("Get_Permission_Delivery")] static JsonNode Get_Permission_Delivery(Store s, JsonNode req) => Get_Permission(s, "Permission_Delivery", req);
 
-        /// <summary>The ticked branches of the XML table (column lc) become the user's whole branch access.</summary>
-        [Endpoint("Set_Lt_UserLocation_Permission")]
-        static JsonNode Set_UserLocation_Permission(Store s, JsonNode req)
+        /// <summary>The ticked branches of the XML table (column lc) become the user's whole branch access (Set_Lt_UserLocation_Permission with _op1 2).</summary>
+        public static JsonNode Set_Branch_Permission(Store s, JsonNode req)
         {
             string cc = req.Str("_c_code"), uid = req.Str("_user_id");
             if (!Json.Filled(uid)) return Records.Result(false, "No user sent.");
@@ -144,9 +143,8 @@ namespace PCL_Service
             return Records.Result(true, "Information Saved Successfully.");
         }
 
-        /// <summary>Every branch of the company, with _has_access where the user holds it.</summary>
-        [Endpoint("Get_Lt_UserLocation_Permission")]
-        static JsonNode Get_UserLocation_Permission(Store s, JsonNode req)
+        /// <summary>Every branch of the company, with _has_access where the user holds it (Get_Lt_UserLocation_Permission with _op1 2).</summary>
+        public static JsonNode Get_Branch_Permission(Store s, JsonNode req)
         {
             string cc = req.Str("_c_code"), uid = req.Str("_user_id");
             return new JsonArray(s.Records("Warehouse").Where(w => w.Str("_c_code") == cc).OrderBy(w => w.Str("_Name"), StringComparer.OrdinalIgnoreCase)

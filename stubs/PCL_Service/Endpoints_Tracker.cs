@@ -500,10 +500,14 @@ namespace PCL_Service
             }).ToArray());
         }
 
-        /// <summary>Every location of the company, _has_access telling whether the user _user_id has it.</summary>
+        /// <summary>
+        /// Every location of the company, _has_access telling whether the user _user_id has it; with
+        /// _op1 2, the branches (warehouses) of the branch permission screen instead.
+        /// </summary>
         [Endpoint("Get_Lt_UserLocation_Permission")]
         static JsonNode Get_Location_Permission(Store s, JsonNode req)
         {
+            if (req.Int("_op1") == 2) return Endpoints_Setup.Get_Branch_Permission(s, req);
             string cc = req.Str("_c_code"), uid = req.Str("_user_id");
             return new JsonArray(s.Records(Locations).Where(l => l.Str("_c_code") == cc).OrderBy(l => l.Str("_name")).Select(l => (JsonNode)new JsonObject
             {
@@ -530,8 +534,10 @@ namespace PCL_Service
         [Endpoint("Set_Lt_User_Department_Permission")]
         static JsonNode Set_Department_Permission(Store s, JsonNode req) => Set_Permission(s, req, Dept_Permission, "dc", "_dept_uni_code");
 
+        /// <summary>The user's locations; with _op1 2, the user's branches.</summary>
         [Endpoint("Set_Lt_UserLocation_Permission")]
-        static JsonNode Set_Location_Permission(Store s, JsonNode req) => Set_Permission(s, req, Loc_Permission, "lc", "_uni_id");
+        static JsonNode Set_Location_Permission(Store s, JsonNode req) =>
+            req.Int("_op1") == 2 ? Endpoints_Setup.Set_Branch_Permission(s, req) : Set_Permission(s, req, Loc_Permission, "lc", "_uni_id");
 
         /// <summary>
         /// The officers the user may see (by _dept_uni_code and _uni_id, the location), for the call

@@ -61,7 +61,15 @@ namespace PCL_Service
                     request = body.Trim() == "" ? new JsonObject() : JsonNode.Parse(body);
                 }
                 JsonNode reply;
-                lock (store) reply = handler(store, request);
+                try
+                {
+                    lock (store) reply = handler(store, request);
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine(method + ": " + ex);
+                    return Results.Problem(method + ": " + ex.Message);
+                }
                 return Results.Text(reply?.ToJsonString() ?? "null", "application/json; charset=utf-8");
             });
             app.MapGet("/", () => "PCL service stand-in: " + endpoints.Count + " methods");
