@@ -107,7 +107,7 @@ namespace ERP
             // count, so it appears whenever more than one officer is listed, whether or not the
             // user is an admin.
             img_team.Visibility = ViewStates.Gone;
-            List<BO.LT_User_Basic_BO> list_user = new TempDatabase_Update().Get_Officer_List();
+            List<BO.Master_BO> list_user = new TempDatabase_Update().Get_Officer_List();
             // A list holding only the user means there is no team to show. If Get_Officer_List
             // returned null, this line would throw, because nothing here catches it.
             if (list_user.Count > 1)
@@ -294,11 +294,11 @@ namespace ERP
         {
             try
             {
-                List<BO.LT_User_Basic_BO> list_user = new TempDatabase_Update().Get_Officer_List();
+                List<BO.Master_BO> list_user = new TempDatabase_Update().Get_Officer_List();
                 if (list_user.Count > 1)
                 {
-                    Intent intent = new Intent(this, typeof(OR_Dashboard_Main_Activity));
-                    StartActivity(intent);
+                    Intent intent_main = new Intent(this, typeof(OR_Dashboard_Main_Activity));
+                    StartActivity(intent_main);
                     return;
                 }
 

@@ -1,0 +1,26 @@
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+
+namespace ERP
+{
+    /// <summary>
+    /// The invoiced orders pending for delivery; tapping one opens Order_Delivery_Send_Activity,
+    /// which delivers it.
+    /// Order_Pending_Activity already does this work for the option the menu sends (delivery_pending), so
+    /// this screen opens it with that option and closes.
+    /// </summary>
+    [Activity(Label = "Sales Order Status", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
+    public class OR_SalesOrder_Inv_To_Delivery_Activity : Activity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            Intent intent = new Intent(this, typeof(Order_Pending_Activity));
+            intent.PutExtra("option", Intent.GetStringExtra("option"));
+            StartActivity(intent);
+            Finish();
+        }
+    }
+}
