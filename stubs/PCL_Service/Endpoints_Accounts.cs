@@ -100,12 +100,11 @@ namespace PCL_Service
         }
 
         /// <summary>
-        /// The officer ledger (Collection_BO): the entries the officer (_entry_by) made in the date
+        /// The officer ledger (Report_Get_Ledger_Customer with _op1 2, Collection_BO): the entries the officer (_entry_by) made in the date
         /// range, by date, with a running balance (collections in; expenses and payments out), limited
         /// to officers of the sales location _l_id when it is filled.
         /// </summary>
-        [Endpoint("Report_Get_Ledger_Customer")]
-        static JsonNode Report_Get_Ledger_Customer(Store s, JsonNode req)
+        public static JsonNode Report_Get_Officer_Ledger(Store s, JsonNode req)
         {
             string officer = req.Str("_entry_by");
             string loc = req.Str("_l_id");

@@ -409,18 +409,19 @@ namespace PCL_Service
         }
 
         /// <summary>
-        /// The ledger (_op1 1 by customer _cid, 2 by officer _entry_by; and by location _l_id): each customer's opening
+        /// The customer ledger (_op1 1, by customer _cid and location _l_id; _op1 2 is the officer
+        /// ledger of the accounts entries): each customer's opening
         /// balance before the from date, then its invoices (debit) and collected collections
         /// (credit) in the range with the running balance.
         /// </summary>
         [Endpoint("Report_Get_Ledger_Customer")]
         static JsonNode Report_Get_Ledger_Customer(Store s, JsonNode req)
         {
-            bool officer = req.Int("_op1") == 2;
+            if (req.Int("_op1") == 2) return Endpoints_Accounts.Report_Get_Officer_Ledger(s, req);
             var from = Json.Date(req.Str("_fr_date"));
-            var entries = Orders(s, req.Str("_c_code")).Where(o => Sold(o) && Records.Match(o, req, "_l_id", "_loc_id") && (officer ? Records.Match(o, req, "_entry_by", "_user_id") : Records.Match(o, req, "_cid", "_cust_id")))
+            var entries = Orders(s, req.Str("_c_code")).Where(o => Sold(o) && Records.Match(o, req, "_l_id", "_loc_id") && Records.Match(o, req, "_cid", "_cust_id"))
                 .Select(o => (cust: o.Str("_cust_id"), name: o.Str("_cust_nm"), date: o.Str("_inv_date"), text: "Invoice " + o.Str("_sales_id"), amt: Amount(o)))
-                .Concat(s.Records("Collection_BO").Where(c => c.Str("_c_code") == req.Str("_c_code") && c.Str("_cs_id") == "2" && Records.Match(c, req, "_l_id") && (officer ? Records.Match(c, req, "_entry_by", "_uid") : Records.Match(c, req, "_cid")))
+                .Concat(s.Records("Collection_BO").Where(c => c.Str("_c_code") == req.Str("_c_code") && c.Str("_cs_id") == "2" && Records.Match(c, req, "_l_id") && Records.Match(c, req, "_cid"))
                     .Select(c => (cust: c.Str("_cid"), name: c.Str("_cnm"), date: c.Str("_date"), text: "Collection " + c.Str("_ref_no"), amt: -c.Dec("_amt"))))
                 .ToList();
             var text = new List<string>();
@@ -438,7 +439,7 @@ namespace PCL_Service
                 text.Add("   Closing balance : " + Text(balance));
             }
             if (text.Count == 0) text.Add("No records.");
-            return Records.Report_Of((officer ? "Officer Ledger " : "Customer Ledger ") + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
+            return Records.Report_Of("Customer Ledger " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
         }
 
         #endregion
