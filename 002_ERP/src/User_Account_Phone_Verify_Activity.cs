@@ -172,7 +172,7 @@ namespace ERP
                     prodialog.Show();
                     // Network and database work runs on a background thread; every message is
                     // shown through RunOnUiThread, and the dialog is dismissed on each exit path.
-                    new System.Threading.Thread(async delegate
+                    new System.Threading.Thread(async delegate ()
                     {
                         try
                         {

@@ -167,7 +167,7 @@ namespace ERP
 
                 // Calls to RunOnUiThread post UI work back to the main thread. Because the
                 // delegate is async, an exception after the await is not caught by the outer try.
-                new Thread(async delegate
+                new Thread(async delegate ()
                 {
                     BO.LT_User_Access_BO LT_User_Access_BO = new BO.LT_User_Access_BO();
                     //User Validation---
