@@ -134,7 +134,7 @@ namespace ERP
             {
                 prodialog.Show();
 
-                new System.Threading.Thread(async delegate
+                new System.Threading.Thread(async delegate ()
                 {
                     try
                     {
