@@ -11,14 +11,14 @@ using BO;
 namespace ERP
 {
     /// <summary>
-    /// The admin's setup menu of the tracking module: company options, departments, the officer
-    /// report and the attendance photo option; the locations of the departments are listed and
+    /// The admin's setup menu of the tracking module: company options, departments, officers, the
+    /// officer report and the attendance photo option; the locations of the departments are listed and
     /// added here, since no screen of their own exists.
     /// </summary>
     [Activity(Label = " ", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize)]
     public class LT_MainMenu_Sub_Setup_Activity : Android.App.Activity
     {
-        CardView cv_company, cv_department, cv_user_report, cv_attendance_setup;
+        CardView cv_company, cv_department, cv_user_setup, cv_user_report, cv_attendance_setup;
         EditText et_loc_name;
         Spinner spinner_department;
         Button btn_loc_save;
@@ -50,6 +50,7 @@ namespace ERP
             new MyCommon_BLL().Set_Login_User_Image(FindViewById<ImageView>(Resource.Id.img_user));
             cv_company = FindViewById<CardView>(Resource.Id.cv_company);
             cv_department = FindViewById<CardView>(Resource.Id.cv_department);
+            cv_user_setup = FindViewById<CardView>(Resource.Id.cv_user_setup);
             cv_user_report = FindViewById<CardView>(Resource.Id.cv_user_report);
             cv_attendance_setup = FindViewById<CardView>(Resource.Id.cv_attendance_setup);
             et_loc_name = FindViewById<EditText>(Resource.Id.et_loc_name);
@@ -62,6 +63,7 @@ namespace ERP
         {
             cv_company.Click += Cv_company_Click;
             cv_department.Click += Cv_department_Click;
+            cv_user_setup.Click += Cv_user_setup_Click;
             cv_user_report.Click += Cv_user_report_Click;
             cv_attendance_setup.Click += Cv_attendance_setup_Click;
             btn_loc_save.Click += Btn_loc_save_Click;
@@ -85,6 +87,10 @@ namespace ERP
         private void Cv_department_Click(object sender, EventArgs e)
         {
             StartActivity(new Intent(this, typeof(LT_Department_Setup_Activity)));
+        }
+        private void Cv_user_setup_Click(object sender, EventArgs e)
+        {
+            StartActivity(new Intent(this, typeof(LT_User_Setup_Activity)));
         }
         private void Cv_user_report_Click(object sender, EventArgs e)
         {

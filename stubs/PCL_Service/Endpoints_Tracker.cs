@@ -623,6 +623,28 @@ namespace PCL_Service
             return Records.Result(true, "Company extended successfully.", company.Str("_c_code"));
         }
 
+        /// <summary>
+        /// The companies for the super admin's list: _c_code one company, _user_name a piece of the
+        /// name; _option 5 the licensed ones, 7 those on trial (the stand-in licenses no company, as
+        /// the login's ordering flag is always "0"), 6 and 8 all. Each comes with its admin's user id
+        /// in _user_name, the user the list's row signs in as.
+        /// </summary>
+        [Endpoint("Get_LT_Company_Info_Select")]
+        static JsonNode Get_Company_Info(Store s, JsonNode req)
+        {
+            const bool licensed = false; // per company: none is licensed here
+            string option = req.Str("_option"), text = req.Str("_user_name")?.Trim() ?? "";
+            var found = s.Records("LT_Company_BO").Where(c => Records.Match(c, req, "_c_code")
+                && (c.Str("_c_name") ?? "").Contains(text, StringComparison.OrdinalIgnoreCase)
+                && (option == "5" ? licensed : option == "7" ? !licensed : true));
+            return new JsonArray(found.Select(c =>
+            {
+                var row = c.DeepClone().AsObject();
+                row["_user_name"] = s.Records("LT_User_BO").FirstOrDefault(u => u.Str("_cc") == c.Str("_c_code") && u.Str("_admin_status") == "1")?.Str("_user_id");
+                return (JsonNode)row;
+            }).ToArray());
+        }
+
         #endregion
 
         #region Notifications, support and tutorials

@@ -7,8 +7,8 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 9: the tracking module's screens over the stand-in service, each opened with the phone's
-    /// start command (the tracker menu that leads to them is not in the build yet).
+    /// Issue 9: the tracking module's screens over the stand-in service: the tracker menu (opened with
+    /// the phone's start command, as no screen of the launcher's path opens it) and the screens it leads to.
     /// </summary>
     public class Tracker_Tests : Phone_Test
     {
@@ -33,6 +33,33 @@ namespace ERP.Tests
 
         string Attendance(int option) =>
             Run("start LT_Attendacne_Send_Activity option:int=" + option, "tap button_send", "back", "back");
+
+        [Fact]
+        public void Each_tile_of_the_tracker_menu_opens_its_screen()
+        {
+            Run("start LT_MainMenu_Tracker_Activity");
+            foreach (var (tile, screen) in new[] {
+                ("cv_dashboard", "LT_Dashboard_Single_Activity"), ("cv_location", "LT_MainMenu_Sub_Location_Activity"),
+                ("cv_bill", "LT_MainMenu_Sub_Bill_Activity"), ("cv_attendance", "LT_MainMenu_Sub_Attendance_Activity"),
+                ("cv_other", "LT_MainMenu_Sub_Other_Activity"), ("cv_contact", "LT_Call_Officer_Activity"),
+                ("cv_notification", "LT_Notification_Activity"), ("cv_task", "LT_MainMenu_Sub_ToDo_Activity"),
+                ("cv_attendance_send", "LT_MainMenu_Sub_Attendance_Activity"), ("cv_location_view", "LT_Current_Location_UI_Activity"),
+                ("img_user", "User_Setup_Own_Activity"), ("img_setup", "LT_MainMenu_Sub_Setup_Activity"),
+                ("img_self", "LT_Dashboard_Single_Activity"), ("img_team", "LT_Dashboard_All_Activity") })
+            {
+                Run("tap " + tile);
+                Assert.True(screen == Screen_Name, tile + " opened " + Screen_Name);
+                Run("back");
+            }
+        }
+
+        [Fact]
+        public void The_ordering_tile_shows_the_expiry_message_and_opens_nothing()
+        {
+            Assert.Contains("dialog: Your trail period has expired for sales ordering. Expiry date was : 2027-12-31.",
+                Run("start LT_MainMenu_Tracker_Activity", "tap cv_ordering"));
+            Assert.Equal("LT_MainMenu_Tracker_Activity", Screen_Name);
+        }
 
         [Fact]
         public void Attendance_in_and_out_are_sent_with_the_position_listed_for_the_day_and_reported()
@@ -205,29 +232,50 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void The_officer_report_opens()
+        public void An_officer_is_set_up_from_the_setup_menu_and_the_officer_report_opens()
         {
-            Run("start LT_MainMenu_Sub_Setup_Activity", "tap cv_user_report");
+            var ws = new LT_WebService_Access();
+            Assert.True(ws.Set_Lt_Department_Ins_Upd_Del(new LT_Department_BO { _name = "Sales", _from = "09:00", _to = "18:00", _interval = "15", _status = "A", _c_code = "1", _op1 = 1 })._Result);
+            Assert.True(ws.Set_Lt_Location_Ins_Upd_Del(new LT_User_Location_BO { _name = "Mirpur", _dept_uni_code = "1", _c_code = "1", _op1 = 1 })._Result);
+            Sign_In_As_Admin();
+
+            Run("start LT_MainMenu_Sub_Setup_Activity", "tap cv_user_setup", "type et_username rahim", "type et_password secret1",
+                "type et_fullname rahim uddin", "type et_mobile 01711111111");
+            Assert.Contains("dialog: Username cannot contain blank space.", Run("type et_username ra him", "tap btn_send", "tap btn_yes"));
+            Run("back", "type et_username rahim", "tap btn_send", "tap btn_yes");
+            Assert.Contains("dialog: Information Saved Successfully.", Show());
+            var officer = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "rahim");
+            Assert.Equal(new[] { "Rahim Uddin", "1", "A" }, new[] { officer.Str("_full_name"), officer.Str("_loc_id"), officer.Str("_st") });
+
+            Run("back", "back", "tap cv_user_report");
             Assert.Contains("tv_target (TextView): \"OFFICER REPORT\"", Show());
             Assert.EndsWith("PG_Report.PDF application/pdf", Run("tap btn_attendance_report"));
         }
 
         [Fact]
-        public void A_company_is_extended_and_the_ordering_licence_stays_off()
+        public void A_super_admin_lists_the_companies_and_extends_one_and_the_ordering_licence_stays_off()
         {
-            Run("start LT_Company_Extended_Activity LT_Company_BO={_c_code:'1',_name:'Admin',_expiry_date:'2027-12-31',_default_officer:'2',_no_of_officer:'10'} option:int=1");
+            var me = Sign_In_As_Admin();
+            me._is_sup_admin = "1";
+            var db = new DataBase();
+            db.LT_User_Access_BO_Delete_All();
+            db.LT_User_Access_BO_Insert(me);
+
+            Run("start LT_MainMenu_Tracker_Activity", "back", "tap btn_search");
+            Assert.Contains("[0] Serial : 1 | Demo Trading | Dhaka | Person : Admin | Mobile : 01700000000 | Total Officer : 10", Show());
+            Run("tap listView1 0 img_extend");
             Assert.Contains("tv_ext_date (TextView): \"2028-01-31\"", Show());
-            Run("tap tv_ext_date", "date 2028-06-30", "type et_officer 25", "tap btn_send", "tap btn_yes");
+            Assert.Contains("dialog: Please enter officers.", Run("type et_officer 0", "tap btn_send", "tap btn_yes"));
+            Run("back", "tap tv_ext_date", "date 2028-06-30", "type et_officer 25", "tap btn_send", "tap btn_yes");
             Assert.Contains("dialog: Company extended successfully.", Show());
             var company = Stored("LT_Company_BO").Single();
             Assert.Equal("2028-06-30", company.Str("_expiry_date"));
             Assert.Equal("25", company.Str("_no_of_officer"));
+            Assert.Contains("Total Officer : 25", Run("back", "back", "tap btn_search", "show"));
 
             var again = Sign_In_As_Admin();
             Assert.Equal("0", again._has_access_mm);
             Assert.Equal("2028-06-30", again._som_date);
-
-            Assert.Contains("dialog: Please enter officers.", Run("back", "type et_officer 0", "tap btn_send", "tap btn_yes"));
         }
 
         [Fact]
