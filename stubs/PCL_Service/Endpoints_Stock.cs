@@ -1,6 +1,7 @@
 // Stand-in only: purchases from suppliers (Set_/Get_Supplier_Purchase), opening stock per warehouse
 // (Set_/Get_Stock_Opening), product transfers between warehouses (Set_/Get_FGTransfer), and the
-// purchase, opening stock, stock, transfer and supplier reports. The stock of a warehouse and product
+// purchase, opening stock, stock, transfer and supplier reports (a supplier's ledger counts the
+// payments to it that the accounts entries hold). The stock of a warehouse and product
 // is its opening quantity plus its purchases plus transfers in, less transfers out.
 using System;
 using System.Collections.Generic;
@@ -261,25 +262,36 @@ namespace PCL_Service
             return Records.Report("Supplier Report", suppliers, "_snm", "_add", "_mob", "_pnm", "_st_a");
         }
 
-        /// <summary>One supplier's ledger between _fr_date and _to_date: the balance brought forward (opening amount and earlier purchases), then each purchase with the running balance.</summary>
+        /// <summary>The payments to a supplier: accounts entries of type 3 (payment) whose to side (_to_id) is the supplier.</summary>
+        static List<JsonObject> Payments(Store s, string cc, string sid) =>
+            s.Records("Accounts_BO").Where(p => p.Str("_c_code") == cc && p.Str("_trans_type_id") == "3" && p.Str("_to_id") == sid).ToList();
+
+        /// <summary>
+        /// One supplier's ledger between _fr_date and _to_date: the balance brought forward (opening
+        /// amount, earlier purchases less earlier payments), then each purchase and payment by date with
+        /// the running balance.
+        /// </summary>
         [Endpoint("Report_Get_Ledger_Supplier")]
         static JsonNode Report_Get_Ledger_Supplier(Store s, JsonNode req)
         {
             string cc = req.Str("_cc"), sid = req.Str("_sid");
             var from = Json.Date(req.Str("_fr_date"));
-            var purchases = s.Records("Purchase_BO").Where(p => p.Str("_cc") == cc && p.Str("_sid") == sid).OrderBy(p => p.Str("_date")).ThenBy(p => p.Str("_ref")).ToList();
-            decimal balance = Supplier_Opening(s, cc, sid) + purchases.Where(p => from != null && Json.Date(p.Str("_date")) < from).Sum(p => Dec(p.Str("_amount")));
+            var entries = s.Records("Purchase_BO").Where(p => p.Str("_cc") == cc && p.Str("_sid") == sid)
+                .Select(p => (date: p.Str("_date"), text: p.Str("_ref") + "  Purchase " + p.Str("_amount"), amt: Dec(p.Str("_amount"))))
+                .Concat(Payments(s, cc, sid).Select(p => (date: p.Str("_dt"), text: p.Str("_ref") + "  Payment " + N(p.Dec("_amt")), amt: -p.Dec("_amt"))))
+                .OrderBy(e => Json.Date(e.date)).ThenBy(e => e.amt < 0).ToList();
+            decimal balance = Supplier_Opening(s, cc, sid) + entries.Where(e => from != null && Json.Date(e.date) < from).Sum(e => e.amt);
             var lines = new List<string> { Supplier_Name(s, cc, sid), "Balance brought forward " + N(balance) };
-            foreach (var p in purchases.Where(p => Records.In_Dates(p, "_date", req, "_fr_date", "_to_date")))
+            foreach (var e in entries.Where(e => Records.In_Dates(new JsonObject { ["_date"] = e.date }, "_date", req, "_fr_date", "_to_date")))
             {
-                balance += Dec(p.Str("_amount"));
-                lines.Add(p.Str("_date") + "  " + p.Str("_ref") + "  Purchase " + p.Str("_amount") + "  Balance " + N(balance));
+                balance += e.amt;
+                lines.Add(e.date + "  " + e.text + "  Balance " + N(balance));
             }
             lines.Add("Closing balance " + N(balance));
             return Records.Report_Of("Supplier Ledger", lines);
         }
 
-        /// <summary>Every supplier's (or the one _sid names) opening amount, purchases between _fr_date and _to_date, and balance at _to_date.</summary>
+        /// <summary>Every supplier's (or the one _sid names) opening amount, purchases and payments between _fr_date and _to_date, and balance at _to_date.</summary>
         [Endpoint("Report_Get_Supplier_Ledger")]
         static JsonNode Report_Get_Supplier_Ledger(Store s, JsonNode req)
         {
@@ -287,12 +299,15 @@ namespace PCL_Service
             var rows = s.Records("OR_Supplier_BO").Where(r => r.Str("_cc") == cc && Records.Match(r, req, "_sid")).OrderBy(r => r.Str("_snm")).Select(r =>
             {
                 var purchases = s.Records("Purchase_BO").Where(p => p.Str("_cc") == cc && p.Str("_sid") == r.Str("_sid")).ToList();
+                var payments = Payments(s, cc, r.Str("_sid"));
                 decimal opening = Supplier_Opening(s, cc, r.Str("_sid"));
                 decimal bought = purchases.Where(p => Records.In_Dates(p, "_date", req, "_fr_date", "_to_date")).Sum(p => Dec(p.Str("_amount")));
-                decimal balance = opening + purchases.Where(p => Records.In_Dates(p, "_date", req, "", "_to_date")).Sum(p => Dec(p.Str("_amount")));
-                return new JsonObject { ["name"] = r.Str("_snm"), ["opening"] = "Opening " + N(opening), ["purchase"] = "Purchase " + N(bought), ["balance"] = "Balance " + N(balance) };
+                decimal paid = payments.Where(p => Records.In_Dates(p, "_dt", req, "_fr_date", "_to_date")).Sum(p => p.Dec("_amt"));
+                decimal balance = opening + purchases.Where(p => Records.In_Dates(p, "_date", req, "", "_to_date")).Sum(p => Dec(p.Str("_amount")))
+                    - payments.Where(p => Records.In_Dates(p, "_dt", req, "", "_to_date")).Sum(p => p.Dec("_amt"));
+                return new JsonObject { ["name"] = r.Str("_snm"), ["opening"] = "Opening " + N(opening), ["purchase"] = "Purchase " + N(bought), ["payment"] = "Payment " + N(paid), ["balance"] = "Balance " + N(balance) };
             });
-            return Records.Report("Supplier Ledger", rows, "name", "opening", "purchase", "balance");
+            return Records.Report("Supplier Ledger", rows, "name", "opening", "purchase", "payment", "balance");
         }
 
         #endregion

@@ -10,38 +10,30 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 7: opening stock, and the purchase, opening stock, stock, transfer and supplier reports
-    /// over the stand-in service. Purchases and transfers are entered through the client's own calls
-    /// (their entry screens name order screens not yet in the build).
+    /// Issue 7: purchases, opening stock, stock transfers, and the purchase, opening stock, stock,
+    /// transfer and supplier reports over the stand-in service.
     /// </summary>
     public class Stock_Tests : Phone_Test
     {
         public Stock_Tests()
         {
-            Store_Before_Start();
             Start_Service();
+            Warehouses_And_Products();
             Sign_In_As_Admin();
         }
 
         /// <summary>
-        /// The warehouses and products the jobs need, written into the service's store file before it
-        /// starts (the screens that set them come with issue 5), next to the seed's company and admin.
+        /// The warehouses (1 Main Store, 2 Town Shop) and products (1 Basmati Rice, 2 Mustard Oil, 3
+        /// Soap Bar) the jobs need, saved through the service as the setup screens save them.
         /// </summary>
-        void Store_Before_Start()
+        static void Warehouses_And_Products()
         {
-            var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")));
-            var kinds = seed["records"].DeepClone().AsObject();
-            kinds["Warehouse"] = new JsonArray(Warehouse("1", "Main Store"), Warehouse("2", "Town Shop"));
-            kinds["Product_BO"] = new JsonArray(Product("101", "Basmati Rice", "1", "Food", "Kg"), Product("102", "Mustard Oil", "1", "Food", "Pcs"), Product("103", "Soap Bar", "2", "Care", "Pcs"));
-            Directory.CreateDirectory(Folder);
-            File.WriteAllText(Store_File, new JsonObject { ["kinds"] = kinds, ["counters"] = new JsonObject() }.ToJsonString());
+            var ws = new LT_WebService_Access();
+            foreach (var name in new[] { "Main Store", "Town Shop" })
+                Assert.True(ws.Set_Warehouse(new Master_BO { _Code = "", _Name = name, _Name_Own = name, _Status_Desc = "A", _c_code = "1", _entry_by = "1", _op1 = 1 })._Result);
+            foreach (var name in new[] { "Basmati Rice", "Mustard Oil", "Soap Bar" })
+                Assert.True(ws.Set_Product(new Product_BO { _cc = "1", _pid = "", _pnm = name, _desc = name, _tid = name == "Soap Bar" ? "2" : "1", _st = "A", _op = 1 })._Result);
         }
-
-        static JsonObject Warehouse(string code, string name) =>
-            new JsonObject { ["_c_code"] = "1", ["_Code"] = code, ["_Name"] = name, ["_Name_Own"] = name };
-
-        static JsonObject Product(string pid, string name, string tid, string type, string unit) =>
-            new JsonObject { ["_cc"] = "1", ["_pid"] = pid, ["_pnm"] = name, ["_tid"] = tid, ["_tnm"] = type, ["_unm"] = unit, ["_st"] = "A", ["_pc_nm"] = "Acme", ["_desc"] = name };
 
         /// <summary>The text of the report the phone was last given (the PDF the app wrote for the viewer).</summary>
         string Report_Text()
@@ -59,21 +51,21 @@ namespace ERP.Tests
             Assert.Equal("Stock_Opening_Activity", Screen_Name);
             string listed = Show();
             Assert.Contains("Total Product : 3", listed);
-            Assert.Contains("[0] 101 | 0 | Name : Basmati Rice", listed);
+            Assert.Contains("[0] 1 | 0 | Name : Basmati Rice", listed);
 
             Run("pick listView_item 0", "type et_input 40", "tap btn_yes");
             Run("pick listView_item 2", "tap btn_add", "tap btn_add", "tap btn_yes");
-            Assert.Contains("[2] 103 | 2 | Name : Soap Bar", Show());
+            Assert.Contains("[2] 3 | 2 | Name : Soap Bar", Show());
             string sent = Run("tap btn_send", "tap btn_yes");
             Assert.Contains("Opening stock saved successfully.", sent);
-            Assert.Contains(Stored("Stock_Opening"), o => o.Str("_wh_id") == "2" && o.Str("_pid") == "101" && o.Str("_qty") == "40");
+            Assert.Contains(Stored("Stock_Opening"), o => o.Str("_wh_id") == "2" && o.Str("_pid") == "1" && o.Str("_qty") == "40");
 
             Run("back", "back", "tap opening_stock", "pick spinner_warehouse 1");
             listed = Show();
-            Assert.Contains("[0] 101 | 40 | Name : Basmati Rice", listed);
-            Assert.Contains("[2] 103 | 2 | Name : Soap Bar", listed);
+            Assert.Contains("[0] 1 | 40 | Name : Basmati Rice", listed);
+            Assert.Contains("[2] 3 | 2 | Name : Soap Bar", listed);
             Run("pick spinner_warehouse 0");
-            Assert.Contains("[0] 101 | 0 | Name : Basmati Rice", Show());
+            Assert.Contains("[0] 1 | 0 | Name : Basmati Rice", Show());
         }
 
         static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
@@ -108,9 +100,9 @@ namespace ERP.Tests
         {
             string rahim = Add_Supplier("Rahim Traders", "300");
             Add_Supplier("Karim Stores", "0");
-            Off_UI(() => new LT_WebService_Access().Set_Stock_Opening(new Product_BO { _cc = "1", _uid = "admin", _op = 1, _tid = "1", _xml = Xml(new[] { "_id", "_qty" }, new[] { "101", "40" }, new[] { "102", "10" }) }));
-            Assert.True(Purchase(rahim, "1", Today, new[] { "101", "10", "50" }, new[] { "103", "20", "12.5" })._Result);
-            Assert.True(Transfer("1", "2", new[] { "101", "15" })._Result);
+            Off_UI(() => new LT_WebService_Access().Set_Stock_Opening(new Product_BO { _cc = "1", _uid = "admin", _op = 1, _tid = "1", _xml = Xml(new[] { "_id", "_qty" }, new[] { "1", "40" }, new[] { "2", "10" }) }));
+            Assert.True(Purchase(rahim, "1", Today, new[] { "1", "10", "50" }, new[] { "3", "20", "12.5" })._Result);
+            Assert.True(Transfer("1", "2", new[] { "1", "15" })._Result);
             Sign_In_As_Admin();
             return rahim;
         }
@@ -129,12 +121,12 @@ namespace ERP.Tests
         {
             Enter_Stock();
 
-            string purchase = Report("start Purchase_Report_Activity", "tap btn_show");
+            string purchase = Report("start Menu_Sub_Purchase_Activity", "tap cv_purchase_report", "tap btn_show");
             Assert.Contains("Purchase Report", purchase);
             Assert.Contains("Rahim Traders  Main Store  Basmati Rice  Qty 10  Rate 50  Amount 500", purchase);
             Assert.Contains("Soap Bar  Qty 20  Rate 12.5  Amount 250", purchase);
 
-            string opening = Report("back", "start Menu_SubMenu_Stock_Activity", "tap opening_report", "tap btn_show");
+            string opening = Report("back", "back", "start Menu_SubMenu_Stock_Activity", "tap opening_report", "tap btn_show");
             Assert.Contains("1. Main Store  Basmati Rice  Qty 40", opening);
             Assert.Contains("2. Main Store  Mustard Oil  Qty 10", opening);
 
@@ -143,18 +135,21 @@ namespace ERP.Tests
             Assert.Contains("Main Store  Soap Bar  Opening 0  Purchase 20  In 0  Out 0  Stock 20", stock);
             Assert.Contains("Town Shop  Basmati Rice  Opening 0  Purchase 0  In 15  Out 0  Stock 15", stock);
 
-            string transfer = Report("back", "back", "start Stock_Transfer_Report_Activity", "tap btn_show");
+            string transfer = Report("back", "back", "start Menu_SubMenu_Stock_Transfer_Activity", "tap cv_purchase_report", "tap btn_show");
             Assert.Contains("From Main Store  To Town Shop  Basmati Rice  Qty 15", transfer);
 
-            string suppliers = Report("back", "start OR_Supplier_Report_Activity option=1", "tap btn_show");
+            string suppliers = Report("back", "back", "start Menu_Sub_Supplier_Activity", "tap cv_supp_report", "tap btn_show");
             Assert.Contains("Karim Stores  Mirpur 10  01711000000  Karim  A", suppliers);
-            string openings = Report("back", "start OR_Supplier_Report_Activity option=2", "tap btn_show");
+            string openings = Report("back", "tap cv_opening_report", "tap btn_show");
             Assert.Contains("Supplier Opening Report", openings);
             Assert.Contains("Rahim Traders  Opening 300", openings);
 
-            string ledger = Report("back", "start Supplier_Ledger_Activity option=2", "tap btn_show");
-            Assert.Contains("1. Karim Stores  Opening 0  Purchase 0  Balance 0", ledger);
-            Assert.Contains("2. Rahim Traders  Opening 300  Purchase 750  Balance 1050", ledger);
+            // A payment of 200 to Rahim (suppliers by name: [0] Karim, [1] Rahim) through the menu's payment tile.
+            string paid = Run("back", "tap cv_payment_entry", "pick spinner_cash_to 1", "type et_amount 200", "tap btn_send", "tap btn_yes");
+            Assert.Contains("Information Saved Successfully.", paid);
+            string ledger = Report("back", "back", "tap cv_supplier_ledger", "tap btn_show");
+            Assert.Contains("1. Karim Stores  Opening 0  Purchase 0  Payment 0  Balance 0", ledger);
+            Assert.Contains("2. Rahim Traders  Opening 300  Purchase 750  Payment 200  Balance 850", ledger);
         }
 
         [Fact]
@@ -181,58 +176,91 @@ namespace ERP.Tests
             Assert.DoesNotContain("Basmati Rice", soap);
         }
 
+        /// <summary>A payment to the supplier as the payment entry stores it (an accounts entry of type 3, the supplier its to side).</summary>
+        static void Pay(string sid, string date, decimal amount) =>
+            Assert.True(new LT_WebService_Access().Set_Accounts(new Accounts_BO { _c_code = "1", _uid = "1", _op1 = "1", _trans_type_id = "3", _dt = date, _branch_id = "1", _fr_id = "1", _to_id = sid, _amt = amount })._Result);
+
         [Fact]
-        public void One_suppliers_ledger_brings_earlier_purchases_forward_and_runs_a_balance()
+        public void One_suppliers_ledger_brings_earlier_purchases_and_payments_forward_and_runs_a_balance()
         {
             string rahim = Enter_Stock();
             string last_month = DateTime.Today.AddDays(-DateTime.Today.Day).ToString("yyyy-MM-dd");
-            Assert.True(Purchase(rahim, "2", last_month, new[] { "102", "4", "25" })._Result);
+            Assert.True(Purchase(rahim, "2", last_month, new[] { "2", "4", "25" })._Result);
+            Pay(rahim, last_month, 50);
+            Pay(rahim, Today, 200);
+            Pay("2", Today, 999);
 
             Run("start Supplier_Ledger_Activity option=2", "pick spinner_supplier 2");
             Assert.Contains("spinner_supplier (Spinner): [2/3] \"Rahim Traders\"", Show());
             string ledger = Report("tap btn_show");
             Assert.Contains("Rahim Traders", ledger);
-            Assert.Contains("Balance brought forward 400", ledger);
-            Assert.Contains(Today + "  PUR-1  Purchase 750  Balance 1150", ledger);
-            Assert.Contains("Closing balance 1150", ledger);
+            Assert.Contains("Balance brought forward 350", ledger);
+            Assert.Contains(Today + "  PUR-1  Purchase 750  Balance 1100", ledger);
+            Assert.Contains(Today + "  2  Payment 200  Balance 900", ledger);
+            Assert.Contains("Closing balance 900", ledger);
             Assert.DoesNotContain(last_month, ledger);
+            Assert.DoesNotContain("999", ledger);
         }
 
-        /// <summary>
-        /// What the purchase and transfer entry and search screens (not yet in the build) send and read:
-        /// a purchase keeps its lines, amount and names, is found by its reference or by its supplier,
-        /// warehouse and dates, changed and deleted; one without products is refused; transfers likewise.
-        /// </summary>
+        static readonly string Yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+
         [Fact]
-        public void Purchases_and_transfers_are_kept_with_their_lines_found_changed_and_deleted()
+        public void A_purchase_is_entered_from_the_menu_found_in_the_view_changed_and_deleted_and_one_without_products_is_refused()
         {
-            string rahim = Enter_Stock();
-            var client = new LT_WebService_Access();
-            var empty = Purchase(rahim, "1", Today);
-            Assert.False(empty._Result);
-            Assert.Equal("No product found. please add product first.", empty._Message);
+            string rahim = Add_Supplier("Rahim Traders", "0");
+            Add_Supplier("Karim Stores", "0");
+            Sign_In_As_Admin();
 
-            var found = Assert.Single(Off_UI(() => client.Get_Supplier_Purchase(new Purchase_BO { _cc = "1", _ref = "PUR-1", _sid = "", _wh_id = "", _op = "1" })));
-            Assert.Equal(("Rahim Traders", "Main Store", "750", Today), (found._snm, found._wh_nm, found._amount, found._date));
-            Assert.Equal(new[] { "Basmati Rice 10 50", "Soap Bar 20 12.5" }, found._product_list.Select(l => l._pnm + " " + l._pur_qty + " " + l._pur_rate));
-
-            found._op = "2";
-            found._xml = Xml(new[] { "pro_id", "qty", "rate" }, new[] { "102", "2", "100" });
-            Assert.True(client.Set_Supplier_Purchase(found)._Result);
-            var listed = Assert.Single(Off_UI(() => client.Get_Supplier_Purchase(new Purchase_BO { _cc = "1", _fr_dt = Today, _to_dt = Today, _sid = rahim, _wh_id = "1", _op = "3" })));
-            Assert.Equal(("PUR-1", "200", "Mustard Oil"), (listed._ref, listed._amount, Assert.Single(listed._product_list)._pnm));
-            Assert.Empty(Off_UI(() => client.Get_Supplier_Purchase(new Purchase_BO { _cc = "1", _sid = rahim, _wh_id = "2", _op = "3" })));
-
-            listed._op = "3";
-            Assert.True(client.Set_Supplier_Purchase(listed)._Result);
+            Run("start Menu_Sub_Purchase_Activity", "tap cv_purchase_entry");
+            Assert.Contains("No product found. please add product first.", Run("tap btn_send", "tap btn_yes"));
             Assert.Empty(Stored("Purchase_BO"));
 
-            var transfer = Assert.Single(Off_UI(() => client.Get_FGTransfer(new FGTransfer_BO { _cc = "1", _fr_dt = Today, _to_dt = Today, _wh_fr_id = "1", _wh_to_id = "2", _op = "3" })));
-            Assert.Equal(("TR-1", "Main Store", "Town Shop", "Admin"), (transfer._ref, transfer._wh_fr_nm, transfer._wh_to_nm, transfer._entry_by));
-            Assert.Equal(15, Assert.Single(transfer._product_list)._sale_qty);
-            transfer._op = "3";
-            Assert.True(client.Set_FGTransfer(transfer)._Result);
-            Assert.Empty(Off_UI(() => client.Get_FGTransfer(new FGTransfer_BO { _cc = "1", _ref = "TR-1", _op = "1" })));
+            // Suppliers by name: [1] Rahim; warehouses: [1] Town Shop; products: [0] Basmati Rice, [2] Soap Bar.
+            Run("pick spinner_cus 1", "pick spinner_type 1", "tap tv_filter_fr_date", "date " + Yesterday, "tap btn_add_prd",
+                "pick it_sr_listView 0", "type et_qty 10", "type et_rate 50", "tap btn_save",
+                "pick it_sr_listView 2", "type et_qty 20", "type et_rate 12.5", "tap btn_save", "back");
+            Assert.Contains("[1] 3 | Name : Soap Bar | Company :  | Description : Soap Bar | Rate : 12.5 | Quantity : 20 | Amount : 250.0", Show());
+            Assert.Contains("Information Saved Successfully.", Run("tap btn_send", "tap btn_yes"));
+            var saved = Assert.Single(Stored("Purchase_BO"));
+            Assert.Equal(("PUR-1", rahim, "2", Yesterday, "750"), (saved.Str("_ref"), saved.Str("_sid"), saved.Str("_wh_id"), saved.Str("_date"), saved.Str("_amount")));
+
+            Run("back", "back", "tap cv_purchase_verify", "tap tv_fr_date", "date " + Yesterday, "tap btn_search");
+            Assert.Contains("[0] Ref. No. : PUR-1 | Name : Rahim Traders | Date : " + Yesterday + " | Amount : 750 | Warehouse : Town Shop", Show());
+            Run("pick lv_sales_order 0", "pick lv_product 0", "type et_qty 12", "tap btn_save");
+            Assert.Contains("tv_grand_total (TextView): \"Amount : 850\"", Show());
+            Assert.Contains("Information Updated Successfully.", Run("tap btn_send", "tap btn_yes"));
+            Assert.Equal("850", Assert.Single(Stored("Purchase_BO")).Str("_amount"));
+
+            Run("back", "back", "tap btn_search", "pick lv_sales_order 0");
+            Assert.Contains("Information Deleted Successfully.", Run("tap btn_delete", "tap btn_yes"));
+            Assert.Empty(Stored("Purchase_BO"));
+        }
+
+        [Fact]
+        public void A_transfer_is_entered_from_the_menu_found_in_the_view_changed_and_deleted_and_one_within_a_warehouse_is_refused()
+        {
+            // Products [0] Basmati Rice twice, [2] Soap Bar once; then back to the entry, both sides Main Store.
+            Run("start Menu_SubMenu_Stock_Transfer_Activity", "tap cv_purchase_entry", "tap btn_add",
+                "tap lvmisc_types 0 btn_row_addtocart", "tap lvmisc_types 0 btn_row_plus", "tap lvmisc_types 2 btn_row_addtocart", "back");
+            Assert.Contains("[1] 3 | Name : Soap Bar | Company :  | 1", Show());
+            Assert.Contains("From and To warehouse cannot be same.", Run("tap btn_send_top", "tap button_ok"));
+            Assert.Empty(Stored("FGTransfer_BO"));
+
+            // The to side (spinner_f_wh) becomes the Town Shop.
+            Assert.Contains("Information Saved Successfully.", Run("back", "pick spinner_f_wh 1", "tap btn_send_top", "tap button_ok"));
+            var saved = Assert.Single(Stored("FGTransfer_BO"));
+            Assert.Equal(("TR-1", "1", "2", "Basmati Rice 2, Soap Bar 1"), (saved.Str("_ref"), saved.Str("_wh_fr_id"), saved.Str("_wh_to_id"),
+                string.Join(", ", saved["_product_list"].AsArray().Select(l => l["_pnm"] + " " + l["_sale_qty"]))));
+
+            Run("back", "back", "tap cv_purchase_verify");
+            Assert.Contains("[0] Ref. No. : TR-1 | Date : " + Today + " | From Warehouse : Main Store | Entry By : Admin | To Warehouse : Town Shop", Show());
+            Run("pick pinvoice_listview_sod 0", "tap lv_sales_product_entry 1 btn_row_minus");
+            Assert.Contains("Information Updated Successfully.", Run("tap btn_send_top", "tap button_ok"));
+            Assert.Equal("Basmati Rice", Assert.Single(Assert.Single(Stored("FGTransfer_BO"))["_product_list"].AsArray())["_pnm"].ToString());
+
+            Run("back", "back", "tap btn_search_sod", "pick pinvoice_listview_sod 0");
+            Assert.Contains("Information Deleted Successfully.", Run("tap btn_delete", "tap button_ok"));
+            Assert.Empty(Stored("FGTransfer_BO"));
         }
     }
 }
