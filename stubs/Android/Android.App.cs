@@ -142,8 +142,14 @@ namespace Android.App
                 }
             });
         }
-        public void FinishAffinity() { foreach (var a in StandIn.Phone.Back_Stack.ToList()) a.Finish(); }
-        public void FinishAndRemoveTask() => FinishAffinity();
+        /// <summary>Finishes this screen and those below it; a screen it has just started (above it) stays.</summary>
+        public void FinishAffinity()
+        {
+            var stack = StandIn.Phone.Back_Stack.ToList();
+            foreach (var a in stack.Take(stack.IndexOf(this) + 1)) a.Finish();
+            Finish();
+        }
+        public void FinishAndRemoveTask() { foreach (var a in StandIn.Phone.Back_Stack.ToList()) a.Finish(); }
         public bool MoveTaskToBack(bool nonRoot) { StandIn.Phone.Print("app moved to the background"); return true; }
 
         /// <summary>Delivers a result to this screen, for a pick that another app (camera, gallery) answered.</summary>

@@ -64,6 +64,15 @@ namespace PCL_Service
             return new JsonArray(found.Select(u => (JsonNode)Access_Of(s, u)).ToArray());
         }
 
+        /// <summary>The company's stored users as LT_User_BO (all of them, or the one _user_id names), without their passwords.</summary>
+        [Endpoint("Get_Lt_User_Info")]
+        static JsonNode Get_Lt_User_Info(Store s, JsonNode req)
+        {
+            var found = Records.Array(s.Records("LT_User_BO").Where(u => Records.Match(u, req, "_cc") && Records.Match(u, req, "_user_id")));
+            foreach (var u in found.OfType<JsonObject>()) u.Remove("_pwd");
+            return found;
+        }
+
         /// <summary>A stored user in the shape of LT_User_Access_BO.</summary>
         public static JsonObject Access_Of(Store s, JsonObject u) => new JsonObject
         {

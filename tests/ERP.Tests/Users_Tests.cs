@@ -185,5 +185,115 @@ namespace ERP.Tests
             Assert.Contains("This user name is already taken.", Run("back", "type edt_username admin", "tap btn_send", "tap btn_yes_custom"));
             Assert.Single(Stored("LT_User_BO"));
         }
+
+        static string Code_Sent_To(string number) =>
+            Regex.Match(string.Join("\n", StandIn.Phone.Printed), @"sms to " + Regex.Escape(number) + @": your code is (\d{6})").Groups[1].Value;
+
+        [Fact]
+        public void An_account_is_created_by_phone_with_the_code_sent_and_a_taken_number_is_refused()
+        {
+            Run("start User_Account_Create_Activity", "type et_mobile Rahim Uddin", "type et_username 01711000001",
+                "type et_password secret1", "tap btn_register");
+            Assert.Equal("User_Account_Phone_Verify_Activity", Screen_Name);
+            string code = Code_Sent_To("+8801711000001");
+            Assert.Contains("Please enter valid OTP.", Run("type et_username " + (code == "000000" ? "111111" : "000000"), "tap btn_register"));
+            Assert.Single(Stored("LT_User_BO"));
+
+            Assert.Contains("Information Saved Successfully.", Run("back", "type et_username " + code, "tap btn_register"));
+            var user = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "+8801711000001");
+            Assert.Equal("Rahim Uddin", user.Str("_full_name"));
+            Assert.Equal("secret1", user.Str("_pwd"));
+            Assert.Equal("4", user.Str("_user_group_id"));
+            Assert.Equal(user.Str("_user_id"), new DataBase().LT_User_Access_BO_Select().Single()._uid);
+            Assert.Equal("Menu_Main_Order_Activity", Screen_Name);
+
+            string again = Run("start User_Account_Create_Activity", "type et_mobile Rahim Uddin", "type et_username 01711000001",
+                "type et_password secret2", "tap btn_register");
+            Assert.Contains("This user name is already registered.", again);
+            Assert.DoesNotContain("sms to", again);
+            Assert.Equal("User_Account_Create_Activity", Screen_Name);
+        }
+
+        [Fact]
+        public void OTP_sign_in_sends_a_code_to_the_number_on_its_screen()
+        {
+            Sign_In_As_Admin();
+            Run("start OTP_Send_Activity");
+            string screen = Show();
+            Assert.Contains("editText4 (EditText): \"+8801000000000\"", screen);
+            Assert.Contains("editText5 (EditText): \"admin123\"", screen);
+            MyStatic_Class._OTP_token = "";
+            Run("tap btn_nxt");
+            Assert.Matches(@"^\d{6}$", Code_Sent_To("+8801000000000"));
+            Assert.NotEqual("", MyStatic_Class._OTP_token);
+            Assert.Contains("Please contact with your company administrator.", Run("tap btn_forgot"));
+        }
+
+        [Fact]
+        public void The_user_search_finds_a_user_by_text_and_opens_its_branch_permissions()
+        {
+            Sign_In_As_Admin();
+            for (int i = 1; i <= 3; i++)
+                new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(new LT_User_BO { _cc = "1", _user_name = "officer0" + i, _pwd = "secret1", _full_name = "Officer 0" + i, _mob = "0171100000" + i, _op = 1 });
+            Run("start Menu_Sub_Admin_Activity", "tap card_location_permission");
+            Assert.Equal("User_Search_Activity", Screen_Name);
+            string listed = Show();
+            Assert.Contains("Total officers : 4", listed);
+            Assert.Contains("[3] 4 | Officer 03 | 4 | 01711000003", listed);
+
+            listed = Run("type searchView officer 02", "show");
+            Assert.Contains("Total Users : 1", listed);
+            Run("pick lv_user 0");
+            Assert.Equal("Branch_Permission_Activity", Screen_Name);
+            Assert.Contains("tv_user_name (TextView): \"Officer 02 | 3\"", Show());
+        }
+
+        [Fact]
+        public void The_search_assign_screen_lists_the_unassigned_users_and_assigns_the_one_ticked()
+        {
+            Sign_In_As_Admin();
+            MyStatic_Class._lt_user_basic_all = new System.Collections.Generic.List<LT_User_Basic_BO>
+            {
+                new LT_User_Basic_BO { _user_id = "2", _full_name = "Officer 01", _user_name = "officer01" },
+                new LT_User_Basic_BO { _user_id = "3", _full_name = "Officer 02", _user_name = "officer02", _ha = true },
+                new LT_User_Basic_BO { _user_id = "4", _full_name = "Officer 03", _user_name = "officer03" },
+            };
+            string listed = Run("start LT_User_Search_Assign_Activity", "show");
+            Assert.Contains("2 rows", listed);
+            Assert.Contains("[1] 4 | Officer 03 | officer03 | [ ]", listed);
+            Run("check lv_user 1 cb_user");
+            Assert.Equal(new[] { false, true, true }, MyStatic_Class._lt_user_basic_all.Select(u => u._ha));
+            Assert.Contains("[2] 4 | Officer 03 | officer03 | [x]", Run("type searchView officer0", "show"));
+        }
+
+        [Fact]
+        public void The_officer_menu_opens_its_screens()
+        {
+            Sign_In_As_Admin();
+            var screens = new[]
+            {
+                ("cardview_menu_delivery", "Order_Pending_Activity"), ("cardview_menu_handover", "Order_Pending_Activity"),
+                ("cardview_menu_invoice_view", "Order_History_Officer_Activity"), ("cardview_menu_expense", "LT_Bill_Entry_Activity"),
+                ("cardview_menu_bill_list", "LT_Bill_Report_Activity"), ("cardview_menu_sales_report", "LT_Bill_Report_Activity"),
+                ("cardview_menu_user", "User_Create_Activity"), ("cardview_menu_stock", "Stock_Report_Activity"),
+                ("cardview_menu_product_transfer", "Menu_SubMenu_Stock_Transfer_Activity"),
+            };
+            foreach (var (card, screen) in screens)
+            {
+                Run("start Menu_Sub_Officer_Activity", "tap " + card);
+                Assert.Equal(screen, Screen_Name);
+            }
+        }
+
+        [Fact]
+        public void The_welcome_screens_lead_to_account_creation_and_to_login()
+        {
+            Run("start Welcome_Two_Activity", "tap btn_next");
+            Assert.Equal("Welcome_Three_Activity", Screen_Name);
+            Run("tap btn_createaccount");
+            Assert.Equal("User_Account_Create_Activity", Screen_Name);
+            Run("back", "tap btn_login");
+            Assert.Equal("UserLoging_Activity", Screen_Name);
+        }
     }
 }
