@@ -896,6 +896,7 @@ namespace ERP
                                     btn_send.Visibility = ViewStates.Gone;
                                     btn_add.Visibility = ViewStates.Gone;
                                     lout_photo_container.Visibility = ViewStates.Visible;
+                                    _sbo._s_id = _result_bo._Ref_No;
                                     new DataBase().Product_BO_Reset_For_New_Cart();
                                     if(MyStatic_Class._sales_order._product_list != null)
                                     {

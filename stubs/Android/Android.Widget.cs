@@ -192,6 +192,8 @@ namespace Android.Widget
         public int NumStars { get; set; } = 5;
         public event EventHandler<RatingBarChangeEventArgs> RatingBarChange;
         public class RatingBarChangeEventArgs : EventArgs { public float Rating { get; set; } }
+        /// <summary>The user taps the n-th star.</summary>
+        public void Rate(int n) { Rating = n; RatingBarChange?.Invoke(this, new RatingBarChangeEventArgs { Rating = n }); }
         public override string Describe() => "rating " + Rating;
     }
 

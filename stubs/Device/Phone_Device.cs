@@ -110,6 +110,7 @@ namespace StandIn.Device
                         if (!(Top_Dialog() is AlertDialog ad) || !ad.Pick_Item(n)) throw new Command_Error("no dialog item " + n);
                         break;
                     }
+                    if (Find<View>(w[1], new List<string>(w)) is RatingBar stars) { stars.Rate(n); break; }
                     var list = Find<AdapterView>(w[1], w);
                     if (n < 0 || n >= list.Count) throw new Command_Error(w[1] + " has " + list.Count + " rows");
                     list.Pick(n);

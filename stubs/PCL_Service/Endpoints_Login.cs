@@ -63,7 +63,7 @@ namespace PCL_Service
                 ["_isvalid_user"] = "1",
                 ["_message"] = "Login successful.",
                 ["_uid"] = user.Str("_user_id"),
-                ["_name"] = user.Str("_full_name"),
+                ["_name"] = user.Str("_user_name"),
                 ["_cc"] = cc,
                 ["_pwd"] = user.Str("_pwd"),
                 ["_fn"] = user.Str("_full_name"),
@@ -92,16 +92,51 @@ namespace PCL_Service
                 ["_user_group_id"] = group,
                 ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == group)?.Str("_Name"),
                 ["_status"] = user.Str("_st"),
-                ["_prd_image_show"] = "1",
+                ["_prd_image_show"] = user.Str("_img_show") ?? "1",
                 ["_delivery_charge"] = 0,
                 ["_loc_id"] = user.Str("_loc_id"),
                 ["_loc_name"] = user.Str("_loc_name"),
                 ["_app_version"] = "15",
-                ["_list_product"] = Records.Array(s.Records("Product_BO").Where(p => p.Str("_cc") == cc)),
+                ["_list_product"] = new JsonArray(s.Records("Product_BO").Where(p => p.Str("_cc") == cc).Select(p => (JsonNode)Product_View(p.DeepClone().AsObject(), group)).ToArray()),
                 ["_list_master"] = new JsonArray(All_Masters(s, cc).Select(r => (JsonNode)r).ToArray()),
                 ["_list_theme"] = new JsonArray(),
             };
             return answer;
+        }
+
+        /// <summary>
+        /// A product as the app keeps it: its unique id (the product id); for each rate set (dealer,
+        /// retailer, customer) the net rate: the rate less the discount, with VAT on it; and as its
+        /// sale rate, discount and VAT those of the user's group (2 dealer, 3 retailer, else customer).
+        /// </summary>
+        public static JsonObject Product_View(JsonObject p, string group)
+        {
+            string own = group == "2" ? "_dealer" : group == "3" ? "_retailer" : "_customer";
+            if (p.Dec("_sale_rate") == 0)
+            {
+                p["_sale_rate"] = p.Dec(own + "_rate");
+                p["_dis_rate"] = p.Dec(own + "_dis");
+                p["_vat_perc"] = p.Dec(own + "_vat");
+            }
+            if (!Json.Filled(p.Str("_pid_unq"))) p["_pid_unq"] = p.Str("_pid");
+            foreach (var (set, net) in new[] { ("_dealer", "_dealer_Net_Rate"), ("_retailer", "_retiler_Net_Rate"), ("_customer", "_customer_Net_Rate") })
+            {
+                decimal rate = p.Dec(set + "_rate"), dis = p.Dec(set + "_dis"), vat = p.Dec(set + "_vat");
+                p[net] = Math.Round((rate - dis) * (1 + vat / 100), 2).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return p;
+        }
+
+        /// <summary>A user's new password (_pwd), by the user id (_uid) of the login answer; the current one was checked by Get_LT_Valid_User.</summary>
+        [Endpoint("Set_User_Password")]
+        static JsonNode Set_User_Password(Store s, JsonNode req)
+        {
+            var user = User_Of(s, req.Str("_uid")?.Trim());
+            if (user == null) return Records.Result(false, "Invalid user id.");
+            if (string.IsNullOrWhiteSpace(req.Str("_pwd"))) return Records.Result(false, "Please enter new password.");
+            user["_pwd"] = req.Str("_pwd").Trim();
+            s.Save();
+            return Records.Result(true, "Password Changed Successfully.", user.Str("_user_id"));
         }
 
         static string Has_Permission(Store s, string kind, string cc, string uid) =>

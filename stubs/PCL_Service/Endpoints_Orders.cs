@@ -227,6 +227,8 @@ namespace PCL_Service
                     ["_dis_rate"] = Num(l.Str("discount")),
                     ["_vat_perc"] = Num(l.Str("vat")),
                     ["_net_amt"] = Text(Line_Amount(l)),
+                    ["_total_dis"] = Text(Num(l.Str("sale_qty")) * Num(l.Str("discount"))),
+                    ["_vat_amt"] = Text(Num(l.Str("sale_qty")) * (Num(l.Str("rate")) - Num(l.Str("discount"))) * Num(l.Str("vat")) / 100),
                     ["_salesid"] = o.Str("_sales_id"),
                 });
             }
@@ -296,6 +298,33 @@ namespace PCL_Service
             if (text.Count == 0) text.Add("No records.");
             text.Add("Total " + rows.Count + " order(s), amount " + Text(rows.Sum(Amount)));
             return Records.Report_Of((sales ? "Sales Report " : "Sales Order Report ") + req.Str("_From_Date") + " to " + req.Str("_To_Date"), text);
+        }
+
+        /// <summary>
+        /// A photo of order _cid in slot _image_id (1-6): _photo_yesno 1 keeps the picture sent, 2
+        /// deletes it; the order's flag of that slot (_img_yn_1..6) says whether it has one.
+        /// </summary>
+        [Endpoint("Set_SalesOrder_Photos")]
+        static JsonNode Set_SalesOrder_Photos(Store s, JsonNode req)
+        {
+            var order = Orders(s, req.Str("_cc")).FirstOrDefault(o => Json.Filled(req.Str("_cid")) && o.Str("_sales_id") == req.Str("_cid"));
+            if (order == null) return Records.Result(false, "No order found.");
+            int slot = req.Int("_image_id");
+            if (slot < 1 || slot > 6) return Records.Result(false, "Unknown photo.");
+            bool upload = req.Str("_photo_yesno") == "1";
+            if (upload && !(req["_img_byte"] is JsonArray bytes && bytes.Count > 0)) return Records.Result(false, "No picture found. Please add picture first.");
+            var photos = s.Of("SalesOrder_Photo");
+            var old = s.Records("SalesOrder_Photo").FirstOrDefault(p => p.Str("_cc") == req.Str("_cc") && p.Str("_cid") == req.Str("_cid") && p.Int("_image_id") == slot);
+            if (old != null) photos.Remove(old);
+            if (upload)
+                photos.Add(new JsonObject
+                {
+                    ["_cc"] = req.Str("_cc"), ["_cid"] = req.Str("_cid"), ["_image_id"] = slot.ToString(Inv),
+                    ["_image_file_nm"] = req.Str("_image_file_nm"), ["_user_id"] = req.Str("_user_id"), ["_img_byte"] = req["_img_byte"].DeepClone(),
+                });
+            order["_img_yn_" + slot] = upload ? "1" : "2";
+            s.Save();
+            return Records.Result(true, upload ? "Photo saved successfully." : "Photo deleted successfully.", req.Str("_image_file_nm"));
         }
 
         #endregion

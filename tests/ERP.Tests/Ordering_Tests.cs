@@ -8,11 +8,10 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 8: the ordering module's screens (each opened with `start`, as the module's menus wait
-    /// for the screens they open) over the stand-in service. The order list, invoice and delivery
-    /// screens are the app's order screens (Order_Pending_Activity, Order_Invoice_Send_Activity,
-    /// Order_Delivery_Send_Activity), which come in with issue 11: until then those steps go
-    /// through the service as those screens send them.
+    /// Issue 8: the ordering module's screens over the stand-in service. The module's main menu is
+    /// opened with `start` (the licence check of the tracker menu stays); its order list, invoice
+    /// and delivery tiles open the app's order screens (Order_Pending_Activity,
+    /// Order_Invoice_Send_Activity, Order_Delivery_Send_Activity).
     /// </summary>
     public class Ordering_Tests : Phone_Test
     {
@@ -24,8 +23,10 @@ namespace ERP.Tests
                 ("LT_User_BO", new JsonObject { ["_user_id"] = "11", ["_user_name"] = "rahim", ["_full_name"] = "Rahim Store", ["_cc"] = "1", ["_user_group_id"] = "4", ["_st"] = "A", ["_loc_id"] = "1", ["_mob"] = "01711000011" }),
                 ("LT_User_BO", new JsonObject { ["_user_id"] = "12", ["_user_name"] = "karim", ["_full_name"] = "Karim Stores", ["_cc"] = "1", ["_user_group_id"] = "4", ["_st"] = "A", ["_loc_id"] = "1", ["_mob"] = "01711000012" }),
                 ("LT_User_BO", new JsonObject { ["_user_id"] = "21", ["_user_name"] = "selim", ["_full_name"] = "Selim Officer", ["_pwd"] = "selim123", ["_cc"] = "1", ["_user_group_id"] = "2", ["_st"] = "A", ["_desig_name"] = "Sales Officer" }),
-                ("Product_BO", new JsonObject { ["_cc"] = "1", ["_pid"] = "1", ["_pid_unq"] = "1", ["_pnm"] = "Soap", ["_st"] = "A", ["_sale_rate"] = 50, ["_dis_rate"] = 5, ["_vat_perc"] = 10 }),
-                ("Product_BO", new JsonObject { ["_cc"] = "1", ["_pid"] = "2", ["_pid_unq"] = "2", ["_pnm"] = "Tea", ["_st"] = "A", ["_sale_rate"] = 200, ["_dis_rate"] = 0, ["_vat_perc"] = 0 }));
+                ("Product_BO", new JsonObject { ["_cc"] = "1", ["_pid"] = "1", ["_pid_unq"] = "1", ["_pnm"] = "Soap", ["_st"] = "A", ["_sale_rate"] = 50, ["_dis_rate"] = 5, ["_vat_perc"] = 10, ["_customer_rate"] = "50", ["_customer_dis"] = "5", ["_customer_vat"] = "10" }),
+                ("Product_BO", new JsonObject { ["_cc"] = "1", ["_pid"] = "2", ["_pid_unq"] = "2", ["_pnm"] = "Tea", ["_st"] = "A", ["_sale_rate"] = 200, ["_dis_rate"] = 0, ["_vat_perc"] = 0, ["_customer_rate"] = "200", ["_customer_dis"] = "0", ["_customer_vat"] = "0" }),
+                ("Sales_Location", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Mirpur", ["_Name_Own"] = "Mirpur", ["_Parent_Code"] = "0" }),
+                ("Warehouse", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Dhaka", ["_Name_Own"] = "Dhaka" }));
             Start_Service();
             Sign_In_As_Admin();
         }
@@ -79,9 +80,11 @@ namespace ERP.Tests
         static string This_Month => DateTime.Today.ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture).ToLowerInvariant();
 
         [Fact]
-        public void Job1_a_sales_order_is_taken_invoiced_delivered_printed_and_reported()
+        public void Job1_a_sales_order_is_taken_listed_invoiced_delivered_printed_and_reported()
         {
-            Run("start OR_SalesOrder_Activity option=order_history", "pick spinner_customer 1", "pick spinner_product 0", "type et_qty 3", "tap btn_add",
+            Run("start OR_MainMenu_Ordering_Activity", "tap cv_ordering");
+            Assert.Equal("OR_SubMenu_Ordering_Activity", Screen_Name);
+            Run("tap cv_ordering", "pick spinner_customer 1", "pick spinner_product 0", "type et_qty 3", "tap btn_add",
                 "pick spinner_product 1", "type et_qty 1", "tap btn_add");
             Assert.Contains("tv_total (TextView): \"Total Items : 2, Total Amount : 348.50\"", Show());
             string sent = Run("type et_contact 01711000011", "type et_delivery_address House 5, Road 2, Mirpur", "tap btn_send", "tap yes_or_no_btn_yes");
@@ -91,12 +94,17 @@ namespace ERP.Tests
             Assert.Equal("1", order.Str("_status_code"));
             Assert.Equal(2, order["_lines"].AsArray().Count);
 
-            // The order list of Order_Pending_Activity (issue 11) lists it as pending for invoice.
-            var pending = Assert.Single(new LT_WebService_Access().Get_Sales_Order_Customer(new Sales_BO { _c_code = "1", _op1 = 2, _status_code = "1", _entry_by = "0" }));
-            Assert.Equal(("1", "Rahim Store", "Pending", "348.5"), (pending._sid, pending._cnm, pending._st, pending._amt));
-            // Invoice and delivery, as Order_Invoice_Send_Activity and Order_Delivery_Send_Activity (issue 11) send them.
-            Assert.True(Send(Order("4", "1", "11", ("1", 3, 10, 50, 5), Tea_1))._Result);
-            Assert.True(Send(Order("5", "1"))._Result);
+            Run("back", "back", "tap cv_order_status");
+            Assert.Equal("Order_Pending_Activity", Screen_Name);
+            Assert.Contains("[0] Ref. No. : 1 | Date : " + Today + " | Address : House 5, Road 2, Mirpur | Total Product 2 | Amount : 348 | Status : Pending | Delivery By : Admin | Customer : Rahim Store", Show());
+
+            Run("back", "tap cv_order_to_invoice", "pick lv_sr_details 0");
+            Assert.Equal("Order_Invoice_Send_Activity", Screen_Name);
+            Assert.Contains("Information Updated Successfully.", Run("tap btn_reopen", "tap btn_yes"));
+            Assert.Equal("2", Status_Of("1"));
+            Run("back", "tap cv_order_to_delivery", "pick lv_sr_details 0");
+            Assert.Equal("Order_Delivery_Send_Activity", Screen_Name);
+            Assert.Contains("Information Updated Successfully.", Run("tap btn_approve", "tap btn_yes"));
             Assert.Equal("3", Status_Of("1"));
 
             Run("start OR_SalesOrder_Print_Activity");
