@@ -28,7 +28,7 @@ namespace ERP
         {
             base.OnCreate(bundle);
             ActionBar.Hide();
-            SetContentView(Resource.Layout.OR_Collection_Forecast_VS_Collection_Report);
+            SetContentView(Resource.Layout.OR_SalesTarget_Report);
             FindViews();
             HandleEvents();
             Initial_View();
