@@ -147,10 +147,9 @@ namespace ERP
                 tv_total_items.Text = "Total Items : 0";
                 // The date starts as the user's login date, not today.
                 tv_date.Text = _me._login_date.ToString();
-                // Clearing the shared order list here does not clear the cart that
-                // Populate_ListView reads from the local database.
                 if (MyStatic_Class._sales_order._product_list != null)
                     MyStatic_Class._sales_order._product_list.Clear();
+                new DataBase().Product_BO_Reset_For_New_Cart();
 
                 Populate_ListView();
             }
@@ -408,7 +407,7 @@ namespace ERP
         private void Button_add_product_Click(object sender, EventArgs e)
         {
             Intent intent = new Intent(this, typeof(Product_Quantity_Activity));
-            intent.PutExtra("option", 1);
+            intent.PutExtra("option", MyEnum.Order.add_product.ToString());
             StartActivityForResult(intent, 100);
         }
 
@@ -480,6 +479,7 @@ namespace ERP
                     return;
                 }
                 list_sales_entry_bo = load_sales_entry_from_search[0];
+                new DataBase().Product_BO_Reset_For_New_Cart();
                 foreach (BO.Product_BO _BO in list_sales_entry_bo._product_list)
                 {
                     // The lines are updated in the local cart table by _pid; the plus/minus

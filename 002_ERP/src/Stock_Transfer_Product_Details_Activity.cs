@@ -102,27 +102,19 @@ namespace ERP
         }
 
         /// <summary>
-        /// Removes every entry whose _pid matches this product, so duplicates go too. It still
-        /// reports success and returns Result.Ok when nothing matched or the list was null, leaving
-        /// an empty list in place.
+        /// Removes every cart row whose _pid matches this product, so duplicates go too. It still
+        /// reports success and returns Result.Ok when nothing matched.
         /// </summary>
         private void Btn_cancel_Click(object sender, EventArgs e)
         {
             try
             {
-                List<BO.Product_BO> list_all_prd = new List<BO.Product_BO>();
-                List<BO.Product_BO> list_new_prd = new List<BO.Product_BO>();
-
-                if (MyStatic_Class._sales_order._product_list != null)
+                foreach (BO.Product_BO _prd_bo in new DataBase().Product_BO_Select_Cart_Items())
                 {
-                    foreach (BO.Product_BO _prd_bo in MyStatic_Class._sales_order._product_list)
-                    {
-                        if (_prd_bo._pid != _prd_id)
-                            list_new_prd.Add(_prd_bo);
-                    }
+                    if (_prd_bo._pid == _prd_id)
+                        new DataBase().Product_BO_Update_Cart_Items(_prd_bo._pid_unq, "0", _prd_bo._sale_rate, _prd_bo._dis_rate);
                 }
 
-                MyStatic_Class._sales_order._product_list = list_new_prd;
                 Toast.MakeText(this, "Successfully remove from product list.", ToastLength.Short).Show();
                 SetResult(Result.Ok);
                 Finish();
@@ -134,8 +126,7 @@ namespace ERP
         }
 
         /// <summary>
-        /// Saves the quantity, replacing an existing entry in place so the list order stays the
-        /// same, or appending a new one.
+        /// Saves the quantity into the product's cart rows.
         /// </summary>
         private void Btn_order_Click(object sender, EventArgs e)
         {
@@ -149,51 +140,14 @@ namespace ERP
                     return;
                 }
 
-                List<BO.Product_BO> list_all_prd = new List<BO.Product_BO>();
-                List<BO.Product_BO> list_new_prd = new List<BO.Product_BO>();
-                BO.Product_BO or_prd = new BO.Product_BO();
-                bool _blnfound = false;
-
-                if (MyStatic_Class._sales_order._product_list != null)
+                foreach (BO.Product_BO prd in new DataBase().Product_BO_Select_Cart_Items())
                 {
-                    foreach (BO.Product_BO prd in MyStatic_Class._sales_order._product_list)
-                    {
-                        if (prd._pid == _prd_id)
-                        {
-                            _blnfound = true;
-
-                            or_prd._pid = _prd_id;
-                            // Checked as a decimal but stored as an integer, so a fractional entry
-                            // such as 2.5 is kept in whatever form Convert_Integer_Value gives,
-                            // not as 2.5.
-                            or_prd._sale_qty = new MyCommon_BLL().Convert_Integer_Value(et_qty.Text.Trim());
-                            or_prd._pnm = prd._pnm;
-                            // The unit comes from the screen, while the name and type come from
-                            // the existing entry.
-                            or_prd._unm = tv_unit_name.Text;
-                            or_prd._tnm = prd._tnm;
-                            // The same or_prd instance is added for every matching entry, so
-                            // duplicate _pid entries all end up sharing one object.
-                            list_new_prd.Add(or_prd);
-                        }
-                        else
-                        {
-                            list_new_prd.Add(prd);
-                        }
-                    }
+                    // Checked as a decimal but stored as an integer, so a fractional entry such as
+                    // 2.5 is kept in whatever form Convert_Integer_Value gives, not as 2.5.
+                    if (prd._pid == _prd_id)
+                        new DataBase().Product_BO_Update_Cart_Items(prd._pid_unq, new MyCommon_BLL().Convert_Integer_Value(et_qty.Text.Trim()).ToString(), prd._sale_rate, prd._dis_rate);
                 }
 
-                if (_blnfound == false)
-                {
-                    or_prd._pid = _prd_id;
-                    or_prd._sale_qty = new MyCommon_BLL().Convert_Integer_Value(et_qty.Text.Trim());
-                    or_prd._pnm = tv_product_name.Text.Trim();
-                    or_prd._unm = tv_unit_name.Text;
-                    or_prd._tnm = tv_type_name.Text;
-                    list_new_prd.Add(or_prd);
-                }
-
-                MyStatic_Class._sales_order._product_list = list_new_prd;
                 Toast.MakeText(this, "Product added succesfully.", ToastLength.Short).Show();
                 Finish();
 
@@ -216,9 +170,8 @@ namespace ERP
         }
 
         /// <summary>
-        /// Prefers the entry already in the pending list, so its saved quantity is shown, and falls
-        /// back to the active product list. A null pending list throws, and the catch leaves the
-        /// fields blank.
+        /// Prefers the entry already in the cart, so its saved quantity is shown, and falls back to
+        /// the active product list.
         /// </summary>
         private void Populate_Product_Details(string _prd_id)
         {
@@ -227,7 +180,7 @@ namespace ERP
                 BO.Product_BO _bo = new BO.Product_BO();
                 bool _blnFound = false;
 
-                foreach (BO.Product_BO bo1 in MyStatic_Class._sales_order._product_list)
+                foreach (BO.Product_BO bo1 in new DataBase().Product_BO_Select_Cart_Items())
                 {
                     if (_prd_id.ToString() == bo1._pid)
                     {

@@ -262,5 +262,22 @@ namespace ERP.Tests
             Assert.Contains("Information Deleted Successfully.", Run("tap btn_delete", "tap button_ok"));
             Assert.Empty(Stored("FGTransfer_BO"));
         }
+
+        [Fact]
+        public void A_transfer_opened_after_another_shows_and_saves_only_its_own_lines()
+        {
+            Assert.True(Transfer("1", "2", new[] { "1", "15" })._Result);
+            Assert.True(Transfer("1", "2", new[] { "3", "4" })._Result);
+            Run("start Menu_SubMenu_Stock_Transfer_Activity", "tap cv_purchase_entry", "tap btn_search_top", "tap btn_search_sod", "pick pinvoice_listview_sod 0");
+            Run("tap btn_search_top", "tap btn_search_sod", "pick pinvoice_listview_sod 1");
+            string second = Show();
+            Assert.Contains("tV_ref_no (TextView): \"TR-2\"", second);
+            Assert.DoesNotContain("Basmati Rice", second);
+
+            Assert.Contains("Information Updated Successfully.", Run("tap btn_send_top", "tap button_ok"));
+            string Lines(string tr) => string.Join(", ", Stored("FGTransfer_BO").Single(t => t.Str("_ref") == tr)["_product_list"].AsArray().Select(l => l["_pnm"] + " " + l["_sale_qty"]));
+            Assert.Equal(("Basmati Rice 15", "Soap Bar 4"), (Lines("TR-1"), Lines("TR-2")));
+            Assert.DoesNotContain("Soap Bar", Show());
+        }
     }
 }
