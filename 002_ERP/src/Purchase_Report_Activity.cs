@@ -251,6 +251,7 @@ namespace ERP
         {
             try
             {
+                list_product = new MyCommon_BLL().Get_Product(_type_id, "0");
                 list_product = new MyCommon_BLL().Master_Object_With_All(list_product);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_prd, list_product);
             }

@@ -78,7 +78,7 @@ namespace ERP
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_warehouse, list_warehouse);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_prd_type, list_product_type);
                 new LT_Load_Spinner().Load_Report_Format(this, spinner_rpt_format);
-                // "0" stands for the "All" product type. The argument is not used by Load_Product.
+                // "0" stands for the "All" product type.
                 Load_Product("0");
              
             }
@@ -178,15 +178,13 @@ namespace ERP
         }
         private void spinner_product_type_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            // The type code is passed to Load_Product, but the product list is not filtered by it.
             Load_Product(list_product_type[e.Position]._Code);
         }
         private void Load_Product(string _type_id)
         {
             try
             {
-                // The current list is passed back in, so on the first call it is null, and what
-                // Master_Object_With_All returns then decides what the spinner shows.
+                list_product = new MyCommon_BLL().Get_Product(_type_id, "0");
                 list_product = new MyCommon_BLL().Master_Object_With_All(list_product);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_prd, list_product);
             }
