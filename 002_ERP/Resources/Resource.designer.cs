@@ -350,6 +350,7 @@ namespace ERP
             public const int et_del_qty = 2131296557;
             public const int et_delivery_add = 2131296558;
             public const int et_delivery_address = 2131296559;
+            public const int et_delivery_charge = 2131297415;
             public const int et_delivery_contact = 2131296560;
             public const int et_dept_name = 2131296561;
             public const int et_desc = 2131296562;

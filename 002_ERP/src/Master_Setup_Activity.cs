@@ -26,6 +26,10 @@ namespace ERP
         protected abstract string List_Name { get; }
         protected abstract Result_BO Set_Item(Master_BO bo);
         protected abstract Task<List<Master_BO>> Get_Items();
+        /// <summary>Fills a list's own fields from the picked row (the plain lists have none).</summary>
+        protected virtual void Show_Own_Fields(Master_BO bo) { }
+        /// <summary>Puts a list's own fields into the row to send (the plain lists have none).</summary>
+        protected virtual void Get_Own_Fields(Master_BO bo) { }
 
         // Declaration
         LT_User_Access_BO _me = new LT_User_Access_BO();
@@ -109,6 +113,7 @@ namespace ERP
                 et_name.Text = _bo._Name;
                 et_name_bl.Text = _bo._Name_Own;
                 tv_unique_code.Text = _bo._Code;
+                Show_Own_Fields(_bo);
                 for (int i = 0; i < list_status.Count; i++)
                 {
                     if (_bo._Status_Desc.Equals(list_status[i]._Code))
@@ -255,6 +260,7 @@ namespace ERP
                 _BO._Status_Desc = list_status[spinner_status.SelectedItemPosition]._Code;
                 _BO._entry_by = _me._uid;
                 _BO._c_code = _me._cc;
+                Get_Own_Fields(_BO);
                 // Operation 1 inserts when no code is shown; 2 updates the record whose code is
                 // displayed.
                 _BO._op1 = (tv_unique_code.Text.Trim() == "") ? 1 : 2;

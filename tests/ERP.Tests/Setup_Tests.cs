@@ -199,5 +199,18 @@ namespace ERP.Tests
             Assert.Contains("[1] [ ]  | 2 | Khulna", Show());
             Assert.Equal(new[] { "1", "2" }, Stored("User_Location_Permission").Where(p => p.Str("_user_id") == "2").Select(p => p.Str("_loc_code")).OrderBy(x => x));
         }
+
+        [Fact]
+        public void A_sales_location_keeps_its_delivery_charge_through_an_edit()
+        {
+            Run("start OR_MainMenu_Ordering_Activity", "tap img_setup", "tap cv_sales_location", "tap btn_new", "type et_pd_name Mirpur", "type et_delivery_charge 60", "tap btn_send", "tap btn_yes", "back");
+            Assert.Equal("60", Stored("Sales_Location").Single().Str("_Parent_Code"));
+
+            Run("pick lv_all_master_info 0");
+            Assert.Contains("et_delivery_charge (EditText): \"60\"", Show());
+            Run("type et_pd_name Mirpur 10", "tap btn_send", "tap btn_yes", "back");
+            var row = Stored("Sales_Location").Single();
+            Assert.Equal(("Mirpur 10", "60"), (row.Str("_Name"), row.Str("_Parent_Code")));
+        }
     }
 }
