@@ -819,18 +819,18 @@ namespace ERP
 
                                     if (_cbo._img_nid1 == "1")
                                     {
-                                        // The server image URLs are built as "<cid>_<number>". The
-                                        // shop photo uses 2, the same number as its capture slot
-                                        // id.
-                                        string _img_id = _cbo._cid + "_" + 1.ToString();
-                                        string _img_url = new MyCommon_BLL().Get_Customer_Image_URL(_img_id);
+                                        // The server image URLs are built as "<cid>_<number>", the
+                                        // number being the photo's capture slot id, as the pending
+                                        // screen builds them.
+                                        string _img_id = _cbo._cid + "_" + 3.ToString();
+                                        string _img_url = new MyCommon_BLL().Get_Customer_SignUp_Image_URL(_img_id);
                                         new ImageHelper().Set_Image_FromUrl_Async(_img_url, img_nid1);
                                     }
 
                                     if (_cbo._img_shop == "1")
                                     {
                                         string _img_id = _cbo._cid + "_" + 2.ToString();
-                                        string _img_url = new MyCommon_BLL().Get_Customer_Image_URL(_img_id);
+                                        string _img_url = new MyCommon_BLL().Get_Customer_SignUp_Image_URL(_img_id);
                                         new ImageHelper().Set_Image_FromUrl_Async(_img_url, img_shop_photo);
                                     }
 

@@ -375,38 +375,49 @@ namespace ERP
             }
         }
 
+        /// <summary>
+        /// The address of a photo: where the environment variable PCL_IMAGE_URL is set, its scheme
+        /// and host take the place of the written address's and the path is kept; else the written
+        /// address. Every photo address below goes through here.
+        /// </summary>
+        static string PCL_Image(string written_url)
+        {
+            string url = System.Environment.GetEnvironmentVariable("PCL_IMAGE_URL");
+            return string.IsNullOrEmpty(url) ? written_url : url.TrimEnd('/') + new System.Uri(written_url).AbsolutePath;
+        }
+
         public string Get_logo_Image_URL(string _c_code)
         {
-            return "http://tracker-files.example/image/tracker/logo_image/" + _c_code + ".png";
+            return PCL_Image("http://tracker-files.example/image/tracker/logo_image/") + _c_code + ".png";
         }
         public string Get_Bill_Image_URL(string _ref_no)
         {
-            return "http://tracking-files.example/store/bill_image/" + _ref_no + ".jpeg";
+            return PCL_Image("http://tracking-files.example/store/bill_image/") + _ref_no + ".jpeg";
         }
 
         public string Get_Vehicle_Image_URL(string _ref_no)
         {
-            return "http://tracker-files.example/image/tracker/Vechicle_Image/" + _ref_no + ".jpeg";
+            return PCL_Image("http://tracker-files.example/image/tracker/Vechicle_Image/") + _ref_no + ".jpeg";
         }
 
         public string Get_Customer_Visit_Image_URL(string _ref_no)
         {
-            return "http://tracker-files.example/image/tracker/Visit_Image/" + _ref_no + ".jpeg";
+            return PCL_Image("http://tracker-files.example/image/tracker/Visit_Image/") + _ref_no + ".jpeg";
         }
 
         public string Get_Product_Image_URL(string _ref_no)
         {
-            return "http://tracking-files.example/store/Products/" + _ref_no + ".jpeg";
+            return PCL_Image("http://tracking-files.example/store/Products/") + _ref_no + ".jpeg";
         }
         public string Get_Customer_Image_URL(string _ref_no)
         {
             // Customer images have the suffix "_1" and the .jpg extension, unlike the other image
             // addresses.
-            return "http://tracking-files.example/store/Customer_Image/" + _ref_no + "_1.jpg";
+            return PCL_Image("http://tracking-files.example/store/Customer_Image/") + _ref_no + "_1.jpg";
         }
         public string Get_Customer_SignUp_Image_URL(string _ref_no)
         {
-            return "http://tracking-files.example/store/Customer_Image_SignUp/" + _ref_no + ".jpg";
+            return PCL_Image("http://tracking-files.example/store/Customer_Image_SignUp/") + _ref_no + ".jpg";
         }
 
         /// <summary>
@@ -414,31 +425,31 @@ namespace ERP
         /// </summary>
         public string Get_User_Image_URL_UserId(string _userid, string _c_code)
         {
-            return MyStatic_Class._base_image_url + "user_image/" + _userid + ".jpeg";
+            return PCL_Image(MyStatic_Class._base_image_url) + "user_image/" + _userid + ".jpeg";
         }
 
         public string Get_User_Image_URL(LT_User_Access_BO _user)
         {
-            return MyStatic_Class._base_image_url + "user_image/" + _user._uid + ".jpeg";
+            return PCL_Image(MyStatic_Class._base_image_url) + "user_image/" + _user._uid + ".jpeg";
         }
 
         public string Get_User_Image_URL_Using_UserId(string _user_id)
         {
-            return MyStatic_Class._base_image_url + "user_image/" + _user_id + ".jpeg";
+            return PCL_Image(MyStatic_Class._base_image_url) + "user_image/" + _user_id + ".jpeg";
         }
         public string Get_Product_Image(string _code)
         {
-            return MyStatic_Class._base_image_url + "Product_Image/" + _code + ".jpeg";
+            return PCL_Image(MyStatic_Class._base_image_url) + "Product_Image/" + _code + ".jpeg";
         }
 
         public string Get_Product_Category_Image(string _code)
         {
-            return MyStatic_Class._base_image_url + "product_category/" + _code + ".jpeg";
+            return PCL_Image(MyStatic_Class._base_image_url) + "product_category/" + _code + ".jpeg";
         }
 
         public string Get_Product_Group_Image(string _code)
         {
-            return MyStatic_Class._base_image_url + "product_group/" + _code + ".jpeg";
+            return PCL_Image(MyStatic_Class._base_image_url) + "product_group/" + _code + ".jpeg";
         }
 
         /// <summary>

@@ -58,6 +58,8 @@ namespace PCL_Service
                     ["_image_file_nm"] = req.Str("_image_file_nm"), ["_user_id"] = req.Str("_user_id"), ["_img_byte"] = req["_img_byte"].DeepClone(),
                 });
             signup[flag] = upload ? "1" : "2";
+            string file = "store/Customer_Image_SignUp/" + signup.Str("_cid") + "_" + req.Str("_image_id") + ".jpg";
+            if (upload) s.Keep_Photo(null, req["_img_byte"], file); else s.Drop_Photo(file);
             s.Save();
             return Records.Result(true, upload ? "Photo saved successfully." : "Photo deleted successfully.", req.Str("_image_file_nm"));
         }

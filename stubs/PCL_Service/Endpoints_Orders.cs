@@ -323,6 +323,8 @@ namespace PCL_Service
                     ["_image_file_nm"] = req.Str("_image_file_nm"), ["_user_id"] = req.Str("_user_id"), ["_img_byte"] = req["_img_byte"].DeepClone(),
                 });
             order["_img_yn_" + slot] = upload ? "1" : "2";
+            string file = "store/SalesOrder_Image/" + req.Str("_cid") + "_" + slot + ".jpg";
+            if (upload) s.Keep_Photo(null, req["_img_byte"], file); else s.Drop_Photo(file);
             s.Save();
             return Records.Result(true, upload ? "Photo saved successfully." : "Photo deleted successfully.", req.Str("_image_file_nm"));
         }

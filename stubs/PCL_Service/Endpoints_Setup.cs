@@ -61,8 +61,8 @@ namespace PCL_Service
 
         /// <summary>
         /// A product by _op (1 insert, 2 update, 3 delete), kept with the names of its type, category,
-        /// unit and company and its unique id (_pid_unq, its product id); the photo goes to the file
-        /// server, not into the record.
+        /// unit and company and its unique id (_pid_unq, its product id); the photo is kept as a file,
+        /// not in the record, at the two addresses the app reads it from.
         /// </summary>
         [Endpoint("Set_Product")]
         static JsonNode Set_Product(Store s, JsonNode req)
@@ -72,7 +72,7 @@ namespace PCL_Service
             req["_cnm"] = Name_Of(s, "Product_Category", cc, req.Str("_cid"));
             req["_pc_nm"] = Name_Of(s, "Product_Company", cc, req.Str("_pc_cc"));
             req["_unm"] = s.Master("13").FirstOrDefault(u => u.Str("_Code") == req.Str("_uid"))?.Str("_Name");
-            var result = Records.Set(s, "Product_BO", req, "_pid", "_op", "", "_op", "_img_byte", "_xml");
+            var result = s.Keep_Photo(Records.Set(s, "Product_BO", req, "_pid", "_op", "", "_op", "_img_byte", "_xml"), req["_img_byte"], "store/Products/{0}.jpeg", "files/Product_Image/{0}.jpeg");
             // The unique id the cart screens key a product's quantity by: its product id.
             var row = s.Records("Product_BO").FirstOrDefault(p => p.Str("_pid") == result.Str("_Ref_No"));
             if (row != null && !Json.Filled(row.Str("_pid_unq")))

@@ -152,7 +152,7 @@ namespace PCL_Service
                 ["_photo"] = photo == null || photo.Count == 0 ? null : Convert.ToBase64String(photo.Select(b => (byte)b.GetValue<int>()).ToArray()),
             });
             Keep_Position(s, req, type == 1 ? "attendance in" : "attendance out");
-            return Records.Result(true, (type == 1 ? "Attendance in" : "Attendance out") + " sent successfully.", ref_no);
+            return s.Keep_Photo(Records.Result(true, (type == 1 ? "Attendance in" : "Attendance out") + " sent successfully.", ref_no), photo, "store/Products/{0}.jpeg");
         }
 
         /// <summary>One row a day for each officer the request selects, with that day's in and out (empty refs when none).</summary>
@@ -403,7 +403,7 @@ namespace PCL_Service
             var type = (s.Seed["bill_types"] as JsonArray)?.OfType<JsonObject>().FirstOrDefault(t => t.Str("_Code") == req.Str("_btpc"));
             if (type != null) req["_btpn"] = type.Str("_Name");
             if (!Json.Filled(req.Str("_eby"))) req["_eby"] = req.Str("_uid");
-            return Records.Set(s, Bills, req, "_ref", "_op", "BL-", "_op", "_img_byte", "_frd", "_tod", "_dept", "_loc", "_suid");
+            return s.Keep_Photo(Records.Set(s, Bills, req, "_ref", "_op", "BL-", "_op", "_img_byte", "_frd", "_tod", "_dept", "_loc", "_suid"), req["_img_byte"], "store/bill_image/{0}.jpeg");
         }
 
         /// <summary>The bills of the officer _suid (else _uid) of the company, dated _frd.._tod.</summary>

@@ -26,7 +26,7 @@ namespace PCL_Service
                 if (Json.Filled(name) && Endpoints_Login.User_Of(s, name) != null) return Records.Result(false, "This user name is already taken.");
                 if (!Json.Filled(req.Str("_cc"))) req["_cc"] = "1";
                 if (!Json.Filled(req.Str("_st"))) req["_st"] = "A";
-                return Records.Set(s, "LT_User_BO", req, "_user_id", "_op", "", "_op");
+                return s.Keep_Photo(Records.Set(s, "LT_User_BO", req, "_user_id", "_op", "", "_op"), req["_img_byte"], "files/user_image/{0}.jpeg");
             }
             if (old == null) return Records.Result(false, "No such user.");
             if (op == 3)
@@ -39,7 +39,7 @@ namespace PCL_Service
                 if (kv.Key != "_op" && kv.Key != "_user_id" && kv.Value != null && !(kv.Value is JsonValue v && v.TryGetValue(out string str) && str == ""))
                     old[kv.Key] = kv.Value.DeepClone();
             s.Save();
-            return Records.Result(true, "Information Updated Successfully.", old.Str("_user_id"));
+            return s.Keep_Photo(Records.Result(true, "Information Updated Successfully.", old.Str("_user_id")), req["_img_byte"], "files/user_image/{0}.jpeg");
         }
 
         /// <summary>_Result true when a user has the user name sent (else the mobile sent) as user name, id or mobile.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the app's web service: the app POSTs one JSON object to <base>/<Method> and reads
 // one JSON value back. Each method is a static function marked [Endpoint] in the Endpoints_*.cs
-// files; it does the work from what it was sent over the records of the Store.
+// files; it does the work from what it was sent over the records of the Store. The photos the
+// app sent are served at the paths of their addresses.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +14,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
@@ -51,6 +53,9 @@ namespace PCL_Service
             builder.Logging.ClearProviders();
             var app = builder.Build();
             var store = new Store(store_file, Path.Combine(AppContext.BaseDirectory, "seed.json"));
+            // The photos the app sent, by GET and HEAD at the path the app reads each from (404 when none).
+            Directory.CreateDirectory(store.Photo_Folder);
+            app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(store.Photo_Folder) });
             app.MapPost("/{method}", async (string method, HttpContext http) =>
             {
                 if (!endpoints.TryGetValue(method, out var handler)) return Results.NotFound("No method " + method);

@@ -1,6 +1,7 @@
 // Stand-in only: the service's records, by kind (the business object a Set_* call writes), saved to
 // one JSON file after each change so that a restart keeps them. A new store starts from seed.json's
-// records; seed.json's "masters" are the service's own lists that no screen of the app sets.
+// records; seed.json's "masters" are the service's own lists that no screen of the app sets. The
+// photos the app sends are kept as files in a folder beside that file (<store name>-photos).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,6 +55,31 @@ namespace PCL_Service
 
         /// <summary>A seed master list (seed.json "masters"), as Master_BO objects.</summary>
         public IEnumerable<JsonObject> Master(string name) => (Seed["masters"]?[name] as JsonArray)?.OfType<JsonObject>().Select(o => o.DeepClone().AsObject()) ?? Enumerable.Empty<JsonObject>();
+
+        /// <summary>The folder of the photos the app sent, beside the store file: each kept under the path of the address the app reads it from.</summary>
+        public string Photo_Folder => Path.Combine(Path.GetDirectoryName(Path.GetFullPath(file)), Path.GetFileNameWithoutExtension(file) + "-photos");
+
+        /// <summary>
+        /// Keeps the picture sent (the app's byte array) as the file at each path, {0} standing for the
+        /// result's reference number, when the call succeeded and sent one; returns the result.
+        /// </summary>
+        public JsonObject Keep_Photo(JsonObject result, JsonNode picture, params string[] paths)
+        {
+            if (result?["_Result"]?.GetValue<bool>() == false || !(picture is JsonArray bytes) || bytes.Count == 0) return result;
+            foreach (var p in paths)
+            {
+                string f = Path.Combine(Photo_Folder, string.Format(CultureInfo.InvariantCulture, p, result?.Str("_Ref_No")));
+                Directory.CreateDirectory(Path.GetDirectoryName(f));
+                File.WriteAllBytes(f, bytes.Select(b => (byte)b.GetValue<int>()).ToArray());
+            }
+            return result;
+        }
+
+        /// <summary>Removes the photo files at the paths (a photo the app deleted).</summary>
+        public void Drop_Photo(params string[] paths)
+        {
+            foreach (var p in paths) File.Delete(Path.Combine(Photo_Folder, p));
+        }
 
         public void Save()
         {

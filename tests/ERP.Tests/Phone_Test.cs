@@ -14,7 +14,8 @@ namespace ERP.Tests
 {
     /// <summary>
     /// A fresh phone (storage in a new temp folder) for each test, driven as the stand-in phone's
-    /// command loop drives it, and the stand-in web service in-process, which PCL_SVC_URL points at.
+    /// command loop drives it, and the stand-in web service in-process, which PCL_SVC_URL and
+    /// PCL_IMAGE_URL (the photo addresses) point at.
     /// </summary>
     static class Json_Test
     {
@@ -39,6 +40,7 @@ namespace ERP.Tests
             service = PCL_Service.Service.Build("http://127.0.0.1:0", Store_File);
             System.Threading.Tasks.Task.Run(() => service.StartAsync()).GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("PCL_SVC_URL", service.Urls.First() + "/");
+            Environment.SetEnvironmentVariable("PCL_IMAGE_URL", service.Urls.First() + "/");
         }
 
         /// <summary>
@@ -98,6 +100,7 @@ namespace ERP.Tests
             if (service != null)
             {
                 Environment.SetEnvironmentVariable("PCL_SVC_URL", null);
+                Environment.SetEnvironmentVariable("PCL_IMAGE_URL", null);
                 System.Threading.Tasks.Task.Run(() => service.StopAsync()).GetAwaiter().GetResult();
                 ((IDisposable)service).Dispose();
             }

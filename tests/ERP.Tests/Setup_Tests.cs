@@ -199,5 +199,20 @@ namespace ERP.Tests
             Assert.Contains("[1] [ ]  | 2 | Khulna", Show());
             Assert.Equal(new[] { "1", "2" }, Stored("User_Location_Permission").Where(p => p.Str("_user_id") == "2").Select(p => p.Str("_loc_code")).OrderBy(x => x));
         }
+
+        [Fact]
+        public void A_product_saved_with_a_photo_is_edited_and_saved_again_without_a_new_photo()
+        {
+            Product_Lists();
+            Add_Product("Mango Juice", "120");
+            Run("back", "tap btn_edit", "pick lv_prd_list 0");
+            Assert.Contains("img_view (ImageViewAsync): (image 2x2", Show());
+            string saved = Run("type et_customer_rate 130", "tap btn_send", "tap btn_yes");
+            Assert.DoesNotContain("Please add product photo.", saved);
+            Assert.Contains("Information Updated Successfully.", saved);
+            Assert.Equal("130", Stored("Product_BO").Single().Str("_customer_rate"));
+            Run("back", "back", "tap btn_edit", "pick lv_prd_list 0");
+            Assert.Contains("img_view (ImageViewAsync): (image 2x2", Show());
+        }
     }
 }
