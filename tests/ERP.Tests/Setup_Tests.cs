@@ -212,5 +212,20 @@ namespace ERP.Tests
             var row = Stored("Sales_Location").Single();
             Assert.Equal(("Mirpur 10", "60"), (row.Str("_Name"), row.Str("_Parent_Code")));
         }
+
+        [Fact]
+        public void A_product_saved_with_a_photo_is_edited_and_saved_again_without_a_new_photo()
+        {
+            Product_Lists();
+            Add_Product("Mango Juice", "120");
+            Run("back", "tap btn_edit", "pick lv_prd_list 0");
+            Assert.Contains("img_view (ImageViewAsync): (image 2x2", Show());
+            string saved = Run("type et_customer_rate 130", "tap btn_send", "tap btn_yes");
+            Assert.DoesNotContain("Please add product photo.", saved);
+            Assert.Contains("Information Updated Successfully.", saved);
+            Assert.Equal("130", Stored("Product_BO").Single().Str("_customer_rate"));
+            Run("back", "back", "tap btn_edit", "pick lv_prd_list 0");
+            Assert.Contains("img_view (ImageViewAsync): (image 2x2", Show());
+        }
     }
 }
