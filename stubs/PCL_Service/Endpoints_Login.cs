@@ -54,14 +54,26 @@ namespace PCL_Service
             if (user.Str("_pwd") != req.Str("_pwd")) return Refused("Invalid password.");
             if (user.Str("_st") == "I") return Refused("Your account is inactive.");
             string cc = user.Str("_cc");
+            string group = user.Str("_user_group_id");
+            var answer = Access_Of(s, user);
+            answer["_message"] = "Login successful.";
+            answer["_list_product"] = new JsonArray(s.Records("Product_BO").Where(p => p.Str("_cc") == cc).Select(p => (JsonNode)Product_View(p.DeepClone().AsObject(), group)).ToArray());
+            answer["_list_master"] = new JsonArray(All_Masters(s, cc).Select(r => (JsonNode)r).ToArray());
+            answer["_list_theme"] = new JsonArray();
+            return answer;
+        }
+
+        /// <summary>A stored user in the shape of LT_User_Access_BO, as login and Get_User_Info answer it (without the lists).</summary>
+        public static JsonObject Access_Of(Store s, JsonObject user)
+        {
+            string cc = user.Str("_cc");
             var company = s.Records("LT_Company_BO").FirstOrDefault(c => c.Str("_c_code") == cc);
             var setup = s.Records("Company_Setup_BO").Where(c => c.Str("_c_code") == cc || c.Str("_cc") == cc).ToList();
             var dept = Endpoints_Tracker.Department_Of(s, user);
             string group = user.Str("_user_group_id");
-            var answer = new JsonObject
+            return new JsonObject
             {
                 ["_isvalid_user"] = "1",
-                ["_message"] = "Login successful.",
                 ["_uid"] = user.Str("_user_id"),
                 ["_name"] = user.Str("_user_name"),
                 ["_cc"] = cc,
@@ -97,11 +109,7 @@ namespace PCL_Service
                 ["_loc_id"] = user.Str("_loc_id"),
                 ["_loc_name"] = user.Str("_loc_name"),
                 ["_app_version"] = "15",
-                ["_list_product"] = new JsonArray(s.Records("Product_BO").Where(p => p.Str("_cc") == cc).Select(p => (JsonNode)Product_View(p.DeepClone().AsObject(), group)).ToArray()),
-                ["_list_master"] = new JsonArray(All_Masters(s, cc).Select(r => (JsonNode)r).ToArray()),
-                ["_list_theme"] = new JsonArray(),
             };
-            return answer;
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace PCL_Service
             found = req.Int("_op") == 1
                 ? found.Where(u => u.Str("_user_id") == text || string.Equals(u.Str("_user_name"), text, StringComparison.OrdinalIgnoreCase))
                 : found.Where(u => text == "" || new[] { "_user_id", "_full_name", "_user_name", "_mob" }.Any(f => (u.Str(f) ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
-            return new JsonArray(found.Select(u => (JsonNode)Access_Of(s, u)).ToArray());
+            return new JsonArray(found.Select(u => (JsonNode)Endpoints_Login.Access_Of(s, u)).ToArray());
         }
 
         /// <summary>The company's stored users as LT_User_BO (all of them, or the one _user_id names), without their passwords.</summary>
@@ -72,24 +72,5 @@ namespace PCL_Service
             foreach (var u in found.OfType<JsonObject>()) u.Remove("_pwd");
             return found;
         }
-
-        /// <summary>A stored user in the shape of LT_User_Access_BO.</summary>
-        public static JsonObject Access_Of(Store s, JsonObject u) => new JsonObject
-        {
-            ["_uid"] = u.Str("_user_id"),
-            ["_name"] = u.Str("_user_name"),
-            ["_fn"] = u.Str("_full_name"),
-            ["_cc"] = u.Str("_cc"),
-            ["_mobile"] = u.Str("_mob"),
-            ["_address"] = u.Str("_address"),
-            ["_user_group_id"] = u.Str("_user_group_id"),
-            ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == u.Str("_user_group_id"))?.Str("_Name"),
-            ["_status"] = u.Str("_status") ?? u.Str("_st"),
-            ["_isadmin"] = u.Str("_admin_status") == "1" ? "1" : "0",
-            ["_loc_id"] = u.Str("_loc_id"),
-            ["_loc_name"] = u.Str("_loc_name"),
-            ["_prd_image_show"] = u.Str("_img_show"),
-            ["_lang_type"] = u.Str("_lang_type"),
-        };
     }
 }

@@ -295,5 +295,18 @@ namespace ERP.Tests
             Run("back", "tap btn_login");
             Assert.Equal("UserLoging_Activity", Screen_Name);
         }
+
+        [Fact]
+        public void After_an_officer_saves_the_profile_the_ordering_tile_still_shows_the_expiry_message()
+        {
+            Assert.True(new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(new LT_User_BO { _cc = "1", _user_name = "rahim01", _pwd = "secret1", _full_name = "Rahim Uddin",
+                _mob = "01711000001", _address = "Mirpur 10", _user_group_id = "2", _admin_status = "0", _lang_type = "2", _op = 1 })._Result);
+            Sign_In_As_Admin("rahim01", "secret1");
+            Assert.Contains("Successfully send your information.", Run("start User_Setup_Own_Activity", "tap btn_send", "tap btn_ok"));
+
+            Assert.Contains("dialog: Your trail period has expired for sales ordering. Expiry date was : 2027-12-31.",
+                Run("start LT_MainMenu_Tracker_Activity", "tap cv_ordering"));
+            Assert.Equal("LT_MainMenu_Tracker_Activity", Screen_Name);
+        }
     }
 }
