@@ -11,7 +11,8 @@ namespace PCL_Service
     {
         /// <summary>
         /// _op 1 inserts (a user name already taken is refused), 3 deletes, any other op updates:
-        /// the fields sent replace the stored ones, and those left out (a password not sent) stay.
+        /// the fields sent replace the stored ones, and those left out (a password not sent) and the
+        /// admin flag (the screens that update a user always send "0") stay.
         /// </summary>
         [Endpoint("Set_Lt_User_Ins_Upd_Del")]
         static JsonNode Set_User(Store s, JsonNode req)
@@ -36,7 +37,7 @@ namespace PCL_Service
                 return Records.Result(true, "Information Deleted Successfully.", old.Str("_user_id"));
             }
             foreach (var kv in req.AsObject())
-                if (kv.Key != "_op" && kv.Key != "_user_id" && kv.Value != null && !(kv.Value is JsonValue v && v.TryGetValue(out string str) && str == ""))
+                if (kv.Key != "_op" && kv.Key != "_user_id" && kv.Key != "_admin_status" && kv.Value != null && !(kv.Value is JsonValue v && v.TryGetValue(out string str) && str == ""))
                     old[kv.Key] = kv.Value.DeepClone();
             s.Save();
             return Records.Result(true, "Information Updated Successfully.", old.Str("_user_id"));
