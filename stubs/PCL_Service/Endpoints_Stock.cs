@@ -2,7 +2,8 @@
 // (Set_/Get_Stock_Opening), product transfers between warehouses (Set_/Get_FGTransfer), and the
 // purchase, opening stock, stock, transfer and supplier reports (a supplier's ledger counts the
 // payments to it that the accounts entries hold). The stock of a warehouse and product
-// is its opening quantity plus its purchases plus transfers in, less transfers out.
+// is its opening quantity plus its purchases plus transfers in, less transfers out and the sales
+// orders delivered (or handed over) from it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -211,7 +212,7 @@ namespace PCL_Service
 
         #region Stock
 
-        /// <summary>Per warehouse and product: opening + purchases + transfers in - transfers out.</summary>
+        /// <summary>Per warehouse and product: opening + purchases + transfers in - out (transfers out and delivered or handed-over sales orders).</summary>
         [Endpoint("Report_Get_Stock")]
         static JsonNode Report_Get_Stock(Store s, JsonNode req)
         {
@@ -227,6 +228,8 @@ namespace PCL_Service
                     moves.Add((t.Str("_wh_to_id"), l.Str("_pid"), 2, Dec(l.Str("_sale_qty"))));
                     moves.Add((t.Str("_wh_fr_id"), l.Str("_pid"), 3, Dec(l.Str("_sale_qty"))));
                 }
+            foreach (var o in s.Records("Order_BO").Where(o => o.Str("_cc") == cc && o.Str("_status_code") is "3" or "4"))
+                foreach (var l in (o["_lines"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>()) moves.Add((o.Str("_wh_id"), l.Str("pro_id"), 3, Dec(l.Str("sale_qty"))));
             var rows = moves
                 .Where(m => Records.Match(new JsonObject { ["_wh_id"] = m.wh }, req, "_wh_id") && Product_Match(s, cc, new JsonObject { ["_pid"] = m.pid }, req))
                 .GroupBy(m => (m.wh, m.pid))
@@ -291,20 +294,21 @@ namespace PCL_Service
             return Records.Report_Of("Supplier Ledger", lines);
         }
 
-        /// <summary>Every supplier's (or the one _sid names) opening amount, purchases and payments between _fr_date and _to_date, and balance at _to_date.</summary>
+        /// <summary>Every supplier's (or the one _sid names) balance brought forward to _fr_date (opening amount, earlier purchases less earlier payments), purchases and payments between _fr_date and _to_date, and balance at _to_date.</summary>
         [Endpoint("Report_Get_Supplier_Ledger")]
         static JsonNode Report_Get_Supplier_Ledger(Store s, JsonNode req)
         {
             string cc = req.Str("_cc");
+            var from = Json.Date(req.Str("_fr_date"));
             var rows = s.Records("OR_Supplier_BO").Where(r => r.Str("_cc") == cc && Records.Match(r, req, "_sid")).OrderBy(r => r.Str("_snm")).Select(r =>
             {
                 var purchases = s.Records("Purchase_BO").Where(p => p.Str("_cc") == cc && p.Str("_sid") == r.Str("_sid")).ToList();
                 var payments = Payments(s, cc, r.Str("_sid"));
-                decimal opening = Supplier_Opening(s, cc, r.Str("_sid"));
+                decimal opening = Supplier_Opening(s, cc, r.Str("_sid")) + purchases.Where(p => from != null && Json.Date(p.Str("_date")) < from).Sum(p => Dec(p.Str("_amount")))
+                    - payments.Where(p => from != null && Json.Date(p.Str("_dt")) < from).Sum(p => p.Dec("_amt"));
                 decimal bought = purchases.Where(p => Records.In_Dates(p, "_date", req, "_fr_date", "_to_date")).Sum(p => Dec(p.Str("_amount")));
                 decimal paid = payments.Where(p => Records.In_Dates(p, "_dt", req, "_fr_date", "_to_date")).Sum(p => p.Dec("_amt"));
-                decimal balance = opening + purchases.Where(p => Records.In_Dates(p, "_date", req, "", "_to_date")).Sum(p => Dec(p.Str("_amount")))
-                    - payments.Where(p => Records.In_Dates(p, "_dt", req, "", "_to_date")).Sum(p => p.Dec("_amt"));
+                decimal balance = opening + bought - paid;
                 return new JsonObject { ["name"] = r.Str("_snm"), ["opening"] = "Opening " + N(opening), ["purchase"] = "Purchase " + N(bought), ["payment"] = "Payment " + N(paid), ["balance"] = "Balance " + N(balance) };
             });
             return Records.Report("Supplier Ledger", rows, "name", "opening", "purchase", "payment", "balance");
