@@ -10,14 +10,16 @@ namespace PCL_Service
         const string Kind = "LT_Customer_SignUp";
 
         /// <summary>
-        /// A sign-up by _op (1 insert with a new customer id, 2 update, 3 delete). A new one is
-        /// dated today and pending; an update keeps its date, status and photo flags, which only
-        /// Set_Customer_Photos changes.
+        /// A sign-up by _op (1 insert with a new customer id, 2 update, 3 delete), kept with the name
+        /// of its customer type (seed.json "customer_categories", the types the sign-up screen offers).
+        /// A new one is dated today and pending; an update keeps its date, status and photo flags,
+        /// which only Set_Customer_Photos changes.
         /// </summary>
         [Endpoint("Set_Customer_SignUp")]
         static JsonNode Set_Customer_SignUp(Store s, JsonNode req)
         {
             var old = s.Records(Kind).FirstOrDefault(r => Json.Filled(req.Str("_cid")) && r.Str("_cid") == req.Str("_cid"));
+            req["_ctype_nm"] = (s.Seed["customer_categories"] as JsonArray)?.FirstOrDefault(t => t.Str("_Code") == req.Str("_ctype"))?.Str("_Name");
             if (req.Int("_op") == 1)
             {
                 req["_enc_dt"] = Records.Today;

@@ -25,8 +25,8 @@ namespace PCL_Service
                 .ToList();
 
         /// <summary>A master row (Master_BO) of the given type.</summary>
-        public static JsonObject Master_Row(int type, string code, string name, string parent = null, string name_own = null) =>
-            new JsonObject { ["_Code"] = code, ["_Name"] = name, ["_Name_Own"] = name_own ?? name, ["_Unique_ID"] = type.ToString(), ["_Parent_Code"] = parent, ["_Status_Desc"] = "Active" };
+        public static JsonObject Master_Row(int type, string code, string name, string parent = null, string name_own = null, string status = null) =>
+            new JsonObject { ["_Code"] = code, ["_Name"] = name, ["_Name_Own"] = name_own ?? name, ["_Unique_ID"] = type.ToString(), ["_Parent_Code"] = parent, ["_Status_Desc"] = status };
 
         /// <summary>Every master row of the company: the seed lists, then each stored list.</summary>
         public static IEnumerable<JsonObject> All_Masters(Store s, string cc)
@@ -105,7 +105,7 @@ namespace PCL_Service
                 ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == group)?.Str("_Name"),
                 ["_status"] = user.Str("_st"),
                 ["_prd_image_show"] = user.Str("_img_show") ?? "1",
-                ["_delivery_charge"] = 0,
+                ["_delivery_charge"] = s.Records("Sales_Location").FirstOrDefault(l => l.Str("_c_code") == cc && l.Str("_Code") == user.Str("_loc_id"))?.Dec("_Parent_Code") ?? 0,
                 ["_loc_id"] = user.Str("_loc_id"),
                 ["_loc_name"] = user.Str("_loc_name"),
                 ["_app_version"] = "15",
@@ -158,10 +158,10 @@ namespace PCL_Service
         static JsonNode Get_Master_All(Store s, JsonNode req) =>
             new JsonArray(All_Masters(s, req.Str("_c_code")).Select(r => (JsonNode)r).ToArray());
 
-        /// <summary>The officers (type 8): the company's users who are not customers.</summary>
+        /// <summary>The officers (type 8): the company's users who are not customers, each under its location.</summary>
         [Master(8)]
         static IEnumerable<JsonObject> Officers(Store s, string cc) =>
             s.Records("LT_User_BO").Where(u => u.Str("_cc") == cc && u.Str("_user_group_id") != "4")
-                .Select(u => Master_Row(8, u.Str("_user_id"), u.Str("_full_name")));
+                .Select(u => Master_Row(8, u.Str("_user_id"), u.Str("_full_name"), u.Str("_loc_id"), status: u.Str("_st")));
     }
 }

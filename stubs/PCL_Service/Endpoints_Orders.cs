@@ -227,6 +227,7 @@ namespace PCL_Service
                     ["_dis_rate"] = Num(l.Str("discount")),
                     ["_vat_perc"] = Num(l.Str("vat")),
                     ["_net_amt"] = Text(Line_Amount(l)),
+                    ["_amt"] = Text(Line_Amount(l)),
                     ["_total_dis"] = Text(Num(l.Str("sale_qty")) * Num(l.Str("discount"))),
                     ["_vat_amt"] = Text(Num(l.Str("sale_qty")) * (Num(l.Str("rate")) - Num(l.Str("discount"))) * Num(l.Str("vat")) / 100),
                     ["_salesid"] = o.Str("_sales_id"),
@@ -697,7 +698,7 @@ namespace PCL_Service
         static IEnumerable<JsonObject> Customer_List(Store s, string cc) =>
             s.Records("LT_User_BO").Where(u => u.Str("_cc") == cc && u.Str("_user_group_id") == "4").Select(u =>
             {
-                var row = Endpoints_Login.Master_Row(4, u.Str("_user_id"), u.Str("_full_name"), u.Str("_loc_id"));
+                var row = Endpoints_Login.Master_Row(4, u.Str("_user_id"), u.Str("_full_name"), u.Str("_loc_id"), status: u.Str("_st"));
                 row["_Name_One"] = u.Str("_st") ?? "A";
                 row["_Name_Two"] = u.Str("_mob");
                 return row;

@@ -32,7 +32,7 @@ namespace PCL_Service
 
         static IEnumerable<JsonObject> Master_List(Store s, string kind, int type, string cc) =>
             s.Records(kind).Where(r => r.Str("_c_code") == cc)
-                .Select(r => Endpoints_Login.Master_Row(type, r.Str("_Code"), r.Str("_Name"), r.Str("_Parent_Code"), r.Str("_Name_Own")));
+                .Select(r => Endpoints_Login.Master_Row(type, r.Str("_Code"), r.Str("_Name"), r.Str("_Parent_Code"), r.Str("_Name_Own"), r.Str("_Status_Desc")));
 
         [Endpoint("Set_Product_Type")] static JsonNode Set_Product_Type(Store s, JsonNode req) => Set_Master(s, "Product_Type", req);
         [Endpoint("Get_Product_Type")] static JsonNode Get_Product_Type(Store s, JsonNode req) => Records.Array(Masters(s, "Product_Type", req));

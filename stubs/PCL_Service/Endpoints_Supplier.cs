@@ -53,6 +53,6 @@ namespace PCL_Service
         /// <summary>The suppliers (type 15) of the company.</summary>
         [Master(15)]
         static IEnumerable<JsonObject> Supplier_List(Store s, string cc) =>
-            s.Records("OR_Supplier_BO").Where(r => r.Str("_cc") == cc).Select(r => Endpoints_Login.Master_Row(15, r.Str("_sid"), r.Str("_snm")));
+            s.Records("OR_Supplier_BO").Where(r => r.Str("_cc") == cc).Select(r => Endpoints_Login.Master_Row(15, r.Str("_sid"), r.Str("_snm"), status: r.Str("_st")));
     }
 }

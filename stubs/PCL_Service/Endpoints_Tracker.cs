@@ -1,8 +1,9 @@
 // Stand-in only: the tracking module. Attendance in/out with its position and photo, the positions
 // the phone sends (location tracking), current position and history, periods with no position,
-// dashboards counted from the stored attendance, positions and bills, bills, departments and
-// locations, company options and extension, permissions by department and location (which decide
-// whose records a user sees), notifications (task assign), support tickets and the user report.
+// dashboards counted from the stored attendance, positions, bills, collections and notifications,
+// bills, departments and locations, company options and extension, permissions by department and
+// location (which decide whose records a user sees), notifications (task assign), support tickets
+// and the user report.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -280,6 +281,17 @@ namespace PCL_Service
 
         static string Sum(IEnumerable<JsonObject> bills) => bills.Sum(b => b.Dec("_bamt")).ToString("0.00", CultureInfo.InvariantCulture);
 
+        /// <summary>The collections an officer entered (Collection_BO, not declined) in the range.</summary>
+        static List<JsonObject> Collections_Of(Store s, string uid, (DateTime, DateTime) r) =>
+            s.Records("Collection_BO").Where(c => c.Str("_uid") == uid && c.Str("_cs_id") != "3" && In(Json.Date(c.Str("_date")), r)).ToList();
+
+        static string Coll_Sum(IEnumerable<JsonObject> colls) => colls.Sum(c => c.Dec("_amt")).ToString("0.00", CultureInfo.InvariantCulture);
+
+        /// <summary>The tasks (notifications) of the range sent to the user, or (sent) sent by the user; no task is stored as done.</summary>
+        static int Tasks_Of(Store s, JsonObject u, (DateTime, DateTime) r, bool sent) =>
+            u == null ? 0 : s.Records(Tasks).Count(t => t.Str("_cc") == u.Str("_cc") && In(Json.Date(t.Str("_td")), r) && (sent ? t.Str("_sid") == u.Str("_user_id")
+                : Json.Xml_Rows(t.Str("_xml")).Count == 0 || Json.Xml_Rows(t.Str("_xml")).Any(x => x.GetValueOrDefault("uc") == u.Str("_user_id"))));
+
         /// <summary>One officer's figures for the dates _frd.._tod: the officer _suid (else _uid).</summary>
         [Endpoint("Get_Lt_Dashboard_Single_Info")]
         static JsonNode Dashboard_Single(Store s, JsonNode req)
@@ -312,8 +324,9 @@ namespace PCL_Service
                 ["_lat_loc"] = last?.Str("_latitude") ?? "", ["_lng_loc"] = last?.Str("_longitude") ?? "",
                 ["_no_of_bill"] = bills.Count.ToString(CultureInfo.InvariantCulture),
                 ["_bill_amt"] = Sum(bills),
-                ["_no_of_visit"] = "0", ["_coll_amt"] = "0", ["_no_of_tra"] = "0", ["_tra_amt"] = "0",
-                ["_mytask_done"] = "0", ["_mytask_pending"] = "0", ["_asstask_done"] = "0", ["_asstask_pending"] = "0",
+                ["_no_of_visit"] = "0", ["_coll_amt"] = Coll_Sum(Collections_Of(s, uid, r)), ["_no_of_tra"] = "0", ["_tra_amt"] = "0",
+                ["_mytask_done"] = "0", ["_mytask_pending"] = Tasks_Of(s, u, r, false).ToString(CultureInfo.InvariantCulture),
+                ["_asstask_done"] = "0", ["_asstask_pending"] = Tasks_Of(s, u, r, true).ToString(CultureInfo.InvariantCulture),
             });
         }
 
@@ -356,15 +369,19 @@ namespace PCL_Service
             var team = Team(s, req);
             string Count(int g) => team.Count(u => In_Group(s, u, r, g)).ToString(CultureInfo.InvariantCulture);
             var bills = team.SelectMany(u => Bills_Of(s, u.Str("_user_id"), r)).ToList();
+            var colls = team.SelectMany(u => Collections_Of(s, u.Str("_user_id"), r)).ToList();
+            var me = User(s, req.Str("_uid"));
             return new JsonArray(new JsonObject
             {
                 ["_cc"] = req.Str("_cc"), ["_frd"] = Day(r.from), ["_tod"] = Day(r.to), ["_uid"] = req.Str("_uid"),
                 ["_active"] = Count(1), ["_delay_below"] = Count(2), ["_delay_over"] = Count(3), ["_not_found_today"] = Count(4),
                 ["_in_done"] = Count(5), ["_in_pending"] = Count(6), ["_out_done"] = Count(7), ["_out_pending"] = Count(8),
                 ["_no_of_bill"] = bills.Count.ToString(CultureInfo.InvariantCulture), ["_bill_amt"] = Sum(bills),
-                ["_visit_done_emp"] = "0", ["_visit_not_done_emp"] = "0", ["_visit_number"] = "0", ["_coll_num"] = "0", ["_coll_amt"] = "0",
+                ["_visit_done_emp"] = "0", ["_visit_not_done_emp"] = "0", ["_visit_number"] = "0",
+                ["_coll_num"] = colls.Count.ToString(CultureInfo.InvariantCulture), ["_coll_amt"] = Coll_Sum(colls),
                 ["_no_of_tra"] = "0", ["_tra_amt"] = "0", ["_tour"] = "0",
-                ["_mytask_done"] = "0", ["_mytask_pending"] = "0", ["_asstask_done"] = "0", ["_asstask_pending"] = "0",
+                ["_mytask_done"] = "0", ["_mytask_pending"] = Tasks_Of(s, me, r, false).ToString(CultureInfo.InvariantCulture),
+                ["_asstask_done"] = "0", ["_asstask_pending"] = Tasks_Of(s, me, r, true).ToString(CultureInfo.InvariantCulture),
             });
         }
 
@@ -476,12 +493,12 @@ namespace PCL_Service
         /// <summary>The departments (type 31) of the company.</summary>
         [Master(31)]
         static IEnumerable<JsonObject> Department_List(Store s, string cc) =>
-            s.Records(Departments).Where(d => d.Str("_c_code") == cc && d.Str("_status") != "I").Select(d => Endpoints_Login.Master_Row(31, d.Str("_uni_id"), d.Str("_name")));
+            s.Records(Departments).Where(d => d.Str("_c_code") == cc && d.Str("_status") != "I").Select(d => Endpoints_Login.Master_Row(31, d.Str("_uni_id"), d.Str("_name"), status: d.Str("_status")));
 
         /// <summary>The locations (type 52) of the company, each under its department.</summary>
         [Master(52)]
         static IEnumerable<JsonObject> Location_List(Store s, string cc) =>
-            s.Records(Locations).Where(l => l.Str("_c_code") == cc && l.Str("_status") != "I").Select(l => Endpoints_Login.Master_Row(52, l.Str("_uni_id"), l.Str("_name"), l.Str("_dept_uni_code")));
+            s.Records(Locations).Where(l => l.Str("_c_code") == cc && l.Str("_status") != "I").Select(l => Endpoints_Login.Master_Row(52, l.Str("_uni_id"), l.Str("_name"), l.Str("_dept_uni_code"), status: l.Str("_status")));
 
         #endregion
 

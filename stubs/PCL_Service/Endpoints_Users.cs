@@ -12,7 +12,8 @@ namespace PCL_Service
         /// <summary>
         /// _op 1 inserts (a user name already taken is refused), 3 deletes, any other op updates:
         /// the fields sent replace the stored ones, and those left out (a password not sent) and the
-        /// admin flag (the screens that update a user always send "0") stay.
+        /// admin flag (the screens that update a user always send "0") stay. The user is kept with the
+        /// name of its designation (_desig_id), else the name sent.
         /// </summary>
         [Endpoint("Set_Lt_User_Ins_Upd_Del")]
         static JsonNode Set_User(Store s, JsonNode req)
@@ -22,6 +23,7 @@ namespace PCL_Service
             var users = s.Of("LT_User_BO");
             var old = s.Records("LT_User_BO").FirstOrDefault(u => Json.Filled(req.Str("_user_id")) && u.Str("_user_id") == req.Str("_user_id"))
                 ?? (op != 1 && Json.Filled(name) ? Endpoints_Login.User_Of(s, name) : null);
+            req["_desig_name"] = s.Master("3").FirstOrDefault(d => d.Str("_Code") == req.Str("_desig_id"))?.Str("_Name") ?? req.Str("_desig_name");
             if (op == 1)
             {
                 if (Json.Filled(name) && Endpoints_Login.User_Of(s, name) != null) return Records.Result(false, "This user name is already taken.");
