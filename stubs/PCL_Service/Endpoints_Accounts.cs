@@ -63,7 +63,7 @@ namespace PCL_Service
         {
             var rows = Entries(s, req).ToList();
             string title = Type_Names[Type_Of(req)] + " Report " + req.Str("_fr_date") + " to " + req.Str("_to_date") + "  Total: " + Total(rows);
-            return Records.Report(title, rows, "_ref", "_dt", "_branch_nm", "_fr_nm", "_to_nm", "_amt", "_enc_by", "_remark");
+            return Records.Report(req, title, rows, "_ref", "_dt", "_branch_nm", "_fr_nm", "_to_nm", "_amt", "_enc_by", "_remark");
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace PCL_Service
             var lines = sums.Select(kv => "Branch: " + kv.Key.branch + "  Mode: " + kv.Key.mode + "  In: " + Money(kv.Value.inn)
                                           + "  Out: " + Money(kv.Value.outt) + "  Balance: " + Money(kv.Value.inn - kv.Value.outt)).ToList();
             if (lines.Count == 0) lines.Add("No records.");
-            return Records.Report_Of("Accounts Balance " + req.Str("_fr_date") + " to " + req.Str("_to_date"), lines);
+            return Records.Report_Of(req, "Accounts Balance " + req.Str("_fr_date") + " to " + req.Str("_to_date"), lines);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace PCL_Service
             }
             if (lines.Count == 0) lines.Add("No records.");
             string who = Json.Filled(officer) ? Endpoints_Login.User_Of(s, officer)?.Str("_full_name") ?? officer : "All officers";
-            return Records.Report_Of("Officer Ledger: " + who + " " + req.Str("_fr_date") + " to " + req.Str("_to_date"), lines);
+            return Records.Report_Of(req, "Officer Ledger: " + who + " " + req.Str("_fr_date") + " to " + req.Str("_to_date"), lines);
         }
 
         /// <summary>The entry type an _op1 of Get_Accounts or Report_Get_Accounts selects (1 to 4), 0 for none.</summary>

@@ -274,7 +274,7 @@ namespace PCL_Service
             if (op == 4)
             {
                 var o = all.FirstOrDefault(r => r.Str("_sales_id") == req.Str("_s_id"));
-                if (o == null) return Records.Report_Of("Invoice / Challan", new[] { "No order found." });
+                if (o == null) return Records.Report_Of(req, "Invoice / Challan", new[] { "No order found." });
                 var lines = new List<string>
                 {
                     "Order No. : " + o.Str("_sales_id") + "   Date : " + o.Str("_ord_date") + "   Status : " + Status_Names[Math.Clamp(o.Int("_status_code"), 0, 5)],
@@ -286,7 +286,7 @@ namespace PCL_Service
                         + "  " + l.Str("sale_qty") + " x " + l.Str("rate") + "  less " + l.Str("discount") + "  VAT " + l.Str("vat") + "%  = " + Text(Line_Amount(l)));
                 lines.Add("Delivery charge : " + Text(Num(o.Str("_delivery_charge"))));
                 lines.Add("Total : " + Text(Amount(o)));
-                return Records.Report_Of("Invoice / Challan " + o.Str("_sales_id"), lines);
+                return Records.Report_Of(req, "Invoice / Challan " + o.Str("_sales_id"), lines);
             }
             bool sales = op == 2 || op == 6 || op == 7;
             string date_field = sales ? "_inv_date" : "_ord_date";
@@ -298,7 +298,7 @@ namespace PCL_Service
                 + "  " + Status_Names[Math.Clamp(o.Int("_status_code"), 0, 5)] + "  " + Text(Amount(o))).ToList();
             if (text.Count == 0) text.Add("No records.");
             text.Add("Total " + rows.Count + " order(s), amount " + Text(rows.Sum(Amount)));
-            return Records.Report_Of((sales ? "Sales Report " : "Sales Order Report ") + req.Str("_From_Date") + " to " + req.Str("_To_Date"), text);
+            return Records.Report_Of(req, (sales ? "Sales Report " : "Sales Order Report ") + req.Str("_From_Date") + " to " + req.Str("_To_Date"), text);
         }
 
         /// <summary>
@@ -435,7 +435,7 @@ namespace PCL_Service
                 + "  " + Collection_Status(c.Str("_cs_id")) + "  " + Text(c.Dec("_amt"))).ToList();
             if (text.Count == 0) text.Add("No records.");
             text.Add("Total " + rows.Count + " collection(s), amount " + Text(rows.Sum(c => c.Dec("_amt"))));
-            return Records.Report_Of("Collection Report " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
+            return Records.Report_Of(req, "Collection Report " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ namespace PCL_Service
                 text.Add("   Closing balance : " + Text(balance));
             }
             if (text.Count == 0) text.Add("No records.");
-            return Records.Report_Of("Customer Ledger " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
+            return Records.Report_Of(req, "Customer Ledger " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
         }
 
         #endregion
@@ -539,7 +539,7 @@ namespace PCL_Service
                 text.Add("   Total  Target " + Text(months.Sum(x => x.target)) + (versus ? "  " + (collection ? "Collection " : "Sales ") + Text(months.Sum(x => x.done)) : ""));
             }
             if (text.Count == 0) text.Add("No records.");
-            return Records.Report_Of(title + " " + year, text);
+            return Records.Report_Of(req, title + " " + year, text);
         }
 
         [Endpoint("Set_Sales_Target")]

@@ -96,7 +96,7 @@ namespace PCL_Service
         static JsonNode Get_Product_Report(Store s, JsonNode req)
         {
             var filter = new JsonObject { ["_cc"] = req.Str("_cc"), ["_tid"] = req.Str("_dept_code"), ["_cid"] = req.Str("_desig_code"), ["_pid"] = req.Str("_loc_code") };
-            return Records.Report("Product Information", Products(s, filter), "_pid", "_pnm", "_tnm", "_cnm", "_unm", "_dealer_rate", "_retailer_rate", "_customer_rate");
+            return Records.Report(req, "Product Information", Products(s, filter), "_pid", "_pnm", "_tnm", "_cnm", "_unm", "_dealer_rate", "_retailer_rate", "_customer_rate");
         }
 
         /// <summary>The ticked users of the XML table (column uc) become the company's whole list for this permission.</summary>

@@ -111,7 +111,7 @@ namespace PCL_Service
                 .Where(o => o.Str("_cc") == cc && Records.Match(o, req, "_wh_id") && Product_Match(s, cc, o, req) && Dec(o.Str("_qty")) != 0)
                 .Select(o => new JsonObject { ["wh"] = Warehouse_Name(s, cc, o.Str("_wh_id")), ["prd"] = Product(s, cc, o.Str("_pid"))?.Str("_pnm") ?? o.Str("_pid"), ["qty"] = "Qty " + o.Str("_qty") })
                 .OrderBy(r => r.Str("wh")).ThenBy(r => r.Str("prd"));
-            return Records.Report("Opening Stock Report", rows, "wh", "prd", "qty");
+            return Records.Report(req, "Opening Stock Report", rows, "wh", "prd", "qty");
         }
 
         #endregion
@@ -158,7 +158,7 @@ namespace PCL_Service
                     ["date"] = r.Str("_date"), ["ref"] = r.Str("_ref"), ["supplier"] = r.Str("_snm"), ["wh"] = r.Str("_wh_nm"), ["prd"] = l.Str("_pnm"),
                     ["qty"] = "Qty " + l.Str("_pur_qty"), ["rate"] = "Rate " + l.Str("_pur_rate"), ["amount"] = "Amount " + l.Str("_pur_total"),
                 }));
-            return Records.Report("Purchase Report", rows, "date", "ref", "supplier", "wh", "prd", "qty", "rate", "amount");
+            return Records.Report(req, "Purchase Report", rows, "date", "ref", "supplier", "wh", "prd", "qty", "rate", "amount");
         }
 
         #endregion
@@ -205,7 +205,7 @@ namespace PCL_Service
                     ["date"] = r.Str("_date"), ["ref"] = r.Str("_ref"), ["from"] = "From " + r.Str("_wh_fr_nm"), ["to"] = "To " + r.Str("_wh_to_nm"),
                     ["prd"] = l.Str("_pnm"), ["qty"] = "Qty " + l.Str("_sale_qty"),
                 }));
-            return Records.Report("Transfer Report", rows, "date", "ref", "from", "to", "prd", "qty");
+            return Records.Report(req, "Transfer Report", rows, "date", "ref", "from", "to", "prd", "qty");
         }
 
         #endregion
@@ -244,7 +244,7 @@ namespace PCL_Service
                     };
                 })
                 .OrderBy(r => r.Str("wh")).ThenBy(r => r.Str("prd"));
-            return Records.Report("Stock Report", rows, "wh", "prd", "opening", "purchase", "in", "out", "stock");
+            return Records.Report(req, "Stock Report", rows, "wh", "prd", "opening", "purchase", "in", "out", "stock");
         }
 
         #endregion
@@ -261,8 +261,8 @@ namespace PCL_Service
             string cc = req.Str("_cc");
             var suppliers = s.Records("OR_Supplier_BO").Where(r => r.Str("_cc") == cc).OrderBy(r => r.Str("_snm")).ToList();
             if (req.Int("_option") == 2)
-                return Records.Report("Supplier Opening Report", suppliers.Select(r => new JsonObject { ["name"] = r.Str("_snm"), ["amt"] = "Opening " + N(Supplier_Opening(s, cc, r.Str("_sid"))) }), "name", "amt");
-            return Records.Report("Supplier Report", suppliers, "_snm", "_add", "_mob", "_pnm", "_st_a");
+                return Records.Report(req, "Supplier Opening Report", suppliers.Select(r => new JsonObject { ["name"] = r.Str("_snm"), ["amt"] = "Opening " + N(Supplier_Opening(s, cc, r.Str("_sid"))) }), "name", "amt");
+            return Records.Report(req, "Supplier Report", suppliers, "_snm", "_add", "_mob", "_pnm", "_st_a");
         }
 
         /// <summary>The payments to a supplier: accounts entries of type 3 (payment) whose to side (_to_id) is the supplier.</summary>
@@ -291,7 +291,7 @@ namespace PCL_Service
                 lines.Add(e.date + "  " + e.text + "  Balance " + N(balance));
             }
             lines.Add("Closing balance " + N(balance));
-            return Records.Report_Of("Supplier Ledger", lines);
+            return Records.Report_Of(req, "Supplier Ledger", lines);
         }
 
         /// <summary>Every supplier's (or the one _sid names) balance brought forward to _fr_date (opening amount, earlier purchases less earlier payments), purchases and payments between _fr_date and _to_date, and balance at _to_date.</summary>
@@ -311,7 +311,7 @@ namespace PCL_Service
                 decimal balance = opening + bought - paid;
                 return new JsonObject { ["name"] = r.Str("_snm"), ["opening"] = "Opening " + N(opening), ["purchase"] = "Purchase " + N(bought), ["payment"] = "Payment " + N(paid), ["balance"] = "Balance " + N(balance) };
             });
-            return Records.Report("Supplier Ledger", rows, "name", "opening", "purchase", "payment", "balance");
+            return Records.Report(req, "Supplier Ledger", rows, "name", "opening", "purchase", "payment", "balance");
         }
 
         #endregion

@@ -197,7 +197,7 @@ namespace PCL_Service
 
         [Endpoint("Report_Get_User_Attendance_Report")]
         static JsonNode Attendance_Report(Store s, JsonNode req) =>
-            Records.Report("Attendance Report " + req.Str("_from_date") + " to " + req.Str("_to_date"), Attendance_Rows(s, req).Select(r =>
+            Records.Report(req, "Attendance Report " + req.Str("_from_date") + " to " + req.Str("_to_date"), Attendance_Rows(s, req).Select(r =>
             {
                 var row = r.DeepClone().AsObject();
                 row["_i"] = r.Str("_ref_in") == "" ? "IN: none" : "IN: " + r.Str("_i") + " " + r.Str("_ia");
@@ -446,7 +446,7 @@ namespace PCL_Service
             })).OrderBy(b => b.Str("_bdt")).ToList();
             var lines = rows.Select((b, n) => (n + 1) + ". " + string.Join("  ", new[] { "_ref", "_bdt", "_name", "_btpn", "_bamt", "_bdesc" }.Select(c => b.Str(c)).Where(v => !string.IsNullOrEmpty(v)))).ToList();
             lines.Add(rows.Count == 0 ? "No records." : "Total: " + Sum(rows));
-            return Records.Report_Of("Bill Report " + Day(r.from) + " to " + Day(r.to), lines);
+            return Records.Report_Of(req, "Bill Report " + Day(r.from) + " to " + Day(r.to), lines);
         }
 
         #endregion
@@ -592,7 +592,7 @@ namespace PCL_Service
                 return head + "  Departments: " + string.Join(", ", depts) + "  Locations: " + string.Join(", ", locs);
             }).ToList();
             if (lines.Count == 0) lines.Add("No records.");
-            return Records.Report_Of(req.Int("_option") == 1 ? "User Permission Report" : "User Access Report", lines);
+            return Records.Report_Of(req, req.Int("_option") == 1 ? "User Permission Report" : "User Access Report", lines);
         }
 
         #endregion

@@ -1,13 +1,15 @@
 // Stand-in only: the service's common work. Set_* calls insert, update or delete by the operation
 // field the object carries (1 insert, 2 update, 3 delete) and give a new record its id; Get_* calls
 // return the stored records that the request's company, key and date fields select; Report_* calls
-// return a small PDF listing the records their filter selects.
+// return a small file listing the records their filter selects: a PDF, or for a request that asks
+// for Excel, a spreadsheet of tab-separated text.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace PCL_Service
 {
@@ -74,8 +76,8 @@ namespace PCL_Service
 
         public static string Today => DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-        /// <summary>A Report_BO whose file is a PDF listing one line a record (the columns given, by field).</summary>
-        public static JsonObject Report(string title, IEnumerable<JsonObject> rows, params string[] columns)
+        /// <summary>A Report_BO whose file lists one line a record (the columns given, by field).</summary>
+        public static JsonObject Report(JsonNode req, string title, IEnumerable<JsonObject> rows, params string[] columns)
         {
             var lines = new List<string>();
             int n = 0;
@@ -85,14 +87,23 @@ namespace PCL_Service
                 lines.Add(n + ". " + string.Join("  ", columns.Select(c => r.Str(c)).Where(v => !string.IsNullOrEmpty(v))));
             }
             if (n == 0) lines.Add("No records.");
-            return Report_Of(title, lines);
+            return Report_Of(req, title, lines);
         }
 
-        public static JsonObject Report_Of(string title, IEnumerable<string> lines)
+        /// <summary>
+        /// A Report_BO whose file is in the format the request's report format field asks for (the
+        /// screens' format list: "1" PDF, "2" Excel): a PDF, or tab-separated text.
+        /// </summary>
+        public static JsonObject Report_Of(JsonNode req, string title, IEnumerable<string> lines)
         {
-            var bytes = Pdf.Make(title, lines);
+            string format = new[] { "_rpt_fmt", "_rpt_format", "_report_format", "_Report_Format" }.Select(f => req.Str(f)).FirstOrDefault(Json.Filled);
+            var bytes = format == "2" ? Tsv(title, lines) : Pdf.Make(title, lines);
             return new JsonObject { ["_File_Byte"] = new JsonArray(bytes.Select(b => (JsonNode)(int)b).ToArray()), ["_res_status"] = true, ["_res_message"] = "" };
         }
+
+        /// <summary>A spreadsheet as tab-separated text (UTF-8): the title, then a row a line, the parts set apart by two or more spaces in their own cells.</summary>
+        static byte[] Tsv(string title, IEnumerable<string> lines) =>
+            Encoding.UTF8.GetBytes(string.Join("\r\n", new[] { title, "" }.Concat(lines).Select(l => Regex.Replace(l, " {2,}", "\t"))) + "\r\n");
     }
 
     /// <summary>A plain PDF writer: pages of Helvetica text lines.</summary>
