@@ -25,8 +25,8 @@ namespace PCL_Service
                 .ToList();
 
         /// <summary>A master row (Master_BO) of the given type.</summary>
-        public static JsonObject Master_Row(int type, string code, string name, string parent = null, string name_own = null) =>
-            new JsonObject { ["_Code"] = code, ["_Name"] = name, ["_Name_Own"] = name_own ?? name, ["_Unique_ID"] = type.ToString(), ["_Parent_Code"] = parent, ["_Status_Desc"] = "Active" };
+        public static JsonObject Master_Row(int type, string code, string name, string parent = null, string name_own = null, string status = null) =>
+            new JsonObject { ["_Code"] = code, ["_Name"] = name, ["_Name_Own"] = name_own ?? name, ["_Unique_ID"] = type.ToString(), ["_Parent_Code"] = parent, ["_Status_Desc"] = status };
 
         /// <summary>Every master row of the company: the seed lists, then each stored list.</summary>
         public static IEnumerable<JsonObject> All_Masters(Store s, string cc)
@@ -54,14 +54,26 @@ namespace PCL_Service
             if (user.Str("_pwd") != req.Str("_pwd")) return Refused("Invalid password.");
             if (user.Str("_st") == "I") return Refused("Your account is inactive.");
             string cc = user.Str("_cc");
+            string group = user.Str("_user_group_id");
+            var answer = Access_Of(s, user);
+            answer["_message"] = "Login successful.";
+            answer["_list_product"] = new JsonArray(s.Records("Product_BO").Where(p => p.Str("_cc") == cc).Select(p => (JsonNode)Product_View(p.DeepClone().AsObject(), group)).ToArray());
+            answer["_list_master"] = new JsonArray(All_Masters(s, cc).Select(r => (JsonNode)r).ToArray());
+            answer["_list_theme"] = new JsonArray();
+            return answer;
+        }
+
+        /// <summary>A stored user in the shape of LT_User_Access_BO, as login and Get_User_Info answer it (without the lists).</summary>
+        public static JsonObject Access_Of(Store s, JsonObject user)
+        {
+            string cc = user.Str("_cc");
             var company = s.Records("LT_Company_BO").FirstOrDefault(c => c.Str("_c_code") == cc);
             var setup = s.Records("Company_Setup_BO").Where(c => c.Str("_c_code") == cc || c.Str("_cc") == cc).ToList();
             var dept = Endpoints_Tracker.Department_Of(s, user);
             string group = user.Str("_user_group_id");
-            var answer = new JsonObject
+            return new JsonObject
             {
                 ["_isvalid_user"] = "1",
-                ["_message"] = "Login successful.",
                 ["_uid"] = user.Str("_user_id"),
                 ["_name"] = user.Str("_user_name"),
                 ["_cc"] = cc,
@@ -93,15 +105,11 @@ namespace PCL_Service
                 ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == group)?.Str("_Name"),
                 ["_status"] = user.Str("_st"),
                 ["_prd_image_show"] = user.Str("_img_show") ?? "1",
-                ["_delivery_charge"] = 0,
+                ["_delivery_charge"] = s.Records("Sales_Location").FirstOrDefault(l => l.Str("_c_code") == cc && l.Str("_Code") == user.Str("_loc_id"))?.Dec("_Parent_Code") ?? 0,
                 ["_loc_id"] = user.Str("_loc_id"),
                 ["_loc_name"] = user.Str("_loc_name"),
                 ["_app_version"] = "15",
-                ["_list_product"] = new JsonArray(s.Records("Product_BO").Where(p => p.Str("_cc") == cc).Select(p => (JsonNode)Product_View(p.DeepClone().AsObject(), group)).ToArray()),
-                ["_list_master"] = new JsonArray(All_Masters(s, cc).Select(r => (JsonNode)r).ToArray()),
-                ["_list_theme"] = new JsonArray(),
             };
-            return answer;
         }
 
         /// <summary>
@@ -150,10 +158,10 @@ namespace PCL_Service
         static JsonNode Get_Master_All(Store s, JsonNode req) =>
             new JsonArray(All_Masters(s, req.Str("_c_code")).Select(r => (JsonNode)r).ToArray());
 
-        /// <summary>The officers (type 8): the company's users who are not customers.</summary>
+        /// <summary>The officers (type 8): the company's users who are not customers, each under its location.</summary>
         [Master(8)]
         static IEnumerable<JsonObject> Officers(Store s, string cc) =>
             s.Records("LT_User_BO").Where(u => u.Str("_cc") == cc && u.Str("_user_group_id") != "4")
-                .Select(u => Master_Row(8, u.Str("_user_id"), u.Str("_full_name")));
+                .Select(u => Master_Row(8, u.Str("_user_id"), u.Str("_full_name"), u.Str("_loc_id"), status: u.Str("_st")));
     }
 }

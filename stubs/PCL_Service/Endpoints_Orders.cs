@@ -227,6 +227,7 @@ namespace PCL_Service
                     ["_dis_rate"] = Num(l.Str("discount")),
                     ["_vat_perc"] = Num(l.Str("vat")),
                     ["_net_amt"] = Text(Line_Amount(l)),
+                    ["_amt"] = Text(Line_Amount(l)),
                     ["_total_dis"] = Text(Num(l.Str("sale_qty")) * Num(l.Str("discount"))),
                     ["_vat_amt"] = Text(Num(l.Str("sale_qty")) * (Num(l.Str("rate")) - Num(l.Str("discount"))) * Num(l.Str("vat")) / 100),
                     ["_salesid"] = o.Str("_sales_id"),
@@ -273,7 +274,7 @@ namespace PCL_Service
             if (op == 4)
             {
                 var o = all.FirstOrDefault(r => r.Str("_sales_id") == req.Str("_s_id"));
-                if (o == null) return Records.Report_Of("Invoice / Challan", new[] { "No order found." });
+                if (o == null) return Records.Report_Of(req, "Invoice / Challan", new[] { "No order found." });
                 var lines = new List<string>
                 {
                     "Order No. : " + o.Str("_sales_id") + "   Date : " + o.Str("_ord_date") + "   Status : " + Status_Names[Math.Clamp(o.Int("_status_code"), 0, 5)],
@@ -285,7 +286,7 @@ namespace PCL_Service
                         + "  " + l.Str("sale_qty") + " x " + l.Str("rate") + "  less " + l.Str("discount") + "  VAT " + l.Str("vat") + "%  = " + Text(Line_Amount(l)));
                 lines.Add("Delivery charge : " + Text(Num(o.Str("_delivery_charge"))));
                 lines.Add("Total : " + Text(Amount(o)));
-                return Records.Report_Of("Invoice / Challan " + o.Str("_sales_id"), lines);
+                return Records.Report_Of(req, "Invoice / Challan " + o.Str("_sales_id"), lines);
             }
             bool sales = op == 2 || op == 6 || op == 7;
             string date_field = sales ? "_inv_date" : "_ord_date";
@@ -297,7 +298,7 @@ namespace PCL_Service
                 + "  " + Status_Names[Math.Clamp(o.Int("_status_code"), 0, 5)] + "  " + Text(Amount(o))).ToList();
             if (text.Count == 0) text.Add("No records.");
             text.Add("Total " + rows.Count + " order(s), amount " + Text(rows.Sum(Amount)));
-            return Records.Report_Of((sales ? "Sales Report " : "Sales Order Report ") + req.Str("_From_Date") + " to " + req.Str("_To_Date"), text);
+            return Records.Report_Of(req, (sales ? "Sales Report " : "Sales Order Report ") + req.Str("_From_Date") + " to " + req.Str("_To_Date"), text);
         }
 
         /// <summary>
@@ -436,7 +437,7 @@ namespace PCL_Service
                 + "  " + Collection_Status(c.Str("_cs_id")) + "  " + Text(c.Dec("_amt"))).ToList();
             if (text.Count == 0) text.Add("No records.");
             text.Add("Total " + rows.Count + " collection(s), amount " + Text(rows.Sum(c => c.Dec("_amt"))));
-            return Records.Report_Of("Collection Report " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
+            return Records.Report_Of(req, "Collection Report " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
         }
 
         /// <summary>
@@ -470,7 +471,7 @@ namespace PCL_Service
                 text.Add("   Closing balance : " + Text(balance));
             }
             if (text.Count == 0) text.Add("No records.");
-            return Records.Report_Of("Customer Ledger " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
+            return Records.Report_Of(req, "Customer Ledger " + req.Str("_fr_date") + " to " + req.Str("_to_date"), text);
         }
 
         #endregion
@@ -540,7 +541,7 @@ namespace PCL_Service
                 text.Add("   Total  Target " + Text(months.Sum(x => x.target)) + (versus ? "  " + (collection ? "Collection " : "Sales ") + Text(months.Sum(x => x.done)) : ""));
             }
             if (text.Count == 0) text.Add("No records.");
-            return Records.Report_Of(title + " " + year, text);
+            return Records.Report_Of(req, title + " " + year, text);
         }
 
         [Endpoint("Set_Sales_Target")]
@@ -699,7 +700,7 @@ namespace PCL_Service
         static IEnumerable<JsonObject> Customer_List(Store s, string cc) =>
             s.Records("LT_User_BO").Where(u => u.Str("_cc") == cc && u.Str("_user_group_id") == "4").Select(u =>
             {
-                var row = Endpoints_Login.Master_Row(4, u.Str("_user_id"), u.Str("_full_name"), u.Str("_loc_id"));
+                var row = Endpoints_Login.Master_Row(4, u.Str("_user_id"), u.Str("_full_name"), u.Str("_loc_id"), status: u.Str("_st"));
                 row["_Name_One"] = u.Str("_st") ?? "A";
                 row["_Name_Two"] = u.Str("_mob");
                 return row;

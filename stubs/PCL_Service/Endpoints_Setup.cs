@@ -32,7 +32,7 @@ namespace PCL_Service
 
         static IEnumerable<JsonObject> Master_List(Store s, string kind, int type, string cc) =>
             s.Records(kind).Where(r => r.Str("_c_code") == cc)
-                .Select(r => Endpoints_Login.Master_Row(type, r.Str("_Code"), r.Str("_Name"), r.Str("_Parent_Code"), r.Str("_Name_Own")));
+                .Select(r => Endpoints_Login.Master_Row(type, r.Str("_Code"), r.Str("_Name"), r.Str("_Parent_Code"), r.Str("_Name_Own"), r.Str("_Status_Desc")));
 
         [Endpoint("Set_Product_Type")] static JsonNode Set_Product_Type(Store s, JsonNode req) => Set_Master(s, "Product_Type", req);
         [Endpoint("Get_Product_Type")] static JsonNode Get_Product_Type(Store s, JsonNode req) => Records.Array(Masters(s, "Product_Type", req));
@@ -96,7 +96,7 @@ namespace PCL_Service
         static JsonNode Get_Product_Report(Store s, JsonNode req)
         {
             var filter = new JsonObject { ["_cc"] = req.Str("_cc"), ["_tid"] = req.Str("_dept_code"), ["_cid"] = req.Str("_desig_code"), ["_pid"] = req.Str("_loc_code") };
-            return Records.Report("Product Information", Products(s, filter), "_pid", "_pnm", "_tnm", "_cnm", "_unm", "_dealer_rate", "_retailer_rate", "_customer_rate");
+            return Records.Report(req, "Product Information", Products(s, filter), "_pid", "_pnm", "_tnm", "_cnm", "_unm", "_dealer_rate", "_retailer_rate", "_customer_rate");
         }
 
         /// <summary>The ticked users of the XML table (column uc) become the company's whole list for this permission.</summary>

@@ -11,7 +11,9 @@ namespace PCL_Service
     {
         /// <summary>
         /// _op 1 inserts (a user name already taken is refused), 3 deletes, any other op updates:
-        /// the fields sent replace the stored ones, and those left out (a password not sent) stay.
+        /// the fields sent replace the stored ones, and those left out (a password not sent) and the
+        /// admin flag (the screens that update a user always send "0") stay. The user is kept with the
+        /// name of its designation (_desig_id), else the name sent.
         /// </summary>
         [Endpoint("Set_Lt_User_Ins_Upd_Del")]
         static JsonNode Set_User(Store s, JsonNode req)
@@ -21,6 +23,7 @@ namespace PCL_Service
             var users = s.Of("LT_User_BO");
             var old = s.Records("LT_User_BO").FirstOrDefault(u => Json.Filled(req.Str("_user_id")) && u.Str("_user_id") == req.Str("_user_id"))
                 ?? (op != 1 && Json.Filled(name) ? Endpoints_Login.User_Of(s, name) : null);
+            req["_desig_name"] = s.Master("3").FirstOrDefault(d => d.Str("_Code") == req.Str("_desig_id"))?.Str("_Name") ?? req.Str("_desig_name");
             if (op == 1)
             {
                 if (Json.Filled(name) && Endpoints_Login.User_Of(s, name) != null) return Records.Result(false, "This user name is already taken.");
@@ -36,7 +39,7 @@ namespace PCL_Service
                 return Records.Result(true, "Information Deleted Successfully.", old.Str("_user_id"));
             }
             foreach (var kv in req.AsObject())
-                if (kv.Key != "_op" && kv.Key != "_user_id" && kv.Value != null && !(kv.Value is JsonValue v && v.TryGetValue(out string str) && str == ""))
+                if (kv.Key != "_op" && kv.Key != "_user_id" && kv.Key != "_admin_status" && kv.Value != null && !(kv.Value is JsonValue v && v.TryGetValue(out string str) && str == ""))
                     old[kv.Key] = kv.Value.DeepClone();
             s.Save();
             return s.Keep_Photo(Records.Result(true, "Information Updated Successfully.", old.Str("_user_id")), req["_img_byte"], "files/user_image/{0}.jpeg");
@@ -61,7 +64,7 @@ namespace PCL_Service
             found = req.Int("_op") == 1
                 ? found.Where(u => u.Str("_user_id") == text || string.Equals(u.Str("_user_name"), text, StringComparison.OrdinalIgnoreCase))
                 : found.Where(u => text == "" || new[] { "_user_id", "_full_name", "_user_name", "_mob" }.Any(f => (u.Str(f) ?? "").IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
-            return new JsonArray(found.Select(u => (JsonNode)Access_Of(s, u)).ToArray());
+            return new JsonArray(found.Select(u => (JsonNode)Endpoints_Login.Access_Of(s, u)).ToArray());
         }
 
         /// <summary>The company's stored users as LT_User_BO (all of them, or the one _user_id names), without their passwords.</summary>
@@ -72,24 +75,5 @@ namespace PCL_Service
             foreach (var u in found.OfType<JsonObject>()) u.Remove("_pwd");
             return found;
         }
-
-        /// <summary>A stored user in the shape of LT_User_Access_BO.</summary>
-        public static JsonObject Access_Of(Store s, JsonObject u) => new JsonObject
-        {
-            ["_uid"] = u.Str("_user_id"),
-            ["_name"] = u.Str("_user_name"),
-            ["_fn"] = u.Str("_full_name"),
-            ["_cc"] = u.Str("_cc"),
-            ["_mobile"] = u.Str("_mob"),
-            ["_address"] = u.Str("_address"),
-            ["_user_group_id"] = u.Str("_user_group_id"),
-            ["_user_group_nm"] = s.Master("14").FirstOrDefault(g => g.Str("_Code") == u.Str("_user_group_id"))?.Str("_Name"),
-            ["_status"] = u.Str("_status") ?? u.Str("_st"),
-            ["_isadmin"] = u.Str("_admin_status") == "1" ? "1" : "0",
-            ["_loc_id"] = u.Str("_loc_id"),
-            ["_loc_name"] = u.Str("_loc_name"),
-            ["_prd_image_show"] = u.Str("_img_show"),
-            ["_lang_type"] = u.Str("_lang_type"),
-        };
     }
 }
