@@ -97,7 +97,7 @@ namespace ERP
                                 }
 
                                 Intent intent;
-                                intent = new Intent(this, typeof(User_Account_Phone_Verify_Activity));
+                                intent = new Intent(this, typeof(User_Forget_Password_Phone_Verify_Activity));
                                 intent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(bo));
                                 StartActivity(intent);
                             }

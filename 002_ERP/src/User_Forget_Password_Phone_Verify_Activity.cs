@@ -166,8 +166,8 @@ namespace ERP
                     
 
                     BO.LT_User_BO bo = new BO.LT_User_BO();
-                    bo._mob = et_username.Text.Trim();
-                    bo._user_name = et_username.Text.Trim();
+                    bo._mob = _user_bo._mob;
+                    bo._user_name = _user_bo._user_name;
                     #region BackEnd
 
                     ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, "Please wait...");

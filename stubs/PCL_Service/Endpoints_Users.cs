@@ -42,12 +42,19 @@ namespace PCL_Service
             return Records.Result(true, "Information Updated Successfully.", old.Str("_user_id"));
         }
 
-        /// <summary>_Result true when a user has the user name sent (else the mobile sent) as user name, id or mobile.</summary>
+        /// <summary>
+        /// _Result true when a user has the user name sent (else the mobile sent) as user name, id or mobile.
+        /// _op 2 is the forgotten-password call: for such a user the message gives its user id and password
+        /// (false for an unknown one, as for any other op).
+        /// </summary>
         [Endpoint("Get_Lt_User_Name_Check")]
         static JsonNode Name_Check(Store s, JsonNode req)
         {
             string name = Json.Filled(req.Str("_user_name")) ? req.Str("_user_name") : req.Str("_mob");
-            return Endpoints_Login.User_Of(s, name?.Trim()) != null
+            var user = Endpoints_Login.User_Of(s, name?.Trim());
+            if (user != null && req.Int("_op") == 2)
+                return Records.Result(true, "Your user id is " + user.Str("_user_name") + " and your password is " + user.Str("_pwd") + ".");
+            return user != null
                 ? Records.Result(true, "This user name is already registered.")
                 : Records.Result(false, "This user name is not registered.");
         }

@@ -107,7 +107,7 @@ namespace ERP.Tests
             Run("start UserLoging_Activity", "tap btn_login_b4_forgetpassword");
             Assert.Contains("dialog: This user name is not registered.", Run("type editText4 01799999999", "tap btn_reg"));
             Assert.Matches(@"sms to \+8801711000012: your code is \d{6}", Run("back", "type editText4 01711000012", "tap btn_reg"));
-            Assert.Equal("User_Account_Phone_Verify_Activity", Screen_Name);
+            Assert.Equal("User_Forget_Password_Phone_Verify_Activity", Screen_Name);
         }
 
         [Fact]

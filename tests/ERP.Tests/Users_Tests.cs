@@ -90,19 +90,17 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void The_second_step_of_forgot_password_takes_only_the_code_the_phone_received()
+        public void A_forgotten_password_is_given_back_for_the_code_sent_to_the_registered_number()
         {
-            Run("start User_Forget_Password_Phone_Verify_Activity LT_User_BO={_mob:'+8801711000000'}");
-            // The first step (User_Forget_Password_Phone_Activity, not in the build yet) asks for the code.
-            Firebase.Auth.PhoneAuthProvider.Instance.VerifyPhoneNumber("+8801711000000", 60, Java.Util.Concurrent.TimeUnit.Seconds, StandIn.Phone.Current, new PhoneAuthCallbacks());
-            string code = Regex.Match(StandIn.Phone.Printed.Last(), @"sms to \+8801711000000: your code is (\d{6})").Groups[1].Value;
+            new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(new LT_User_BO { _user_name = "+8801711000012", _full_name = "Karim", _pwd = "karim123", _cc = "1", _user_group_id = "4", _mob = "+8801711000012", _op = 1 });
+            Phone.Start_Launcher();
+            Run("tap btn_login", "tap btn_login_b4_forgetpassword", "type editText4 01711000012", "tap btn_reg");
+            Assert.Equal("User_Forget_Password_Phone_Verify_Activity", Screen_Name);
+            string code = Code_Sent_To("+8801711000012");
 
             Assert.Contains("Please enter valid OTP number.", Run("type editText4 12", "tap btn_reg"));
-            string wrong = code == "000000" ? "111111" : "000000";
-            Assert.Contains("Please enter valid OTP.", Run("back", "type editText4 " + wrong, "tap btn_reg"));
-            // The right code goes to the service's name check, as the screen sends it (the code as
-            // the user name), which knows no such user.
-            Assert.Contains("Error!!!", Run("back", "type editText4 " + code, "tap btn_reg"));
+            Assert.Contains("Please enter valid OTP.", Run("back", "type editText4 " + (code == "000000" ? "111111" : "000000"), "tap btn_reg"));
+            Assert.Contains("Your user id is +8801711000012 and your password is karim123.", Run("back", "type editText4 " + code, "tap btn_reg"));
         }
 
         [Fact]
