@@ -525,6 +525,7 @@ namespace ERP
                                     rbo = new LT_WebService_Access().Set_Lt_User_Ins_Upd_Del(bo);
                                     if (rbo._Result)
                                     {
+                                        _is_modified = true;
                                         this.RunOnUiThread(() => { new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully."); btn_undo.PerformClick(); });
                                     }
                                     else

@@ -143,6 +143,12 @@ namespace ERP
                 // Positions index _list_user_current, the rows actually shown. The fallback to
                 // _list_user applies only while nothing has been paged in.
                 BO.LT_User_BO _LT_User_BO = _list_user_current.Count == 0 ? this._list_user[e.Position] : this._list_user_current[e.Position];
+                if (_option == "3")
+                {
+                    SetResult(Result.Ok, new Intent().PutExtra("user_object", Newtonsoft.Json.JsonConvert.SerializeObject(_LT_User_BO)));
+                    Finish();
+                    return;
+                }
                 _intent.PutExtra("_id", _LT_User_BO._user_id);
                 // The display name carries the user id after a " | " separator, so the next screen
                 // shows both.

@@ -319,5 +319,31 @@ namespace ERP.Tests
             Assert.Contains("2 rows", list);
             Assert.Contains("Karim | karim | Uttara | Mobile : 01722222222", list);
         }
+
+        [Fact]
+        public void An_officer_picked_by_the_edit_button_is_updated_and_a_new_one_is_in_the_permission_lists()
+        {
+            var ws = new LT_WebService_Access();
+            Assert.True(ws.Set_Lt_Department_Ins_Upd_Del(new LT_Department_BO { _name = "Sales", _from = "09:00", _to = "18:00", _interval = "15", _status = "A", _c_code = "1", _op1 = 1 })._Result);
+            Assert.True(ws.Set_Lt_Location_Ins_Upd_Del(new LT_User_Location_BO { _name = "Mirpur", _dept_uni_code = "1", _c_code = "1", _op1 = 1 })._Result);
+            Sign_In_As_Admin();
+
+            Run("start LT_MainMenu_Tracker_Activity", "tap img_setup", "tap cv_user_setup", "type et_username rahim", "type et_password secret1",
+                "type et_fullname rahim uddin", "type et_mobile 01711111111", "tap btn_send", "tap btn_yes", "back", "tap btn_edit");
+            Assert.Equal("User_Search_Activity", Screen_Name);
+            Run("type searchView rahim", "pick lv_user 0");
+            Assert.Equal("LT_User_Setup_Activity", Screen_Name);
+            string form = Show();
+            Assert.Contains("et_username (EditText): \"rahim\"", form);
+            Assert.Contains("et_mobile (EditText): \"01711111111\"", form);
+            Run("type et_mobile 01722222222", "type et_password secret2", "tap btn_send", "tap btn_yes");
+            var officer = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "rahim");
+            Assert.Equal(new[] { "01722222222", "secret2" }, new[] { officer.Str("_mob"), officer.Str("_pwd") });
+            Assert.Equal(2, Stored("LT_User_BO").Count);
+
+            // Back closes the dialog; after a save the next back reloads the lists and the one after leaves.
+            Run("back", "back", "back", "start LT_MainMenu_Sub_Permission_Activity", "pick spinner_user 1");
+            Assert.Contains("spinner_user (Spinner): [1/2] \"Rahim Uddin\"", Show());
+        }
     }
 }
