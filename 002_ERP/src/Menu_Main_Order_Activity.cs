@@ -30,6 +30,7 @@ namespace ERP
     public class Menu_Main_Order_Activity : Activity
     {
         private Listview_Adapter_Product_Cart _adapter_prd;
+        private EventHandler _plus_click, _minus_click, _qty_click;
 
         private BO.LT_User_Access_BO _me = new BO.LT_User_Access_BO();
 
@@ -435,14 +436,14 @@ namespace ERP
                 if (_list_all != null)
                 {
                     Load_ListView_MoreItems(_items_per_page);
-                    // A new adapter is built on each load, so the plus, minus and quantity
-                    // handlers below are attached to this adapter only. The old adapter and its
-                    // handlers are dropped.
+                    // A new adapter is built on each load; the plus, minus and quantity handlers
+                    // below are kept, so the search's adapter gets them too. The old adapter is
+                    // dropped.
                     _adapter_prd = new Listview_Adapter_Product_Cart(this, Resource.Layout.listview_adapter_product, _list_current, _me._lang_type, _me._prd_image_show, 1, new MyCommon_BLL().Convert_Integer_Value(_me._user_group_id));
 
                     lv_product.Adapter = _adapter_prd;
 
-                    _adapter_prd._plus_button += (sender, ea) =>
+                    _adapter_prd._plus_button += _plus_click = (sender, ea) =>
                     {
                         Button btn = sender as Button;
                         // Quantities are changed on the matching object in _list_all, not only the
@@ -465,7 +466,7 @@ namespace ERP
                         Update_CartView();
                     };
 
-                    _adapter_prd._minus_button += (sender, ea) =>
+                    _adapter_prd._minus_button += _minus_click = (sender, ea) =>
                     {
                         Button btn = sender as Button;
                         foreach (BO.Product_BO _bo in _list_all)
@@ -484,7 +485,7 @@ namespace ERP
                         Update_CartView();
                     };
 
-                    _adapter_prd._textview_click += (sender, ea) =>
+                    _adapter_prd._textview_click += _qty_click = (sender, ea) =>
                     {
                         try
                         {
@@ -712,6 +713,9 @@ namespace ERP
 
                 _adapter_prd = new Listview_Adapter_Product_Cart(this, Resource.Layout.listview_adapter_product, _list_current, _me._lang_type, _me._prd_image_show, 1, new MyCommon_BLL().Convert_Integer_Value(_me._user_group_id));
                 lv_product.Adapter = _adapter_prd;
+                _adapter_prd._plus_button += _plus_click;
+                _adapter_prd._minus_button += _minus_click;
+                _adapter_prd._textview_click += _qty_click;
 
                 lv_product.NestedScrollingEnabled = true;
             }

@@ -272,5 +272,19 @@ namespace ERP.Tests
             Run("back");
             Assert.Null(Screen_Name);
         }
+
+        [Fact]
+        public void Job3_the_plus_minus_and_quantity_buttons_of_the_rows_found_by_the_search_fill_the_cart()
+        {
+            Log_In("rahim", "rahim123");
+            Run("type search_view chips 1", "tap lv_product 0 btn_plus", "tap lv_product 0 btn_plus", "tap lv_product 0 btn_minus");
+            string home = Show();
+            Assert.Contains("[0] 14 | Name : Chips 1 | Company :  | 1 |", home);
+            Assert.Contains("imgbag_cart (ImageBadgeView): badge 1", home);
+            Run("tap lv_product 1 et_order_qty", "type et_input 3", "tap btn_ok", "tap imgbag_cart");
+            string cart = Show();
+            Assert.Contains("[0] 14 | Name : Chips 1 | Company :  | Qty : 1", cart);
+            Assert.Contains("[1] 23 | Name : Chips 10 | Company :  | Qty : 3", cart);
+        }
     }
 }
