@@ -247,7 +247,7 @@ namespace ERP.Tests
             var officer = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "rahim");
             Assert.Equal(new[] { "Rahim Uddin", "1", "A" }, new[] { officer.Str("_full_name"), officer.Str("_loc_id"), officer.Str("_st") });
 
-            Run("back", "back", "tap cv_user_report");
+            Run("back", "back", "back", "tap cv_user_report");
             Assert.Contains("tv_target (TextView): \"OFFICER REPORT\"", Show());
             Assert.EndsWith("PG_Report.PDF application/pdf", Run("tap btn_attendance_report"));
         }
