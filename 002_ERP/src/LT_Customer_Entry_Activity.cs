@@ -810,6 +810,10 @@ namespace ERP
                                     et_contact_person_name.Text = _cbo._pnm;
                                     et_gps_latitude.Text = _cbo._lat;
                                     et_gps_longitude.Text = _cbo._lng;
+                                    for (int i = 0; i < list_cust_type.Count; i++)
+                                    {
+                                        if (list_cust_type[i]._Code == _cbo._ctype) { spinner_customer_type.SetSelection(i); break; }
+                                    }
 
                                     // The photo area is shown only once a customer id exists,
                                     // whether the record was loaded here or assigned after a send.

@@ -166,9 +166,10 @@ namespace ERP
                         // pass, so a single-day range is allowed.
                         if ((DateTime.Parse(nbo._fr) - DateTime.Parse(nbo._to)).Days > 0)
                         {
-                            // This runs on the worker thread, not via RunOnUiThread, and the early
-                            // return skips the Dismiss below, leaving the progress dialog open.
+                            // This runs on the worker thread, not via RunOnUiThread; the early
+                            // return skips the Dismiss below, so the dialog is dismissed here.
                             new MyMessageForm().Information_Message(this, "To date cannot less than from date. Please enter valid date.");
+                            prodialog.Dismiss();
                             return;
                         }
                         _list_notification = await new LT_WebService_Access().Get_Lt_Notification_Info(nbo);

@@ -56,7 +56,7 @@ namespace ERP
 
         private void FindViews()
         {
-            _me = new DataBase().LT_User_Own_Info_Select();
+            try { _me = new DataBase().LT_User_Own_Info_Select(); } catch (Exception) { }
             FindViewById<TextView>(Resource.Id.tv_title).Text = _title;
             my_webview = FindViewById<WebView>(Resource.Id.webview);
             // Gives focus to the parent layout so no child control takes focus when the screen
