@@ -78,8 +78,9 @@ namespace StandIn
             return true;
         }
 
+        // The app's async work waiting on the camera or gallery waits for the user, not for the phone.
         static bool Busy =>
-            Volatile.Read(ref async_operations) > 0 || Volatile.Read(ref http_requests) > 0 ||
+            (Volatile.Read(ref async_operations) > 0 && !Phone_Picks.Waiting_For_Media) || Volatile.Read(ref http_requests) > 0 ||
             Open_Dialogs.Any(d => d is ProgressDialog && d.IsShowing);
 
         /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in only: a camera, gallery or crop request of the app, waiting for the phone's photo command.
 // The photo command answers the waiting request (or, with none waiting, is kept for the next
-// Plugin.Media call).
+// Plugin.Media call); the back key cancels it. The phone does not wait on an open request.
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -37,6 +37,17 @@ namespace StandIn
                 return;
             }
             Phone.Photo_File = file;
+        }
+
+        /// <summary>True while a Plugin.Media call waits for a photo.</summary>
+        public static bool Waiting_For_Media => waiting_media != null;
+
+        /// <summary>The back key on an open request: the app gets a cancelled result (no file, or Result.Canceled).</summary>
+        public static bool Cancel()
+        {
+            if (waiting_media != null) { var w = waiting_media; waiting_media = null; w.SetResult(null); return true; }
+            if (waiting is (Activity activity, Intent intent, int code)) { waiting = null; activity.Deliver_Result(code, Result.Canceled, null); return true; }
+            return false;
         }
 
         public static void Reset() { waiting = null; waiting_media = null; }

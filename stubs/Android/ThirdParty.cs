@@ -149,8 +149,10 @@ namespace Plugin.Media
             public bool IsCameraAvailable => true;
             public bool IsTakePhotoSupported => true;
             public bool IsPickPhotoSupported => true;
-            public async Task<Plugin.Media.Abstractions.MediaFile> TakePhotoAsync(Plugin.Media.Abstractions.StoreCameraMediaOptions options) => new Plugin.Media.Abstractions.MediaFile(await StandIn.Phone_Picks.Wait_For_Media());
-            public async Task<Plugin.Media.Abstractions.MediaFile> PickPhotoAsync(Plugin.Media.Abstractions.PickMediaOptions options = null) => new Plugin.Media.Abstractions.MediaFile(await StandIn.Phone_Picks.Wait_For_Media());
+            public async Task<Plugin.Media.Abstractions.MediaFile> TakePhotoAsync(Plugin.Media.Abstractions.StoreCameraMediaOptions options) => Media_File(await StandIn.Phone_Picks.Wait_For_Media());
+            public async Task<Plugin.Media.Abstractions.MediaFile> PickPhotoAsync(Plugin.Media.Abstractions.PickMediaOptions options = null) => Media_File(await StandIn.Phone_Picks.Wait_For_Media());
+            /// <summary>No file (the request was cancelled) gives null, as the plugin does.</summary>
+            static Plugin.Media.Abstractions.MediaFile Media_File(string file) => file == null ? null : new Plugin.Media.Abstractions.MediaFile(file);
         }
     }
 }

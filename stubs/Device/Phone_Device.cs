@@ -132,6 +132,7 @@ namespace StandIn.Device
                     if (!(Top_Dialog() is AlertDialog a) || !a.Answer(w[1].ToLowerInvariant())) throw new Command_Error("no dialog with a " + w[1] + " button");
                     break;
                 case "back":
+                    if (Phone_Picks.Cancel()) { Phone.Print("(the open camera or gallery request is cancelled)"); break; }
                     var top = Top_Dialog();
                     if (top != null) { if (top.Cancelable) top.Cancel(); else Phone.Print("(the dialog can't be cancelled)"); }
                     else if (Screen != null) Screen.OnBackPressed();
