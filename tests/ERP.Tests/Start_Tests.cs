@@ -107,7 +107,7 @@ namespace ERP.Tests
             Run("start UserLoging_Activity", "tap btn_login_b4_forgetpassword");
             Assert.Contains("dialog: This user name is not registered.", Run("type editText4 01799999999", "tap btn_reg"));
             Assert.Matches(@"sms to \+8801711000012: your code is \d{6}", Run("back", "type editText4 01711000012", "tap btn_reg"));
-            Assert.Equal("User_Account_Phone_Verify_Activity", Screen_Name);
+            Assert.Equal("User_Forget_Password_Phone_Verify_Activity", Screen_Name);
         }
 
         [Fact]
@@ -271,6 +271,20 @@ namespace ERP.Tests
             Assert.Equal("UserLoging_Activity", Screen_Name);
             Run("back");
             Assert.Null(Screen_Name);
+        }
+
+        [Fact]
+        public void Job3_the_plus_minus_and_quantity_buttons_of_the_rows_found_by_the_search_fill_the_cart()
+        {
+            Log_In("rahim", "rahim123");
+            Run("type search_view chips 1", "tap lv_product 0 btn_plus", "tap lv_product 0 btn_plus", "tap lv_product 0 btn_minus");
+            string home = Show();
+            Assert.Contains("[0] 14 | Name : Chips 1 | Company :  | 1 |", home);
+            Assert.Contains("imgbag_cart (ImageBadgeView): badge 1", home);
+            Run("tap lv_product 1 et_order_qty", "type et_input 3", "tap btn_ok", "tap imgbag_cart");
+            string cart = Show();
+            Assert.Contains("[0] 14 | Name : Chips 1 | Company :  | Qty : 1", cart);
+            Assert.Contains("[1] 23 | Name : Chips 10 | Company :  | Qty : 3", cart);
         }
     }
 }
