@@ -250,13 +250,17 @@ namespace ERP
             }
             bo._inv_type_id = "0";
             bo._status_code = "0";
-            // By default this screen loads the feedback order set. Only the all_invoice_view
-            // option switches it to the all-invoice query.
+            // By default this screen loads the feedback order set. The all_invoice_view option
+            // switches it to the all-invoice query, all_order_view to every order of the dates.
             bo._op1 = (int)MyEnum.Order_SP.Sales_Order_Feedback;
 
             if (_from_option == MyEnum.Order.all_invoice_view.ToString())
             {
                 bo._op1 = (int)MyEnum.Order_SP.Sales_Order_All_Invoice_View;
+            }
+            else if (_from_option == MyEnum.Order.all_order_view.ToString())
+            {
+                bo._op1 = (int)MyEnum.Order_SP.Get_Sales_Order_For_App_ViewScreen_WithFilter_Date;
             }
             var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, "Loading...");
             try

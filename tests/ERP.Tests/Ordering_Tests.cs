@@ -10,7 +10,7 @@ namespace ERP.Tests
     /// <summary>
     /// Issue 8: the ordering module's screens over the stand-in service. The module's main menu is
     /// opened with `start` (the licence check of the tracker menu stays); its order status tile
-    /// lists all orders (OR_SalesOrderAll_Activity), its invoice and delivery tiles open the app's
+    /// lists all orders (through Order_History_Officer_Activity), its invoice and delivery tiles open the app's
     /// order screens (Order_Invoice_Send_Activity, Order_Delivery_Send_Activity).
     /// </summary>
     public class Ordering_Tests : Phone_Test
@@ -95,7 +95,7 @@ namespace ERP.Tests
             Assert.Equal(2, order["_lines"].AsArray().Count);
 
             Run("back", "back", "tap cv_order_status");
-            Assert.Equal("OR_SalesOrderAll_Activity", Screen_Name);
+            Assert.Equal("Order_History_Officer_Activity", Screen_Name);
             Assert.Contains("[0] Ref. No. : 1 | Date : " + Today + " | Customer : Rahim Store | Address : House 5, Road 2, Mirpur | Total Product 2 | Amount : 348 | Status : Pending | Mobile : 01711000011", Show());
 
             Run("back", "tap cv_order_to_invoice", "pick lv_sr_details 0");
@@ -106,6 +106,8 @@ namespace ERP.Tests
             Assert.Equal("Order_Delivery_Send_Activity", Screen_Name);
             Assert.Contains("Information Updated Successfully.", Run("tap btn_approve", "tap btn_yes"));
             Assert.Equal("3", Status_Of("1"));
+            Run("back", "tap cv_order_status");
+            Assert.Contains("Total Product 2 | Amount : 348 | Status : Delivery Done", Show());
 
             Run("start OR_SalesOrder_Print_Activity");
             string print = Show();
