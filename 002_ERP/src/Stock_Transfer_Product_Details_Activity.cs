@@ -109,11 +109,7 @@ namespace ERP
         {
             try
             {
-                foreach (BO.Product_BO _prd_bo in new DataBase().Product_BO_Select_Cart_Items())
-                {
-                    if (_prd_bo._pid == _prd_id)
-                        new DataBase().Product_BO_Update_Cart_Items(_prd_bo._pid_unq, "0", _prd_bo._sale_rate, _prd_bo._dis_rate);
-                }
+                Set_Cart_Quantity("0");
 
                 Toast.MakeText(this, "Successfully remove from product list.", ToastLength.Short).Show();
                 SetResult(Result.Ok);
@@ -123,6 +119,16 @@ namespace ERP
             {
             }
 
+        }
+
+        /// <summary>Sets the quantity of this product's rows in the saved cart the entry reads.</summary>
+        private void Set_Cart_Quantity(string _qty)
+        {
+            foreach (BO.Product_BO prd in new DataBase().Product_BO_Select_Cart_Items())
+            {
+                if (prd._pid == _prd_id)
+                    new DataBase().Product_BO_Update_Cart_Items(prd._pid_unq, _qty, prd._sale_rate, prd._dis_rate);
+            }
         }
 
         /// <summary>
@@ -140,13 +146,9 @@ namespace ERP
                     return;
                 }
 
-                foreach (BO.Product_BO prd in new DataBase().Product_BO_Select_Cart_Items())
-                {
-                    // Checked as a decimal but stored as an integer, so a fractional entry such as
-                    // 2.5 is kept in whatever form Convert_Integer_Value gives, not as 2.5.
-                    if (prd._pid == _prd_id)
-                        new DataBase().Product_BO_Update_Cart_Items(prd._pid_unq, new MyCommon_BLL().Convert_Integer_Value(et_qty.Text.Trim()).ToString(), prd._sale_rate, prd._dis_rate);
-                }
+                // Checked as a decimal but stored as an integer, so a fractional entry such as 2.5
+                // is kept in whatever form Convert_Integer_Value gives, not as 2.5.
+                Set_Cart_Quantity(new MyCommon_BLL().Convert_Integer_Value(et_qty.Text.Trim()).ToString());
 
                 Toast.MakeText(this, "Product added succesfully.", ToastLength.Short).Show();
                 Finish();

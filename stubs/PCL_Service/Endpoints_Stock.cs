@@ -304,8 +304,8 @@ namespace PCL_Service
             {
                 var purchases = s.Records("Purchase_BO").Where(p => p.Str("_cc") == cc && p.Str("_sid") == r.Str("_sid")).ToList();
                 var payments = Payments(s, cc, r.Str("_sid"));
-                decimal opening = Supplier_Opening(s, cc, r.Str("_sid")) + purchases.Where(p => from != null && Json.Date(p.Str("_date")) < from).Sum(p => Dec(p.Str("_amount")))
-                    - payments.Where(p => from != null && Json.Date(p.Str("_dt")) < from).Sum(p => p.Dec("_amt"));
+                decimal opening = Supplier_Opening(s, cc, r.Str("_sid")) + purchases.Where(p => Json.Date(p.Str("_date")) < from).Sum(p => Dec(p.Str("_amount")))
+                    - payments.Where(p => Json.Date(p.Str("_dt")) < from).Sum(p => p.Dec("_amt"));
                 decimal bought = purchases.Where(p => Records.In_Dates(p, "_date", req, "_fr_date", "_to_date")).Sum(p => Dec(p.Str("_amount")));
                 decimal paid = payments.Where(p => Records.In_Dates(p, "_dt", req, "_fr_date", "_to_date")).Sum(p => p.Dec("_amt"));
                 decimal balance = opening + bought - paid;

@@ -150,7 +150,7 @@ namespace PCL_Service
                 ["_lat"] = req.Str("_latitude"),
                 ["_lng"] = req.Str("_longitude"),
                 ["_add"] = Address(req),
-                ["_photo"] = photo == null || photo.Count == 0 ? null : Convert.ToBase64String(photo.Select(b => (byte)b.GetValue<int>()).ToArray()),
+                ["_photo"] = photo == null || photo.Count == 0 ? null : Convert.ToBase64String(Json.Bytes(photo)),
             });
             Keep_Position(s, req, type == 1 ? "attendance in" : "attendance out");
             return s.Keep_Photo(Records.Result(true, (type == 1 ? "Attendance in" : "Attendance out") + " sent successfully.", ref_no), photo, "store/Products/{0}.jpeg");
@@ -289,8 +289,14 @@ namespace PCL_Service
 
         /// <summary>The tasks (notifications) of the range sent to the user, or (sent) sent by the user; no task is stored as done.</summary>
         static int Tasks_Of(Store s, JsonObject u, (DateTime, DateTime) r, bool sent) =>
-            u == null ? 0 : s.Records(Tasks).Count(t => t.Str("_cc") == u.Str("_cc") && In(Json.Date(t.Str("_td")), r) && (sent ? t.Str("_sid") == u.Str("_user_id")
-                : Json.Xml_Rows(t.Str("_xml")).Count == 0 || Json.Xml_Rows(t.Str("_xml")).Any(x => x.GetValueOrDefault("uc") == u.Str("_user_id"))));
+            u == null ? 0 : s.Records(Tasks).Count(t => t.Str("_cc") == u.Str("_cc") && In(Json.Date(t.Str("_td")), r) && (sent ? t.Str("_sid") == u.Str("_user_id") : Sent_To(t, u.Str("_user_id"))));
+
+        /// <summary>A task is sent to the users its rows name (uc), or to all when it names none.</summary>
+        static bool Sent_To(JsonObject t, string uid)
+        {
+            var rows = Json.Xml_Rows(t.Str("_xml"));
+            return rows.Count == 0 || rows.Any(x => x.GetValueOrDefault("uc") == uid);
+        }
 
         /// <summary>One officer's figures for the dates _frd.._tod: the officer _suid (else _uid).</summary>
         [Endpoint("Get_Lt_Dashboard_Single_Info")]
@@ -685,7 +691,7 @@ namespace PCL_Service
         [Endpoint("Get_Lt_Task_Assigned_Info")]
         static JsonNode Get_Task_Assigned(Store s, JsonNode req) =>
             Records.Array(s.Records(Tasks).Where(t => t.Str("_cc") == req.Str("_cc") && Records.In_Dates(t, "_td", req, "_from_date", "_to_date")
-                && (Json.Xml_Rows(t.Str("_xml")).Count == 0 || Json.Xml_Rows(t.Str("_xml")).Any(r => r.GetValueOrDefault("uc") == req.Str("_user_id"))))
+                && Sent_To(t, req.Str("_user_id")))
                 .Reverse());
 
         /// <summary>A support message (_sm) of the user _uid; _op 1 inserts with a new reference.</summary>

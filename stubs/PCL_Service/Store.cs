@@ -70,7 +70,7 @@ namespace PCL_Service
             {
                 string f = Path.Combine(Photo_Folder, string.Format(CultureInfo.InvariantCulture, p, result?.Str("_Ref_No")));
                 Directory.CreateDirectory(Path.GetDirectoryName(f));
-                File.WriteAllBytes(f, bytes.Select(b => (byte)b.GetValue<int>()).ToArray());
+                File.WriteAllBytes(f, Json.Bytes(bytes));
             }
             return result;
         }
@@ -105,6 +105,9 @@ namespace PCL_Service
             }
             return v.ToJsonString();
         }
+
+        /// <summary>The app's byte array (a JSON array of numbers) as bytes.</summary>
+        public static byte[] Bytes(JsonArray a) => a.Select(b => (byte)b.GetValue<int>()).ToArray();
 
         /// <summary>True when the value is filled in as a filter: not null, empty or "0".</summary>
         public static bool Filled(string s) => !string.IsNullOrWhiteSpace(s) && s.Trim() != "0";
