@@ -130,15 +130,11 @@ namespace ERP
                 LT_User_BO _user = new LT_User_BO();
                 Master_BO _officer = list_user[spinner_user.SelectedItemPosition];
                 _user._user_id = _officer._Code == "0" ? _me._uid : _officer._Code;
-                _user._user_name = _officer._Name;
-                if (_officer._Code == "0")
-                {
-                    // "All" is the user, named as the self icon names it: from the current location lookup.
-                    LT_User_Location_Info_BO ui = (await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(new LT_User_BO { _user_id = _me._uid, _eby = _me._uid, _cc = _me._cc, _op = 1 }))[0];
-                    _user._user_name = ui._full_name;
-                    _user._desig_id = ui._desig_name;
-                    _user._loc_name = ui._loc_name;
-                }
+                // "All" is the user; the shown user is named as the self icon names it: from the current location lookup.
+                LT_User_Location_Info_BO ui = (await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(new LT_User_BO { _user_id = _user._user_id, _eby = _me._uid, _cc = _me._cc, _op = 1 }))[0];
+                _user._user_name = ui._full_name;
+                _user._desig_id = ui._desig_name;
+                _user._loc_name = ui._loc_name;
 
                 Intent myintent = new Intent(this, typeof(LT_Dashboard_Single_Activity));
                 myintent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_user));

@@ -247,6 +247,7 @@ namespace ERP
         private void Clear_View()
         {
             tv_unique_code.Text = "";
+            Show_Own_Fields(new Master_BO());
         }
         //.............Get_User_Object............
         private Master_BO Get_User_Object()

@@ -251,9 +251,9 @@ namespace ERP
                     // net 180 and VAT 27.
                     item_total_vat_amount = item_total_vat_amount + (((BO._sale_qty * BO._sale_rate) - (BO._sale_qty * BO._dis_rate)) * BO._vat_perc) / 100;
                 }
-                // The grand total adds the user's delivery charge once per order, not per item.
+                // The grand total adds the order's delivery charge once per order, not per item.
                 // Example: net 180, VAT 27, charge 50 gives 257.
-                grand_total_net_sale_amount = item_total_net_sale_amount + item_total_vat_amount + _me._delivery_charge;
+                grand_total_net_sale_amount = item_total_net_sale_amount + item_total_vat_amount + _sales_bo._delivery_charge;
                 new MyMessageForm().Set_TextView_Label(tv_total_item, "Total Items : " + _list_prd.Count.ToString(), "মোট আইটেম : " + new MyCommon_BLL().Convert_English_To_Native_Value(_list_prd.Count.ToString()));
                 new MyMessageForm().Set_TextView_Label(tv_total_qty, "Total Quantity : " + item_qty.ToString(), "মোট সংখ্যা : " + new MyCommon_BLL().Convert_English_To_Native_Value(item_qty.ToString()));
                 new MyMessageForm().Set_TextView_Label(tv_sales_amt_title, "Total Sales Amount", "মোট ক্রয় মূল্য");
@@ -267,7 +267,7 @@ namespace ERP
                 new MyMessageForm().Set_TextView_Label(tv_vat_title, "Total VAT Amount", "মোট ভ্যাট");
                 new MyMessageForm().Set_TextView_Label(tv_vat, "AOA : " + item_total_vat_amount.ToString("N2"), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + item_total_vat_amount.ToString("N2")));
                 new MyMessageForm().Set_TextView_Label(tv_delivery_charge_title, "Delivery Charge", "ডেলিভারি চার্জ");
-                new MyMessageForm().Set_TextView_Label(tv_delivery_charge, "AOA : " + _me._delivery_charge.ToString("N2"), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + _me._delivery_charge.ToString("N2")));
+                new MyMessageForm().Set_TextView_Label(tv_delivery_charge, "AOA : " + _sales_bo._delivery_charge.ToString("N2"), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + _sales_bo._delivery_charge.ToString("N2")));
                 new MyMessageForm().Set_TextView_Label(tv_grand_total_title, "Grand Total Sales Amount", "সর্ব মোট ক্রয় মূল্য");
                 new MyMessageForm().Set_TextView_Label(tv_grand_total, "AOA : " + grand_total_net_sale_amount.ToString("N2"), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + grand_total_net_sale_amount.ToString("N2")));
             }

@@ -268,9 +268,7 @@ namespace ERP
                     // VAT is charged on the discounted line amount, not on the gross sales amount.
                     total_vat = total_vat + (((v._sale_qty * v._sale_rate) - (v._sale_qty * v._dis_rate)) * v._vat_perc / (decimal)(100));
                 }
-                // The displayed grand total takes the delivery charge from the user's own record
-                // (_me). The order that is sent carries _sales_bo._delivery_charge instead.
-                grand_total = net_total + total_vat + _me._delivery_charge;
+                grand_total = net_total + total_vat + _sales_bo._delivery_charge;
 
                 new MyMessageForm().Set_TextView_Label(tv_total_item, "Total Items : " + _list_prd.Count.ToString(), "মোট আইটেম : " + new MyCommon_BLL().Convert_English_To_Native_Value(_list_prd.Count.ToString()));
                 new MyMessageForm().Set_TextView_Label(tv_total_qty, "Total Quantity : " + (total_qty).ToString(), "মোট সংখ্যা : " + new MyCommon_BLL().Convert_English_To_Native_Value(total_qty.ToString()));
@@ -287,7 +285,7 @@ namespace ERP
                 new MyMessageForm().Set_TextView_Label(tv_vat, "AOA : " + (total_vat.ToString("N2")), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + (total_vat.ToString("N2"))));
 
                 new MyMessageForm().Set_TextView_Label(tv_delivery_charge_title, "Delivery Charge", "ডেলিভারি চার্জ");
-                new MyMessageForm().Set_TextView_Label(tv_delivery_charge, "AOA : " + (_me._delivery_charge.ToString("N2")), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + (_me._delivery_charge.ToString("N2"))));
+                new MyMessageForm().Set_TextView_Label(tv_delivery_charge, "AOA : " + (_sales_bo._delivery_charge.ToString("N2")), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + (_sales_bo._delivery_charge.ToString("N2"))));
                 new MyMessageForm().Set_TextView_Label(tv_grand_total_title, "Grand Total Sales Amount", "সর্ব মোট ক্রয় মূল্য");
                 new MyMessageForm().Set_TextView_Label(tv_grand_total, "AOA : " + (grand_total.ToString("N2")), new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + (grand_total.ToString("N2"))));
 

@@ -362,10 +362,10 @@ namespace ERP
                     this._list_current = this._list_user_sv;
                 }
 
-                // This adapter gets no plus or minus handlers, so quantity buttons on search
-                // results do not update the cart.
                 this._adapter_prd = new Listview_Adapter_Product_Qty(this, Resource.Layout.Product_Qty_Item_Layout, this._list_current, this._me._lang_type, this._me._prd_image_show, 1, new MyCommon_BLL().Convert_Integer_Value(this._me._user_group_id));
                 lv_product.Adapter = this._adapter_prd;
+                this._adapter_prd._plus_button += new EventHandler(Prd_plus_button_Click);
+                this._adapter_prd._minus_button += new EventHandler(Prd_minus_button_Click);
                 lv_product.NestedScrollingEnabled = true;
             }
             catch (Exception ex)

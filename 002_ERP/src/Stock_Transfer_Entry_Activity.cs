@@ -602,6 +602,7 @@ namespace ERP
                 {
                     _adapter_prd = new Listview_Adapter_Product_Qty(this, Resource.Layout.listview_prd_qty_entry, _list_prd,_me._lang_type,_me._prd_image_show,1, new MyCommon_BLL().Convert_Integer_Value(_me._user_group_id));
                     lv_product.Adapter = _adapter_prd;
+                    tv_total_items.Text = "Total Items : " + _list_prd.Count.ToString();
                     _adapter_prd._plus_button += (object sender, EventArgs ea) =>
                     {
                         Button btn = sender as Button;

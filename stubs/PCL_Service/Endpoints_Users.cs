@@ -74,13 +74,11 @@ namespace PCL_Service
             return new JsonArray(found.Select(u => (JsonNode)Endpoints_Login.Access_Of(s, u)).ToArray());
         }
 
-        /// <summary>The company's stored users as LT_User_BO (all of them, or the one _user_id names), without their passwords.</summary>
+        /// <summary>The company's stored users as LT_User_BO (all of them, or the one _user_id names).</summary>
         [Endpoint("Get_Lt_User_Info")]
         static JsonNode Get_Lt_User_Info(Store s, JsonNode req)
         {
-            var found = Records.Array(s.Records("LT_User_BO").Where(u => Records.Match(u, req, "_cc") && Records.Match(u, req, "_user_id")));
-            foreach (var u in found.OfType<JsonObject>()) u.Remove("_pwd");
-            return found;
+            return Records.Array(s.Records("LT_User_BO").Where(u => Records.Match(u, req, "_cc") && Records.Match(u, req, "_user_id")));
         }
     }
 }

@@ -252,6 +252,22 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void The_invoice_and_delivery_screens_add_the_order_s_delivery_charge_not_the_staff_member_s_own()
+        {
+            var order = Order("1", "", "11", Soap_2);
+            order._delivery_charge = "70";
+            Assert.True(Send(order)._Result);
+            Run("start OR_MainMenu_Ordering_Activity", "tap cv_ordering", "tap cv_order_to_invoice", "pick lv_sr_details 0");
+            string invoice = Show();
+            Assert.Contains("tv_delivery_charge (TextView): \"AOA : 70.00\"", invoice);
+            Assert.Contains("tv_grand_total (TextView): \"AOA : 169.00\"", invoice);
+            Run("tap btn_reopen", "tap btn_yes", "back", "tap cv_order_to_delivery", "pick lv_sr_details 0");
+            string delivery = Show();
+            Assert.Contains("tv_delivery_charge_amount (TextView): \"AOA : 70.00\"", delivery);
+            Assert.Contains("tv_grand_sales_total_amount (TextView): \"AOA : 169.00\"", delivery);
+        }
+
+        [Fact]
         public void A_cancelled_order_is_no_longer_pending_nor_sold_and_an_order_without_items_is_refused()
         {
             Assert.Equal("No item found for send order.", Send(Order("1"))._Message);

@@ -211,6 +211,8 @@ namespace ERP.Tests
             Run("type et_pd_name Mirpur 10", "tap btn_send", "tap btn_yes", "back");
             var row = Stored("Sales_Location").Single();
             Assert.Equal(("Mirpur 10", "60"), (row.Str("_Name"), row.Str("_Parent_Code")));
+            Run("pick lv_all_master_info 0", "tap btn_undo", "tap btn_new");
+            Assert.Contains("et_delivery_charge (EditText): \"\"", Show());
         }
 
         [Fact]

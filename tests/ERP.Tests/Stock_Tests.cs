@@ -239,10 +239,12 @@ namespace ERP.Tests
         [Fact]
         public void A_transfer_is_entered_from_the_menu_found_in_the_view_changed_and_deleted_and_one_within_a_warehouse_is_refused()
         {
-            // Products [0] Basmati Rice twice, [2] Soap Bar once; then back to the entry, both sides Main Store.
+            // Products [0] Basmati Rice twice, Soap Bar once as found by a search; then back to the entry, both sides Main Store.
             Run("start Menu_SubMenu_Stock_Transfer_Activity", "tap cv_purchase_entry", "tap btn_add",
-                "tap lvmisc_types 0 btn_row_addtocart", "tap lvmisc_types 0 btn_row_plus", "tap lvmisc_types 2 btn_row_addtocart", "back");
-            Assert.Contains("[1] 3 | Name : Soap Bar | Company :  | 1", Show());
+                "tap lvmisc_types 0 btn_row_addtocart", "tap lvmisc_types 0 btn_row_plus", "type svwithLabel Soap", "tap lvmisc_types 0 btn_row_addtocart", "back");
+            string entry = Show();
+            Assert.Contains("[1] 3 | Name : Soap Bar | Company :  | 1", entry);
+            Assert.Contains("tv_total_items (TextView): \"Total Items : 2\"", entry);
             Assert.Contains("From and To warehouse cannot be same.", Run("tap btn_send_top", "tap button_ok"));
             Assert.Empty(Stored("FGTransfer_BO"));
 

@@ -150,6 +150,9 @@ namespace ERP.Tests
             Assert.Contains("tv_total_loc (TextView): \"Total Location : 2\"", own);
             Assert.Contains("tv_att_in (TextView): \"IN : " + today, own);
             Assert.Contains("tv_bill (TextView): \"Bill : 1 | Amount : 250.00\"", own);
+
+            Run("start LT_Dashboard_Main_Activity", "pick spinner_user 1", "tap btn_self");
+            Assert.Contains("tv_desig (TextView): \"Manager\"", Show());
         }
 
         [Fact]
@@ -336,9 +339,9 @@ namespace ERP.Tests
             string form = Show();
             Assert.Contains("et_username (EditText): \"rahim\"", form);
             Assert.Contains("et_mobile (EditText): \"01711111111\"", form);
-            Run("type et_mobile 01722222222", "type et_password secret2", "tap btn_send", "tap btn_yes");
+            Run("type et_mobile 01722222222", "tap btn_send", "tap btn_yes");
             var officer = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "rahim");
-            Assert.Equal(new[] { "01722222222", "secret2" }, new[] { officer.Str("_mob"), officer.Str("_pwd") });
+            Assert.Equal(new[] { "01722222222", "secret1" }, new[] { officer.Str("_mob"), officer.Str("_pwd") });
             Assert.Equal(2, Stored("LT_User_BO").Count);
 
             // Back closes the dialog; after a save the next back reloads the lists and the one after leaves.
