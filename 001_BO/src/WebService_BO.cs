@@ -2,7 +2,7 @@
 namespace BO
 {
     /// <summary>
-    /// Holds a single service address name as text.
+    /// Holds a single service address name as text, with the user id by which its row is found.
     /// </summary>
     public class WebService_BO
     {

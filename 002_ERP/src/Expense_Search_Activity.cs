@@ -313,8 +313,9 @@ namespace ERP
                 {
                 try
                 {
-                    // _list_collection is replaced as a whole here; item taps and the text filter
-                    // both read from it, so they always act on the latest search result.
+                    // _list_collection is replaced as a whole here, and _list_collection_current is
+                    // reset to it below; the text filter reads the first and item taps the second,
+                    // so both act on the latest search result.
                     _list_collection = new LT_WebService_Access().Get_Accounts(bo);
                     RunOnUiThread(() =>
                     {

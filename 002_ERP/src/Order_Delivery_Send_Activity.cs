@@ -375,8 +375,7 @@ namespace ERP
                 bo._option = Option.ToString();
                 bo._product_list = _list_prd;
                 bo._user_id = _me._uid;
-                // The delivery charge sent comes from the loaded order, while the on-screen totals
-                // use the user's own delivery charge, so the two can differ.
+                // The delivery charge sent comes from the loaded order, as the on-screen totals do.
                 bo._delivery_charge = _sales_bo._delivery_charge.ToString();
                 bo._xml_str = MyStatic_Class.Default_Xml_String;
                 //Dropdown Start

@@ -11,7 +11,7 @@ namespace ERP
 {
     /// <summary>
     /// Screen that collects a date range and filters, then asks the server for an accounts report
-    /// with the operation code "8" and shows it in the chosen format.
+    /// with the operation code "6" and shows it in the chosen format.
     /// </summary>
     [Activity(Label = "Sales Order Status",ConfigurationChanges=ConfigChanges.Orientation)]
     public class Payment_Report_Activity : Activity,DatePickerDialog.IOnDateSetListener
