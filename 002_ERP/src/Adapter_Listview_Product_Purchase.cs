@@ -128,10 +128,10 @@ namespace ERP
         }
     
         /// <summary>
-        /// Downloads the full image synchronously on the thread that handles the click before
-        /// building the dialog; any error closes quietly with no dialog.
+        /// Downloads the full image asynchronously, without blocking the thread that handles the
+        /// click, before building the dialog; any error closes quietly with no dialog.
         /// </summary>
-        private void ImageView_Clicked(object sender, EventArgs e)
+        private async void ImageView_Clicked(object sender, EventArgs e)
         {            
             try
             {
@@ -144,7 +144,7 @@ namespace ERP
                 string url = new MyCommon_BLL().Get_Product_Image_URL(_product_bo._pid);
                 using (var webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(url);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(url);
                     // An empty download leaves the bitmap null, so the dialog opens with no image.
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
