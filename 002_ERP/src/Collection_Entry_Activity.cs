@@ -460,7 +460,6 @@ namespace ERP
                 bo._to_id = "0";
                 bo._trans_type_id = "0";
                 bo._op1 = "1";
-                tv_ref_no.Text = bo._ref.ToString();
                 List<Accounts_BO> collection_bo = new List<Accounts_BO>();
                 Accounts_BO resultBO = new Accounts_BO();
                 collection_bo = new LT_WebService_Access().Get_Accounts(bo);
@@ -470,6 +469,7 @@ namespace ERP
                     return;
                 }
                 resultBO = collection_bo[0];
+                tv_ref_no.Text = bo._ref.ToString();
                 _cid = resultBO._uid;
                 /* <--- loading spinner for branch selection**/
                 try
