@@ -166,7 +166,7 @@ namespace ERP
                 {
                     // This takes the first stored row as the current user's record. Other methods
                     // read _lang_type from it to choose the sort order.
-                    bo = db.Table<BO.LT_User_Access_BO>().ToList()[0];
+                    bo = db.Table<BO.LT_User_Access_BO>().ToList().FirstOrDefault() ?? bo;
 
                     return bo;
                 }
@@ -1093,7 +1093,7 @@ namespace ERP
                     string sqltext = "select * from Product_BO where _pid=?";
                     // This takes the first product with a matching _pid. On a SQLite error, a
                     // blank Product_BO is returned.
-                    _data = db.Query<BO.Product_BO>(sqltext, _prdid)[0];
+                    _data = db.Query<BO.Product_BO>(sqltext, _prdid).FirstOrDefault() ?? _data;
                 }
             }
             catch (SQLite.SQLiteException) { }
@@ -1263,7 +1263,7 @@ namespace ERP
                     {
                         // This takes the first order line for the product. The inner and outer
                         // catches both leave the blank object in place.
-                        _data = db.Query<BO.Product_BO>(sqltext, _prdid)[0];
+                        _data = db.Query<BO.Product_BO>(sqltext, _prdid).FirstOrDefault() ?? _data;
                     }
                     catch (SQLite.SQLiteException)
                     {
@@ -1347,7 +1347,7 @@ namespace ERP
                 {
                     // This returns the first stored theme row. On a SQLite error, a new blank
                     // Theme_BO is returned instead.
-                    bo = db.Table<BO.Theme_BO>().ToList()[0];
+                    bo = db.Table<BO.Theme_BO>().ToList().FirstOrDefault() ?? bo;
 
                     return bo;
                 }
