@@ -454,7 +454,8 @@ namespace ERP
             }
             catch (Exception ex)
             {
-
+                Clear_View();
+                new MyMessageForm().Failure_Message(this, ex.Message);
             }
         }
 
