@@ -205,6 +205,7 @@ namespace ERP
                 }
                 catch (Exception)
                 {
+                    throw;
                    
                 }
 
