@@ -142,10 +142,10 @@ namespace ERP
 
 
         /// <summary>
-        /// Opens the in-punch photo in a dialog; the image is downloaded again here on the UI
+        /// Opens the in-punch photo in a dialog; the image is downloaded again here off the UI
         /// thread instead of being taken from the row's image view.
         /// </summary>
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -158,7 +158,7 @@ namespace ERP
                 var url = new MyCommon_BLL().Get_Product_Image_URL(_item._ref_in);
                 using (var webClient = new System.Net.WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(url);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(url);
                     // If the download returns no bytes, imageBitmap stays null and the dialog
                     // opens with an empty image view.
                     if (imageBytes != null && imageBytes.Length > 0)
@@ -210,7 +210,7 @@ namespace ERP
         /// <summary>
         /// Same flow as Layout_IN_Clicked, but for the out-punch reference.
         /// </summary>
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -223,7 +223,7 @@ namespace ERP
                 var url = new MyCommon_BLL().Get_Product_Image_URL(_item._ref_out);
                 using (var webClient = new System.Net.WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(url);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(url);
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
