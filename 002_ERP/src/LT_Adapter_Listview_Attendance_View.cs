@@ -129,10 +129,10 @@ namespace ERP
         }
 
         /// <summary>
-        /// Downloads the check-in photo synchronously and shows it with an option to save to the
+        /// Downloads the check-in photo asynchronously and shows it with an option to save to the
         /// gallery; errors are swallowed.
         /// </summary>
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -146,7 +146,7 @@ namespace ERP
 
                 using (WebClient web = new WebClient())
                 {
-                    byte[] _data = web.DownloadData(new Uri(imageURL));
+                    byte[] _data = await web.DownloadDataTaskAsync(new Uri(imageURL));
 
                     if (_data != null && _data.Length > 0)
                     {
@@ -187,7 +187,7 @@ namespace ERP
         /// <summary>
         /// Same as the check-in handler but for the check-out reference.
         /// </summary>
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -201,7 +201,7 @@ namespace ERP
 
                 using (WebClient web = new WebClient())
                 {
-                    byte[] _data = web.DownloadData(new Uri(imageURL));
+                    byte[] _data = await web.DownloadDataTaskAsync(new Uri(imageURL));
 
                     if (_data != null && _data.Length > 0)
                     {
