@@ -247,13 +247,14 @@ namespace ERP
                         byte[] bytes = stream.ToArray();
                     }
 
-                    // This resized image is stored on _lbo only to test for an empty result. When
-                    // a location is found, the send path later replaces _lbo and sets a smaller
-                    // image.
+                    // This resized image is tested for an empty result and stored on _lbo when one
+                    // exists. When a location is found, the send path later replaces _lbo and sets
+                    // a smaller image.
                     byte[] resizedImage = new MyCommon_BLL().ResizeImageAndroid(originalImage, 300, 4000);
-                    _lbo._img_byte = resizedImage;
+                    if (_lbo != null)
+                        _lbo._img_byte = resizedImage;
 
-                    if((_lbo._img_byte.Length == 0 || _lbo._img_byte == null) && _me._attendance_image == "1")
+                    if((resizedImage == null || resizedImage.Length == 0) && _me._attendance_image == "1")
                     {
                         // 1 For Attendance Image Required
                         new MyMessageForm().Information_Message(this, "No picture found. Please add picture to send attendance.");
@@ -280,7 +281,7 @@ namespace ERP
 
                             // The location is fetched again only if the one from opening the
                             // screen has no latitude.
-                            if (_lbo._latitude == "" || _lbo._latitude == null)
+                            if (_lbo == null || _lbo._latitude == "" || _lbo._latitude == null)
                             {
                                 _lbo = await new GoogleMap_Utility().Get_Current_Location();
                             }
@@ -288,6 +289,8 @@ namespace ERP
                             bo_tmp = _lbo;
                             RunOnUiThread(() =>
                             {
+                                if (bo_tmp == null)
+                                    return;
                                 tv_text.Text = "Latitude : " + bo_tmp._latitude
                                                     + "\nLongitude : " + bo_tmp._longitude
                                                     + "\nCountry : " + bo_tmp._country
@@ -300,8 +303,8 @@ namespace ERP
                                                     + "\nShort Address : " + bo_tmp._remark;
                             });
 
-                            // The location is checked after it is shown on screen, so a missing
-                            // location still updates the text before the message appears.
+                            // The location is checked after it is shown on screen, so a location
+                            // with longitude "0" still updates the text before the message appears.
                             if (_lbo != null && _lbo._longitude != "0")
                             {
                                 _lbo._Proc_Option = 1; //1 For Singal Insert
@@ -370,6 +373,10 @@ namespace ERP
                         }
                         catch (Exception ex)
                         {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, "Attendance could not be sent. Please try again.");
+                            });
                         }
                         // Dismiss runs after the try/catch, so the dialog closes even when the
                         // send throws.
