@@ -158,11 +158,16 @@ namespace ERP
                                         adapter = new LT_Adapter_Listview_Attendance_View(this, Resource.Layout.LT_Custom_Listview_Attendance_View, this._att_list, 2);
                                         this.lv_user.Adapter = this.adapter;
                                         this.lv_user.NestedScrollingEnabled = true;
+                                        this.tv_user.Text = "Total Officers : " + this._att_list.Count.ToString();
                                     }
-                                    // This line sits outside the null check, so a null result
-                                    // throws here, the catch below swallows it, and the count
-                                    // keeps its old text.
-                                    this.tv_user.Text = "Total Officers : " + this._att_list.Count.ToString();
+                                    else
+                                    {
+                                        // No list for the chosen date: clear the rows and the
+                                        // count, and tell the user.
+                                        this.lv_user.Adapter = null;
+                                        this.tv_user.Text = "Total Officers : 0";
+                                        Toast.MakeText(this, "Attendance could not be loaded.", ToastLength.Short).Show();
+                                    }
                                 }
                                 catch (Exception ex)
 								{}
