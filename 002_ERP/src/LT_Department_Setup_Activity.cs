@@ -490,13 +490,14 @@ namespace ERP
                             catch (Exception)
                             {
                             }
-                            // Dismiss runs only inside the UI callback, so if the fetch throws,
-                            // the progress dialog stays on screen.
+                            // Dismiss runs inside the UI callback, or from the catch below if the
+                            // fetch throws.
                             prodialog.Dismiss();
                         });
                     }
                     catch (Exception)
                     {
+                        RunOnUiThread(() => prodialog.Dismiss());
                     }
                 })).Start();
             }
