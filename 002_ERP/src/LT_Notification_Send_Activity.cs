@@ -207,8 +207,8 @@ namespace ERP
                 }
 
                 Result_BO rbo = new Result_BO();
-                // The call is awaited, so the UI thread is not blocked. Exceptions are swallowed
-                // and show no message.
+                // The call is awaited, so the UI thread is not blocked. Exceptions show the
+                // failure message.
                 rbo = await new LT_WebService_Access().Set_LT_Task_Assign_Ins_Upd_Del(_po);
                 if (rbo._Result)
                 {
@@ -222,6 +222,7 @@ namespace ERP
             }
             catch (Exception)
             {
+                new MyMessageForm().Information_Message(this, "Record Send Failure.");
             }
         }
     }
