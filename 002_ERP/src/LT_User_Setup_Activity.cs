@@ -30,6 +30,7 @@ namespace ERP
     {
         #region "All Class Objects & General variables"
         bool _is_modified = false;
+        string _pending_loc_id = "";
         private BO.LT_User_Access_BO _me = new BO.LT_User_Access_BO();
         #endregion
 
@@ -203,6 +204,8 @@ namespace ERP
                 string dept_id = this.list_department[spinner_department.SelectedItemPosition]._Code;
                 new LT_Load_Spinner().LT_Load_Location(this, spinner_location, dept_id);
                 this.list_location = new MyCommon_BLL().LT_Get_Location(dept_id);
+                int p = this._pending_loc_id == "" ? -1 : this.list_location.FindIndex(l => l._Code == this._pending_loc_id);
+                if (p >= 0) { this.spinner_location.SetSelection(p); this._pending_loc_id = ""; }
             }
             catch { }
         }
@@ -367,6 +370,7 @@ namespace ERP
                 }
                 else if (requestCode == 2 && resultCode == Result.Ok)
                 {
+                    uri = data.Data;
                     _user_image.SetImageURI(data.Data);
                     this.is_photo_changed = true;
                 }
@@ -551,7 +555,7 @@ namespace ERP
                 WebRequest webRequest = WebRequest.Create(url);
                 webRequest.Timeout = 1200;
                 webRequest.Method = "HEAD";
-                webRequest.GetResponse();
+                webRequest.GetResponse().Dispose();
             }
             catch
             {
@@ -563,6 +567,14 @@ namespace ERP
         {
             try
             {
+                for (int d = 0; d < this.list_department.Count; d++)
+                {
+                    if (new MyCommon_BLL().LT_Get_Location(this.list_department[d]._Code).Any(l => l._Code == bo._loc_id))
+                    {
+                        if (d != spinner_department.SelectedItemPosition) { this._pending_loc_id = bo._loc_id; this.spinner_department.SetSelection(d); }
+                        break;
+                    }
+                }
                 string dept_id = this.list_department[spinner_department.SelectedItemPosition]._Code;
                 this.list_location = new MyCommon_BLL().LT_Get_Location(dept_id);
                 new LT_Load_Spinner().LT_Load_Location(this, this.spinner_location, dept_id);
