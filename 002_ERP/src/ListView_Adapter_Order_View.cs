@@ -110,8 +110,8 @@ namespace ERP {
                     viewHolder.rating_bar.Rating = new MyCommon_BLL().Convert_Float_Value(s._rating);
                 }
             }
-            // For statuses 3 to 5 visibility is left as it was, so without Option 3 a recycled row
-            // may keep the settings from its previous status.
+            // For other statuses the delivery officer is shown, and without Option 3 the feedback
+            // fields are hidden.
             if (s._st_id == "1" ) {
                 viewHolder.tv_picked_time.Visibility = ViewStates.Gone;
                 viewHolder.tv_feedback.Visibility = ViewStates.Gone;
@@ -122,6 +122,13 @@ namespace ERP {
                 viewHolder.tv_picked_time.Visibility = ViewStates.Gone;
                 viewHolder.tv_feedback.Visibility = ViewStates.Gone;
                 viewHolder.rating_bar.Visibility = ViewStates.Gone;
+            } else {
+                viewHolder._picked_by.Visibility = ViewStates.Visible;
+                if (Option != 3) {
+                    viewHolder.tv_picked_time.Visibility = ViewStates.Gone;
+                    viewHolder.tv_feedback.Visibility = ViewStates.Gone;
+                    viewHolder.rating_bar.Visibility = ViewStates.Gone;
+                }
             }
 
             // Status ids 1 to 5 map to the pending, confirm, picked, delivery and rejected icons.
