@@ -225,10 +225,10 @@ namespace ERP
         }
 
         /// <summary>
-        /// Downloads the full image on the calling thread before showing it, so the UI waits for
-        /// the network; any failure is swallowed and no dialog appears.
+        /// Downloads the full image in the background before showing it; any failure is
+        /// swallowed and no dialog appears.
         /// </summary>
-        private void ImageView_Clicked(object sender, EventArgs e)
+        private async void ImageView_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -242,7 +242,7 @@ namespace ERP
 
                 using (WebClient web = new WebClient())
                 {
-                    byte[] _data = web.DownloadData(new Uri(imageURL));
+                    byte[] _data = await web.DownloadDataTaskAsync(new Uri(imageURL));
 
                     // An empty download leaves the bitmap null, so the dialog opens with no image.
                     if (_data != null && _data.Length > 0)
