@@ -141,10 +141,10 @@ namespace ERP
         }
 
         /// <summary>
-        /// Downloads the full-size image on the calling thread and shows it in a dialog. Any
+        /// Downloads the full-size image asynchronously and shows it in a dialog. Any
         /// failure is swallowed and no dialog appears.
         /// </summary>
-        private void ImageView_Clicked(object sender, System.EventArgs e)
+        private async void ImageView_Clicked(object sender, System.EventArgs e)
         {
             AlertDialog dialog;
             Bitmap imageBitmap;
@@ -165,7 +165,7 @@ namespace ERP
 
                 using (WebClient _WebClient = new WebClient())
                 {
-                    byte[] data = _WebClient.DownloadData(new System.Uri(_http_url));
+                    byte[] data = await _WebClient.DownloadDataTaskAsync(new System.Uri(_http_url));
                     if (data != null && data.Length != 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
