@@ -145,7 +145,7 @@ namespace ERP {
         /// Shows the full-size image for the tapped row in a dialog and offers to save it to the
         /// gallery.
         /// </summary>
-        private void ImageView_Clicked(object sender, System.EventArgs e) {
+        private async void ImageView_Clicked(object sender, System.EventArgs e) {
             AlertDialog dialog;
             Bitmap imageBitmap;
 
@@ -164,7 +164,7 @@ namespace ERP {
                 string _http_url = obj_common_bll.Get_Product_Image_URL(obj_product_bo._pid);
 
                 using (WebClient _WebClient = new WebClient()) {
-                    byte[] data = _WebClient.DownloadData(new System.Uri(_http_url));
+                    byte[] data = await _WebClient.DownloadDataTaskAsync(new System.Uri(_http_url));
                     if (data != null && data.Length != 0) {
                         imageBitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
                     }
