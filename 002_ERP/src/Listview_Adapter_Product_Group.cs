@@ -119,7 +119,7 @@ namespace ERP {
         /// <summary>
         /// Shows the enlarged group or category image for the tapped item in a dialog.
         /// </summary>
-        private void ImageView_Clicked(object sender, System.EventArgs e) {
+        private async void ImageView_Clicked(object sender, System.EventArgs e) {
             AlertDialog dialog;
             Bitmap imageBitmap;
 
@@ -140,9 +140,9 @@ namespace ERP {
                 }
 
                 using (WebClient _WebClient = new WebClient()) {
-                    // Blocking download on the caller's thread. An empty result leaves the bitmap
-                    // null.
-                    byte[] data = _WebClient.DownloadData(new System.Uri(_http_url));
+                    // Asynchronous download; the handler resumes on the caller's context. An empty
+                    // result leaves the bitmap null.
+                    byte[] data = await _WebClient.DownloadDataTaskAsync(new System.Uri(_http_url));
                     if (data != null && data.Length != 0) {
                         imageBitmap = BitmapFactory.DecodeByteArray(data, 0, data.Length);
                     }
