@@ -154,10 +154,10 @@ namespace ERP {
         }
 
         /// <summary>
-        /// Downloads the full image synchronously on the calling thread, then shows it in a dialog
+        /// Downloads the full image without blocking the calling thread, then shows it in a dialog
         /// that offers to save it to the gallery.
         /// </summary>
-        void ImageView_Clicked(object sender, EventArgs e) {
+        async void ImageView_Clicked(object sender, EventArgs e) {
             try {
                 int position = (int)(sender as ImageViewAsync).Tag;
                 BO.Product_BO itm_info = new BO.Product_BO();
@@ -167,7 +167,7 @@ namespace ERP {
                 string url = new MyCommon_BLL().Get_Product_Image_URL(itm_info._pid_unq);
 
                 using (var webClient = new WebClient()) {
-                    var imageBytes = webClient.DownloadData(url);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(url);
                     // Empty data leaves the bitmap null, and the dialog still opens with no image.
                     if (imageBytes != null && imageBytes.Length > 0) {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
