@@ -155,7 +155,7 @@ namespace ERP {
         /// Shows the enlarged image in a dialog and can save it to the device gallery. The
         /// full-size image comes from a different URL than the thumbnail.
         /// </summary>
-        private void ImageView_Clicked(object sender, System.EventArgs e) {
+        private async void ImageView_Clicked(object sender, System.EventArgs e) {
             AlertDialog dialog;
             Bitmap imageBitmap;
 
@@ -171,10 +171,10 @@ namespace ERP {
                 string _http_url = obj_common_bll.Get_Product_Image_URL(obj_product_bo._pid_unq);
 
                 using (WebClient _WebClient = new WebClient()) {
-                    // This download is synchronous on the calling thread, so the dialog appears
+                    // This download runs off the calling thread, so the dialog appears
                     // only after the transfer ends. Any network error falls into the empty catch,
                     // and no dialog is shown.
-                    byte[] data = _WebClient.DownloadData(new System.Uri(_http_url));
+                    byte[] data = await _WebClient.DownloadDataTaskAsync(new System.Uri(_http_url));
                     // An empty or missing response leaves the bitmap null, so the dialog opens
                     // with a blank image.
                     if (data != null && data.Length != 0) {
