@@ -774,7 +774,7 @@ namespace ERP
 
         public bool my_IsValid_EmailAddress(string email)
         {
-            Regex reg = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+            Regex reg = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
             if (email != "")
             {
                 if (reg.Match(email).Success)
@@ -793,11 +793,10 @@ namespace ERP
                 byte[] buffer = new byte[32];
                 int timeout = 5 * 1000; // 1000 = 1 seconds, you can change the value.
                 PingOptions pingOptions = new PingOptions();
-                // The reply status is never checked, so this returns true whenever Send does not
-                // throw, even when the ping times out.
+                // Only a successful reply counts as available, so a timeout gives false.
                 PingReply reply = myPing.Send(host, timeout, buffer, pingOptions);
 
-                return true; ;
+                return reply.Status == IPStatus.Success;
             }
             catch (Exception e)
             {
@@ -968,11 +967,12 @@ namespace ERP
             try
             {
                 // Any exception, including a 4xx or 5xx response that GetResponse throws, or a
-                // 5-second timeout, counts as missing. The response is never disposed.
+                // 5-second timeout, counts as missing. The response is closed after it arrives.
                 WebRequest request = WebRequest.Create(url);
                 request.Timeout = 5000; // miliseconds
                 request.Method = "HEAD";
                 var response = request.GetResponse();
+                response.Close();
             }
             catch
             {
@@ -991,10 +991,10 @@ namespace ERP
                 #region Permission
                 try
                 {
-                    // When write permission is missing, the request is shown and the method
+                    // Before KitKat, when write permission is missing, the request is shown and the method
                     // returns with _Result true without writing or opening the file, so the caller
                     // must call again after the user answers.
-                    if (ContextCompat.CheckSelfPermission(Application.Context, Android.Manifest.Permission.WriteExternalStorage) != Permission.Granted)
+                    if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Kitkat && ContextCompat.CheckSelfPermission(Application.Context, Android.Manifest.Permission.WriteExternalStorage) != Permission.Granted)
                     {
                         ActivityCompat.RequestPermissions(activity, new string[] { Android.Manifest.Permission.WriteExternalStorage }, 1); //Last para is requesCode.
                         _b_bo._Result = true;
@@ -1050,7 +1050,7 @@ namespace ERP
                 }
                 else if (report_format == "2")
                 {
-                    objIntent.SetDataAndType(uri, "application/msword");
+                    objIntent.SetDataAndType(uri, "application/vnd.ms-excel");
                 }
 
                 // If no installed app handles the type, StartActivity throws and the catch below

@@ -35,7 +35,7 @@ namespace Android.OS
         public bool ContainsKey(string key) => values.ContainsKey(key);
     }
 
-    public enum BuildVersionCodes { Lollipop = 21, M = 23, N = 24, O = 26, P = 28, Q = 29, R = 30 }
+    public enum BuildVersionCodes { Kitkat = 19, Lollipop = 21, M = 23, N = 24, O = 26, P = 28, Q = 29, R = 30 }
 
     public static class Build
     {
