@@ -183,7 +183,7 @@ namespace ERP
             try
             {
                 // The outer catch shows any error that escapes setup as a toast. Errors on the
-                // worker thread are swallowed instead.
+                // worker thread are shown as a toast from the UI thread.
                 Result_BO sbo = new Result_BO();
                 Report_BO rbo = new Report_BO();
                 Collection_BO bo = new Collection_BO();
@@ -216,11 +216,15 @@ namespace ERP
                     bo._cs_id = "2";
                     bo._op1 = 2;
                 }
-                catch (Exception) { }
+                catch (Exception ex)
+                {
+                    Toast.MakeText(this, ex.Message, ToastLength.Short).Show();
+                    return;
+                }
 
                 var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
-                // The report is fetched and shown on a worker thread. Only the failure toast is
+                // The report is fetched and shown on a worker thread. Only the failure toasts are
                 // posted back to the UI thread.
                 new Thread(async () =>
                 {
@@ -234,7 +238,10 @@ namespace ERP
                             RunOnUiThread(() => Toast.MakeText(this, sbo._Message, ToastLength.Short).Show());
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        RunOnUiThread(() => Toast.MakeText(this, ex.Message, ToastLength.Short).Show());
+                    }
 
                     // The dialog is dismissed even after a failure, so it never stays open.
                     prodialog.Dismiss();
