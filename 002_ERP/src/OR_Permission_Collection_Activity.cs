@@ -145,10 +145,15 @@ namespace ERP
                 alertDialog.Show();
 
                 // The save runs only after the user confirms in the dialog. The web call runs on
-                // the UI thread and blocks it until the server answers.
+                // a worker thread and the result is shown on the UI thread.
                 button.Click += delegate (object _, EventArgs a)
                 {
                     alertDialog.Hide();
+                    if (this.list_user == null)
+                    {
+                        new MyMessageForm().Failure_Message(this, "Failure.");
+                        return;
+                    }
                     Result_BO aDBO = new Result_BO();
                     LT_User_Location_BO bo = new LT_User_Location_BO();
                     bo = this.Get_User_Object();
@@ -163,16 +168,35 @@ namespace ERP
                         bo._op1 = 2;
                     }
 
-                    bool success = new LT_WebService_Access().Set_Permission_Collection(bo)._Result;
+                    new Thread(delegate ()
+                    {
+                        bool success = false;
+                        try
+                        {
+                            success = new LT_WebService_Access().Set_Permission_Collection(bo)._Result;
+                        }
+                        catch
+                        {
+                        }
 
-                    if (success)
-                    {
-                        new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
-                    }
-                    else
-                    {
-                        new MyMessageForm().Failure_Message(this, "Failure.");
-                    }
+                        this.RunOnUiThread(delegate ()
+                        {
+                            try
+                            {
+                                if (success)
+                                {
+                                    new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
+                                }
+                                else
+                                {
+                                    new MyMessageForm().Failure_Message(this, "Failure.");
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        });
+                    }).Start();
                 };
                 button2.Click += delegate (object _, EventArgs a)
                 {
