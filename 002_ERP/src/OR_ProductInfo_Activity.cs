@@ -159,7 +159,9 @@ namespace ERP
                         });
                     }
                     catch (Exception ex)
-                    { }
+                    {
+                        RunOnUiThread(() => Toast.MakeText(this, "Unable to load products.", ToastLength.Long).Show());
+                    }
                     // Dismissed whether or not the fetch succeeded, so the spinner never stays on
                     // screen after a failure.
                     prodialog.Dismiss();
