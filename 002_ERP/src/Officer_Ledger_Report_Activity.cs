@@ -241,8 +241,8 @@ namespace ERP
                     }
 
                     // Each list is indexed by its spinner's position. If a list and its spinner
-                    // fall out of step, the lookup throws, and the inner catch sends a partly
-                    // filled request.
+                    // fall out of step, the lookup throws, and the inner catch shows the error
+                    // and sends no request.
                     bo._l_id = list_location[spinner_location.SelectedItemPosition]._Code;
                     bo._entry_by = list_officer[spinner_officer.SelectedItemPosition]._Code;
                     bo._rpt_file_name = list_report_type[spinner_rpt_type.SelectedItemPosition]._Name_One;
@@ -255,9 +255,10 @@ namespace ERP
                     bo._op1 = 2;//opeartion for officer ledger.
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    Toast.MakeText(this, ex.Message, ToastLength.Long).Show();
+                    return;
                 }
 
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
@@ -282,12 +283,16 @@ namespace ERP
                                         });
                                     }
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
+                                    RunOnUiThread(() =>
+                                    {
+                                        Toast.MakeText(this, ex.Message, ToastLength.Long).Show();
+                                    });
                                 }
 
                                 // Dismiss is reached after both success and failure, because the
-                                // catch above swallows every exception from the fetch and open
+                                // catch above handles every exception from the fetch and open
                                 // steps.
                                 prodialog.Dismiss();
 
