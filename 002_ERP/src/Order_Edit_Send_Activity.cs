@@ -542,7 +542,13 @@ namespace ERP
                                 });
                             }
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
+                        }
                         // This dismiss runs on the worker thread and is reached whether the call
                         // succeeds, fails or throws, so the progress dialog always closes.
                         prodialog.Dismiss();
