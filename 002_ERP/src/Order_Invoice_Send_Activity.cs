@@ -322,7 +322,7 @@ namespace ERP
             {
                 if (v._pid_unq == btn.Tag.ToString())
                 {
-                    v._sale_qty = v._sale_qty - 1;
+                    if (v._sale_qty > 0) v._sale_qty = v._sale_qty - 1;
                     new DataBase().Product_BO_Update_Cart_Items(v._pid_unq, v._sale_qty.ToString(), v._sale_rate, v._dis_rate);
                     break;
                 }
@@ -620,6 +620,10 @@ namespace ERP
                             }
                             catch (Exception ex)
                             {
+                                RunOnUiThread(() =>
+                                {
+                                    new MyMessageForm().Information_Message(this, ex.Message);
+                                });
                             }
                             // The dialog is dismissed after both the success and failure paths,
                             // and after an exception, because the catch above does not return.
