@@ -16,8 +16,7 @@ namespace ERP
     {
         /// <summary>
         /// The adapter is rebuilt on every product load and every search change, so the +/-
-        /// handlers are attached only when Load_Products builds it; after a search the new adapter
-        /// has no _plus_button or _minus_button subscribers.
+        /// handlers are attached each time a new adapter is built.
         /// </summary>
         Listview_Adapter_Product_Cart _adapter_prd;
         private LT_User_Access_BO _me = new LT_User_Access_BO();
@@ -306,6 +305,7 @@ namespace ERP
                 // Every load starts over at page one with an empty visible list. The search and
                 // scroll state from earlier results is dropped.
                 _current_page_value = 0;
+                _is_searching = false;
 
 
                 _list_current = new List<Product_BO>();
@@ -493,6 +493,8 @@ namespace ERP
                 }
                 _adapter_prd = new Listview_Adapter_Product_Cart(this, Resource.Layout.Product_Item, _list_current, _me._lang_type, _me._prd_image_show, 1, _user_group_code);
                 lv_product.Adapter = _adapter_prd;
+                _adapter_prd._plus_button += air;
+                _adapter_prd._minus_button += ais;
 
                 if (_list_current.Count == 0)
                 {
