@@ -486,8 +486,8 @@ namespace ERP
                         Populate_Total_Amount();
                         _adapter_prd.NotifyDataSetChanged();
                     };
-                    // Minus works like plus. The quantity is decremented with no lower bound
-                    // checked here.
+                    // Minus works like plus. The quantity is decremented only while it is above
+                    // zero.
                     _adapter_prd._minus_button += (sender, ea) =>
                     {
                         Button pressedButton = sender as Button;
@@ -495,7 +495,8 @@ namespace ERP
                         {
                             if (s._pid_unq == pressedButton.Tag.ToString())
                             {
-                                s._sale_qty--;
+                                if (s._sale_qty > 0)
+                                    s._sale_qty--;
                                 new DataBase().Product_BO_Update_Cart_Items(s._pid_unq, s._sale_qty.ToString(), s._sale_rate, s._dis_rate);
                                 break;
                             }
@@ -568,6 +569,7 @@ namespace ERP
                 {
                     _me._delivery_charge = _sales_bo._delivery_charge;
                 }
+                grand_total = net_amt + vat_amt + _me._delivery_charge;
                 new MyMessageForm().Set_TextView_Label(tv_delivery_charge, "AOA : " + _me._delivery_charge.ToString("N2"),
                 new MyCommon_BLL().Convert_English_To_Native_Value("টাকা : " + _me._delivery_charge.ToString("N2")));
 
