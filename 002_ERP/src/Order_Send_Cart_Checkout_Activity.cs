@@ -200,10 +200,12 @@ namespace ERP
             {
                 if (item._pid_unq == btn.Tag.ToString())
                 {
-                    // There is no lower bound here either, so a negative quantity lowers the
-                    // totals.
-                    item._sale_qty--;
-                    new DataBase().Product_BO_Update_Cart_Items(item._pid_unq, item._sale_qty.ToString(), item._sale_rate, item._dis_rate);
+                    // The quantity is not lowered below zero, so the totals cannot go negative.
+                    if (item._sale_qty > 0)
+                    {
+                        item._sale_qty--;
+                        new DataBase().Product_BO_Update_Cart_Items(item._pid_unq, item._sale_qty.ToString(), item._sale_rate, item._dis_rate);
+                    }
                     break;
                 }
             }
