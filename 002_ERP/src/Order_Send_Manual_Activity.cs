@@ -150,14 +150,18 @@ namespace ERP
                 this._me._delivery_charge = new MyCommon_BLL().Convert_Decimal_Value(selectedFromList._Parent_Code);
                 this._sales_bo._delivery_charge = new MyCommon_BLL().Convert_Decimal_Value(selectedFromList._Parent_Code);
 
-                // This replaces the value set in Initial_View and Load_Products, including a
-                // charge that was zeroed because the total was over 1999.
+                // This replaces the value set in Initial_View and Load_Products. The charge still
+                // drops to zero when the total is over 1999.
                 this._delivery_charge = new MyCommon_BLL().Convert_Decimal_Value(selectedFromList._Parent_Code);
+                if (this.Get_Total_Amount() > 1999)
+                {
+                    this._delivery_charge = 00;
+                }
                 if (_me._lang_type == "1")
                 {
                     // For an order from history, the labels show the charge held on _sales_bo.
-                    // Otherwise they show the field charge. Both are set to the same value just
-                    // above.
+                    // Otherwise they show the field charge. Both are set from the location just
+                    // above, and the field charge is then subject to the 1999 threshold.
                     if (_from_option == MyEnum.Order.order_history.ToString())
                     {
                         tv_delivery_charge.Text = "ডেলিভারি চার্জ : " + new MyCommon_BLL().Convert_English_To_Native_Value(this._sales_bo._delivery_charge.ToString()) + " টাকা";
