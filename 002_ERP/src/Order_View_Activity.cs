@@ -274,9 +274,8 @@ namespace ERP
             // shows.
             new MyMessageForm().Set_TextView_Label(this.tv_sales_amt, "Total Amount :" + this.Get_Total_Amount().ToString("N0")  + " AOA", "মোট মূল্য :" + new MyCommon_BLL().Convert_English_To_Native_Value(this.Get_Total_Amount().ToString("N2")) + " টাকা");
 
-            // The quantity label shows the line count, the same value as total items, not the sum
-            // of the quantities.
-            new MyMessageForm().Set_TextView_Label(this.tv_total_qty, "Total Quantity : " + this._list_prd.Count.ToString(), "মোট সংখ্যা : " + new MyCommon_BLL().Convert_English_To_Native_Value(this._list_prd.Count.ToString()) + " টি");
+            // The quantity label shows the sum of the quantities of all lines.
+            new MyMessageForm().Set_TextView_Label(this.tv_total_qty, "Total Quantity : " + this.Get_Total_Qty().ToString(), "মোট সংখ্যা : " + new MyCommon_BLL().Convert_English_To_Native_Value(this.Get_Total_Qty().ToString()) + " টি");
 
             new MyMessageForm().Set_TextView_Label(this.tv_sales_amt_title, "Total Sales Amount", "মোট ক্রয় মূল্য");
             // Converting the whole string also passes the currency word through the digit
@@ -324,6 +323,18 @@ namespace ERP
 			}
 
 			return _amt;
+		}
+
+		private decimal Get_Total_Qty()
+		{
+			decimal _qty = 0;
+
+			foreach (BO.Product_BO _bo in this._list_prd)
+			{
+				_qty = _qty + _bo._sale_qty;
+			}
+
+			return _qty;
 		}
 
 		/// <summary>
