@@ -178,18 +178,33 @@ namespace ERP
                     Master_BO _bo = new Master_BO(); _bo = Get_User_Object();
                     if (_bo._Name == "") { _res._Message = "Please enter product category name."; _bool = false; }
                     if (_bool) {
-                        // Called on the UI thread from the click handler, so the screen waits for
-                        // the server reply.
-                        _res = new LT_WebService_Access().Set_Product_Category(_bo);
-                        if (_res._Result)
+                        // Called on a worker thread; the result is handled back on the UI thread.
+                        new System.Threading.Thread(new ThreadStart(delegate
                         {
-                            _is_modified = true;
-                            // Option 2 reloads the list after a save; the follow-up undo click
-                            // clears the form and returns to view mode.
-                            this.Populate_ListView(2); new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
-                            this.btn_undo.PerformClick();
-                        }
-                        else { new MyMessageForm().Failure_Message(this, "Failure."); }
+                            try
+                            {
+                                Result_BO _r = new LT_WebService_Access().Set_Product_Category(_bo);
+                                this.RunOnUiThread(() => {
+                                    try
+                                    {
+                                        if (_r != null && _r._Result)
+                                        {
+                                            _is_modified = true;
+                                            // Option 2 reloads the list after a save; the follow-up undo click
+                                            // clears the form and returns to view mode.
+                                            this.Populate_ListView(2); new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
+                                            this.btn_undo.PerformClick();
+                                        }
+                                        else { new MyMessageForm().Failure_Message(this, "Failure."); }
+                                    }
+                                    catch (Exception) { }
+                                });
+                            }
+                            catch (Exception)
+                            {
+                                this.RunOnUiThread(() => { try { new MyMessageForm().Failure_Message(this, "Failure."); } catch (Exception) { } });
+                            }
+                        })).Start();
                     }
                     else
                     {
