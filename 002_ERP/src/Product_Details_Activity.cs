@@ -271,7 +271,7 @@ namespace ERP
             {
                 if (_prd_bo != null)
                 {
-                    new MyMessageForm().Set_TextView_Label(tv_name, _prd_bo._pnm, _prd_bo._pc_nm);
+                    new MyMessageForm().Set_TextView_Label(tv_name, _prd_bo._pnm, _prd_bo._pnm_own);
                     new MyMessageForm().Set_TextView_Label(tv_company_name, "Company : " + _prd_bo._pc_nm, "Company : " + _prd_bo._pc_nm);
                     new MyMessageForm().Set_TextView_Label(tv_unit_name, "Unit : " + _prd_bo._unm, "Unit : " + _prd_bo._unm);
                     // A stored quantity of 0 is shown as 1, so a fresh product opens with a
