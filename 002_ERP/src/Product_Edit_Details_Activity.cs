@@ -182,6 +182,9 @@ namespace ERP
                     new MyCommon_BLL().Convert_Decimal_Value(et_vat.Text.Trim()) / 100), 2);
 
                 _prd_bo._sale_qty = new MyCommon_BLL().Convert_Integer_Value(et_sale_qty.Text);
+                _prd_bo._sale_rate = new MyCommon_BLL().Convert_Decimal_Value(et_rate.Text.Trim());
+                _prd_bo._dis_rate = new MyCommon_BLL().Convert_Decimal_Value(et_discount.Text.Trim());
+                _prd_bo._vat_perc = new MyCommon_BLL().Convert_Decimal_Value(et_vat.Text.Trim());
                 _prd_bo._total_dis = total_discount_amount.ToString();
                 _prd_bo._vat_amt = vat_amt.ToString();
                 // Net amount is stored formatted "N0", with group separators and no decimals,
