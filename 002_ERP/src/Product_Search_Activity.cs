@@ -125,6 +125,7 @@ namespace ERP
             try
             {
                 _current_page_value = 0;
+                _is_searching = false;
                 _list_current = new List<BO.Master_BO>();
                 if (_option == 2)
                 {
