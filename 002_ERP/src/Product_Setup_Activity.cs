@@ -22,6 +22,7 @@ namespace ERP
     public class Product_Setup_Activity : Activity
     {
         private bool _is_modified;
+        private string _loaded_type_id;
         //All Spinners
         Spinner spinner_status, spinner_prd_type, spinner_prd_cat, spinner_unit, spinner_company, spinner_hot;
         SpinnerAdapterCommon adapter;
@@ -174,8 +175,13 @@ namespace ERP
                 // is empty or nothing is selected, the index throws and the category spinner keeps
                 // its old contents.
                 string product_type_id = list_prdtype[spinner_prd_type.SelectedItemPosition]._Code;
+                if (product_type_id == _loaded_type_id)
+                {
+                    return;
+                }
                 list_prdcat = new MyCommon_BLL().Get_Product_Category(product_type_id);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_prd_cat, list_prdcat);
+                _loaded_type_id = product_type_id;
             }
             catch
             {
@@ -392,7 +398,7 @@ namespace ERP
                     }
                     catch (Exception)
                     {
-
+                        RunOnUiThread(() => new MyMessageForm().Failure_Message(this, "Failure."));
                     }
                     // The dialog is dismissed from the worker thread, whether the call succeeded
                     // or threw.
@@ -564,9 +570,9 @@ namespace ERP
                         break;
                     }
                 }
-                // This matches against list_prdcat as loaded for the type held before this call.
-                // The type selection made above only reloads categories once its ItemSelected
-                // event is delivered.
+                // Categories are reloaded for the type selected above before matching. The later
+                // ItemSelected event sees the same type and keeps this selection.
+                Load_Category();
                 for (int i = 0; i < list_prdcat.Count; i++)
                 {
                     if (_cbo._cid == list_prdcat[i]._Code)
