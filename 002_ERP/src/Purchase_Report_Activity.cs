@@ -199,7 +199,7 @@ namespace ERP
                     bo._op = "2";
 
                 }
-                catch (Exception) { }
+                catch (Exception ex) { Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); return; }
 
                 var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
