@@ -82,7 +82,7 @@ namespace ERP
                 }
                 else if (report_format == "2")
                 {
-                    intent.SetDataAndType(uri, "application/msword");
+                    intent.SetDataAndType(uri, "application/vnd.ms-excel");
                 }
                 // Starting from the application context needs the NewTask flag set above.
                 Application.Context.StartActivity(intent);
