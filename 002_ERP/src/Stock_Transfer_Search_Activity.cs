@@ -274,7 +274,7 @@ namespace ERP
                         }
                         catch (Exception ex)
                         {
-
+                            RunOnUiThread(() => Toast.MakeText(this, "Unable to load transfers. Please try again.", ToastLength.Long).Show());
                         }
                         // Dismissal sits outside the inner try, so the dialog closes whether the
                         // request succeeds or throws.
