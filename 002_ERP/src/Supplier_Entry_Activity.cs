@@ -417,7 +417,13 @@ namespace ERP
                                 });
                             }
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Failure_Message(this, "Failure.");
+                            });
+                        }
                         prodialog.Dismiss();
                     })).Start();
                 }
