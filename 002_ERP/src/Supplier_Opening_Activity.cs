@@ -250,6 +250,9 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
+                        RunOnUiThread(() => {
+                            new MyMessageForm().Failure_Message(this, "Failure.");
+                        });
                     }
                     // This dismiss runs after either outcome, including after an exception,
                     // because the catch above swallows it.
