@@ -214,6 +214,7 @@ namespace ERP
                 }
                 catch (Exception ex)
                 {
+                    RunOnUiThread(() => Toast.MakeText(this, "Unable to load suppliers. Please try again.", ToastLength.Long).Show());
                 }
                 prodialog.Dismiss();
             })).Start();
