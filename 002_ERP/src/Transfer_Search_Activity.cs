@@ -382,10 +382,13 @@ namespace ERP
                         }
                         catch (Exception ex)
                         {
-
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, "Unable to load transfers. Please check the connection and try again.");
+                            });
                         }
                         // Reached whether the fetch succeeded or failed, because the inner catch
-                        // swallows the exception. RunOnUiThread only queues its action, so Dismiss
+                        // handles the exception. RunOnUiThread only queues its action, so Dismiss
                         // can run before the list is bound.
                         prodialog.Dismiss();
                     }).Start();
