@@ -177,7 +177,13 @@ namespace ERP
                                 return;
                             }
                         }
-                        catch (Exception) { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
+                        }
                         #endregion
                         prodialog.Dismiss();
                     }
