@@ -80,7 +80,7 @@ namespace ERP
             // enabled once the count has reached zero and the timer is stopped.
             if (_shotClock == 0)
             {
-                btn_resend.Enabled = true;
+                RunOnUiThread(() => btn_resend.Enabled = true);
                 _timer.Stop();
             }
             RunOnUiThread(() =>
@@ -91,7 +91,8 @@ namespace ERP
             });
             // Progress is the number of seconds gone: with the count at 45 the value is 15,
             // reaching 60 when the count hits zero.
-            progressView.Value = 60 - _shotClock;
+            int seconds_gone = 60 - _shotClock;
+            RunOnUiThread(() => progressView.Value = seconds_gone);
         }
 
         private async void Btn_Register_Click(object sender, EventArgs e)
