@@ -662,6 +662,8 @@ namespace ERP
             et_password.Text = "";
             et_username.Enabled = true;
             btn_undo.Visibility = ViewStates.Gone;
+            is_photo_changed = false;
+            _user_image.SetImageResource(Resource.Drawable.noimg);
         }
         #endregion
     }
