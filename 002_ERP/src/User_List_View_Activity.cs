@@ -186,6 +186,11 @@ namespace ERP
                                     // again at index 0 instead of appending to the old results.
                                     _list_user_current.Clear();
                                     _current_page_value = 0;
+                                    _can_load_more_items = false;
+                                    if (adapter_listview != null)
+                                    {
+                                        adapter_listview.NotifyDataSetChanged();
+                                    }
                                     if (_list_user != null)
                                     {
                                         // The first page is copied before the adapter is created,
@@ -200,7 +205,7 @@ namespace ERP
                                     {
                                         Toast.MakeText(this, "No Record Found.", ToastLength.Long).Show();
                                     }
-                                    tv_company.Text = "Total User : " + _list_user.Count.ToString();
+                                    tv_company.Text = "Total User : " + (_list_user == null ? 0 : _list_user.Count).ToString();
                                     // The screen height is passed in density-independent units.
                                     // For example, 1920 px / density 3 = 640.
                                     new MyCommon_BLL().setListViewHeightBasedOnChildren(lv_user,
