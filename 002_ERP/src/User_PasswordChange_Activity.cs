@@ -171,7 +171,20 @@ namespace ERP
                 {
                     BO.LT_User_Access_BO LT_User_Access_BO = new BO.LT_User_Access_BO();
                     //User Validation---
-                    LT_User_Access_BO = new LT_WebService_Access().Get_LT_Valid_User(_uabo);
+                    try
+                    {
+                        LT_User_Access_BO = new LT_WebService_Access().Get_LT_Valid_User(_uabo);
+                    }
+                    catch { LT_User_Access_BO = null; }
+                    if (LT_User_Access_BO == null)
+                    {
+                        RunOnUiThread(() =>
+                        {
+                            new MyMessageForm().Information_Message(this, MyMessage_String.no_internet_conn);
+                        });
+                        prodialog.Dismiss();
+                        return;
+                    }
 
                     // A null flag counts as invalid, the same as "0", so a reply without the flag
                     // never moves on to the password change.
