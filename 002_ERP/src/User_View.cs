@@ -466,9 +466,10 @@ namespace ERP
                     {
                         item._ha = this.chk_box_all.Checked;
                     }
-                    // _list_user_current and the adapter share the _user_un_assigned instance, so
-                    // later appends by paging also grow that list.
+                    // _list_user_current and the adapter share the _user_un_assigned instance, and
+                    // the whole list is shown at once, so paging is turned off.
                     this._list_user_current = this._user_un_assigned;
+                    this._can_load_more_items = false;
                     adapter_listview = new LT_Adapter_User_Search_Assign(this, Resource.Layout.lt_user_assign_list_view, this._user_un_assigned, 1);
                     lv_user.Adapter = adapter_listview;
                 }
