@@ -214,6 +214,9 @@ namespace ERP
                 decimal _total_vat = System.Math.Round(_total_pcs_net * (new MyCommon_BLL().Convert_Decimal_Value(et_vat.Text.Trim()) / 100), 2);
 
                 _prd_bo._sale_qty = new MyCommon_BLL().Convert_Integer_Value(et_sale_qty.Text);
+                _prd_bo._sale_rate = new MyCommon_BLL().Convert_Decimal_Value(et_rate.Text.Trim());
+                _prd_bo._dis_rate = new MyCommon_BLL().Convert_Decimal_Value(et_discount.Text.Trim());
+                _prd_bo._vat_perc = new MyCommon_BLL().Convert_Decimal_Value(et_vat.Text.Trim());
                 _prd_bo._total_dis = _total_pcs_dis.ToString();
                 _prd_bo._vat_amt = _total_vat.ToString();
                 // The net amount is stored as a "N0" string, so it is rounded to whole units and
