@@ -80,7 +80,7 @@ namespace ERP
 
             if (_shotClock == 0)
             {
-                btn_resend.Enabled = true;
+                RunOnUiThread(() => btn_resend.Enabled = true);
                 _timer.Stop();
             }
 
@@ -90,7 +90,8 @@ namespace ERP
                 tv_time.Text = _shotClock-- + " Sec";
             });
 
-            progressView.Value = 60 - _shotClock;
+            int seconds_gone = 60 - _shotClock;
+            RunOnUiThread(() => progressView.Value = seconds_gone);
 
         }
 
