@@ -473,10 +473,9 @@ namespace ERP
                         {
                             if (_bo._pid_unq == btn.Tag.ToString())
                             {
-                                // No lower bound is applied here, so repeated taps can push
-                                // _sale_qty below zero. Update_CartView counts only quantities
-                                // above zero.
-                                _bo._sale_qty = _bo._sale_qty - 1;
+                                // The quantity is not lowered below zero. Update_CartView
+                                // counts only quantities above zero.
+                                if (_bo._sale_qty > 0) _bo._sale_qty = _bo._sale_qty - 1;
                                 new DataBase().Product_BO_Update_Cart_Items(_bo._pid_unq, _bo._sale_qty.ToString(), _bo._sale_rate, _bo._dis_rate);
                                 break;
                             }

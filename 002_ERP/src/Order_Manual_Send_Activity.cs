@@ -684,9 +684,9 @@ namespace ERP
             {
                 if (item._pid_unq == b.Tag.ToString())
                 {
-                    // No lower bound is applied here, so the quantity can go below zero.
-                    // Update_CartView counts only quantities above zero.
-                    item._sale_qty--;
+                    // The quantity is not lowered below zero. Update_CartView counts only
+                    // quantities above zero.
+                    if (item._sale_qty > 0) item._sale_qty--;
                     this.db.Product_BO_Update_Cart_Items(item._pid_unq, item._sale_qty.ToString(), item._sale_rate, item._dis_rate);
                     break;
                 }

@@ -261,9 +261,8 @@ namespace ERP
             {
                 if (item._pid_unq == btn.Tag.ToString())
                 {
-                    // Nothing here stops the quantity at zero, so it can go negative. Such rows
-                    // fall out of the badge count, which counts only quantities above zero.
-                    item._sale_qty--;
+                    // The quantity stops at zero; the badge counts only quantities above zero.
+                    if (item._sale_qty > 0) item._sale_qty--;
                     this.db.Product_BO_Update_Cart_Items(item._pid_unq, item._sale_qty.ToString(), item._sale_rate, item._dis_rate);
                     break;
                 }

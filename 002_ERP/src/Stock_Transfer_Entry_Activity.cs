@@ -629,7 +629,7 @@ namespace ERP
                         {
                             if (_BO._pid_unq == btn.Tag.ToString())
                             {
-                                _BO._sale_qty -= 1;
+                                if (_BO._sale_qty > 0) _BO._sale_qty -= 1;
                                 new DataBase().Product_BO_Update_Cart_Items(_BO._pid_unq, _BO._sale_qty.ToString(), _BO._sale_rate, _BO._dis_rate);
                                 break;
                             }
