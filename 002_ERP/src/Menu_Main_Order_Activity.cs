@@ -411,6 +411,7 @@ namespace ERP
                 // Loading a new product set resets paging to page zero with an empty visible list,
                 // before the first page is copied in.
                 _current_page_value = 0;
+                _is_searching = false;
                 _list_current = new List<BO.Product_BO>();
 
                 // _option selects the source: 1 is all active products, 2 is by category code, 3

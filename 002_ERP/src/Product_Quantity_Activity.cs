@@ -193,6 +193,7 @@ namespace ERP
                 // Paging restarts from the first item whenever the source list is replaced.
                 // Otherwise the next page would index into the new list from the old offset.
                 this._current_page_value = 0;
+                this._is_searching = false;
                 this._list_current = new List<BO.Product_BO>();
                 // Option 1 loads all active products, 2 a category and 3 a type, each selected by
                 // _code. Any other option leaves the previous full list in place.
