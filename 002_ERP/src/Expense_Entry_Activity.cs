@@ -362,8 +362,6 @@ namespace ERP
                 // ids are "0".
                 _search._op1 = "3";
 
-                tv_ref_no.Text = _search._ref;
-
                 List<BO.Accounts_BO> values = new List<BO.Accounts_BO>();
                 BO.Accounts_BO Info = new BO.Accounts_BO();
 
@@ -371,8 +369,8 @@ namespace ERP
                 values = new LT_WebService_Access().Get_Accounts(_search);
                 #endregion
 
-                // With no matching record the form keeps its current values apart from the
-                // reference number, which was already set above.
+                // With no matching record the form and its reference number keep their current
+                // values.
                 if (values.Count == 0)
                 {
                     new MyMessageForm().Information_Message(this, "No record found.");
@@ -380,6 +378,7 @@ namespace ERP
                 }
                 // Only the first returned record is shown; its user id is kept in _cid.
                 Info = values[0];
+                tv_ref_no.Text = _search._ref;
                 _cid = Info._uid;
                 #region "populate"
 

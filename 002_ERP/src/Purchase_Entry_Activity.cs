@@ -483,9 +483,6 @@ namespace ERP
                 _get_dto._type_id = "0";
                 _get_dto._op = "1";
                 _get_dto._ref = sales_id;
-                // The reference is shown before the lookup, so a "not found" result leaves it
-                // filled and a later send becomes an update (_op "2").
-                tv_ref_no.Text = _get_dto._ref.ToString();
                 List<Purchase_BO> _list_Sales_BO = new List<Purchase_BO>();
                 _list_Sales_BO = await new LT_WebService_Access().Get_Supplier_Purchase(_get_dto);
                 Purchase_BO _Sales_BO = new Purchase_BO();
@@ -497,6 +494,7 @@ namespace ERP
                 else
                 {
                     _Sales_BO = _list_Sales_BO[0];
+                    tv_ref_no.Text = _get_dto._ref.ToString();
                     try
                     {
                         // Selects the spinner row whose code matches. If none matches, the spinner

@@ -463,9 +463,6 @@ namespace ERP
                 _stBO._type_id = "0";
                 _stBO._op = "1";
                 _stBO._ref = sales_id;
-                // The reference number is shown before the lookup, so it stays on screen even when
-                // nothing is found.
-                tv_ref_no.Text = _stBO._ref.ToString();
 
                 List<BO.FGTransfer_BO> load_sales_entry_from_search = new List<BO.FGTransfer_BO>();
                 load_sales_entry_from_search = await new LT_WebService_Access().Get_FGTransfer(_stBO);
@@ -479,6 +476,7 @@ namespace ERP
                     return;
                 }
                 list_sales_entry_bo = load_sales_entry_from_search[0];
+                tv_ref_no.Text = _stBO._ref.ToString();
                 new DataBase().Product_BO_Reset_For_New_Cart();
                 foreach (BO.Product_BO _BO in list_sales_entry_bo._product_list)
                 {

@@ -316,9 +316,6 @@ namespace ERP
                 accounts_BO._to_id = "0";
                 accounts_BO._trans_type_id = "0";
                 accounts_BO._op1 = "7";
-                // The number is shown before the lookup, so it stays on screen even when no record
-                // is found. Later sends then use _op1 "2" for that number.
-                tv_ref_no.Text = accounts_BO._ref.ToString();
                 List<Accounts_BO> list = new List<Accounts_BO>();
                 Accounts_BO data = new Accounts_BO();
                 list = new LT_WebService_Access().Get_Accounts(accounts_BO);
@@ -328,6 +325,7 @@ namespace ERP
                     return;
                 }
                 data = list[0];
+                tv_ref_no.Text = accounts_BO._ref.ToString();
                 _cid = data._uid;
                 try
                 {
