@@ -205,8 +205,7 @@ namespace ERP
                     }
 
                     // Each spinner position indexes its backing list. A mismatch throws inside
-                    // this try, the exception is swallowed, and the request is still sent with the
-                    // fields not yet set.
+                    // this try, the error is shown and no request is sent.
                     bo._branch_id = list_branch[spinner_branch.SelectedItemPosition]._Code;
                     bo._rpt_fn = list_report_type[spinner_rpt_type.SelectedItemPosition]._Name_One;
                     // The format list is fetched fresh here. It must keep the same order as the
@@ -214,8 +213,9 @@ namespace ERP
                     bo._rpt_fmt = new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                     bo._op1 = "1";
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); return;
                 }
 
                 var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);

@@ -198,8 +198,9 @@ namespace ERP
                     bo._rpt_fmt = new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                     bo._op1 = "2";
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); return;
                 }
 
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);

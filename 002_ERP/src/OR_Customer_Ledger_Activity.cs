@@ -130,7 +130,7 @@ namespace ERP
                     // 1: the ledger by customer (the officer ledger sends 2).
                     bo._op1 = 1;
                 }
-                catch (Exception) { }
+                catch (Exception ex) { Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); return; }
 
                 var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();

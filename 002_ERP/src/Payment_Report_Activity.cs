@@ -208,7 +208,7 @@ namespace ERP
                 }
                 catch (Exception)
                 {
-                   
+                    throw;
                 }
 
                 var prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);

@@ -173,7 +173,7 @@ namespace ERP
                     // that list must keep the same order as the spinner.
                     bo._rpt_fmt = new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                 }
-                catch (Exception) { }
+                catch (Exception ex) { Toast.MakeText(this, ex.Message, ToastLength.Long).Show(); return; }
 
                 Android.App.ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
