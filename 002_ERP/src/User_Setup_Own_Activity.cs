@@ -581,7 +581,7 @@ namespace ERP
                 System.Net.WebRequest webRequest = System.Net.WebRequest.Create(url);
                 webRequest.Timeout = 1200; // miliseconds
                 webRequest.Method = "HEAD";
-                webRequest.GetResponse();
+                webRequest.GetResponse().Dispose();
 
             }
             catch
