@@ -166,21 +166,23 @@ namespace ERP.Tests
             Log_In("admin", "admin123");
             Run("tap cv_admin", "tap card_manual_invoice", "type et_find Rahim", "tap btn_view");
             Assert.Contains("tv_name (TextView): \"Rahim Store\"", Show());
-            Run("pick lv_product 0", "type et_sale_qty 4", "tap btn_order", "pick lv_product 13", "tap btn_order", "tap btn_order");
+            Run("pick lv_product 0", "type et_sale_qty 23", "tap btn_order", "pick lv_product 13", "tap btn_order", "tap btn_order");
             Assert.Equal("Order_Send_Manual_Activity", Screen_Name);
             Assert.Contains("et_comission_value (EditText): \"01711000011\"", Show());
             Assert.Contains("Order Saved Successfully. Order No. 1", Run("pick spinner_location 1", "tap btn_manual_send", "tap btn_yes"));
+            // Over 1999 the delivery is free, whichever location is picked.
+            Assert.Equal("0", Stored("Order_BO").Single(o => o.Str("_sales_id") == "1").Str("_delivery_charge"));
             Run("type et_find 01711000011", "tap btn_view", "pick lv_product 1", "tap btn_order", "tap btn_order");
             Assert.Contains("Order Saved Successfully. Order No. 2", Run("tap btn_manual_send", "tap btn_yes"));
             Assert.All(Stored("Order_BO"), o => Assert.Equal(("2", "1", "1"), (o.Str("_cust_id"), o.Str("_user_id"), o.Str("_status_code"))));
 
             Run("back", "tap card_order_edit");
             Assert.Contains("[1] Ref. No. : 1 | Date : " + Today + " | Customer : Rahim Store | Address : House 5, Road 2, Mirpur | Total Product 2 |", Show());
-            Run("pick lv_sales_order 1", "pick lv_product 1", "tap btn_cancel", "pick lv_product 0", "type et_sale_qty 6", "tap btn_save");
+            Run("pick lv_sales_order 1", "pick lv_product 1", "tap btn_cancel", "pick lv_product 0", "type et_sale_qty 6", "type et_rate 120", "tap btn_save");
             Assert.Contains("[0] 1 | Name : Juice 1 | Company :  | Qty : 6", Show());
             Assert.Contains("Information Updated Successfully.", Run("tap btn_approve", "tap btn_option_yes"));
             var line = Assert.Single(Stored("Order_BO").Single(o => o.Str("_sales_id") == "1")["_lines"].AsArray()).AsObject();
-            Assert.Equal(("1", "6"), (line.Str("pro_id"), line.Str("sale_qty")));
+            Assert.Equal(("1", "6", "120"), (line.Str("pro_id"), line.Str("sale_qty"), line.Str("rate")));
 
             Run("pick lv_sales_order 0", "tap btn_delete", "tap btn_option_yes");
             Assert.Contains("[0] Ref. No. : 2 | Date : " + Today + " | Customer : Rahim Store | Address : House 5, Road 2, Mirpur | Total Product 1 | Amount : 144 | Status : Cancelled", Show());
