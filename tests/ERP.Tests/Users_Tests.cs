@@ -137,6 +137,10 @@ namespace ERP.Tests
             Assert.Equal("Rahim Uddin", officer.Str("_full_name"));
             Assert.Equal("2", officer.Str("_user_group_id"));
             Assert.NotEmpty(officer["_img_byte"].AsArray());
+            // The next officer is sent without a photo and gets none of the last one's.
+            Run("type edt_username karim01", "type edt_password secret3", "type edt_f_name karim", "type edt_contact 01711000002",
+                "type edt_delivery_address Banani", "pick spinner_usertype 3", "tap btn_send", "tap btn_yes_custom");
+            Assert.Null(Stored("LT_User_BO").Single(u => u.Str("_user_name") == "karim01")["_img_byte"]);
 
             Run("type et_find rahim01", "tap btn_search");
             string form = Show();
