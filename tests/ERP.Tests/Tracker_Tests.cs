@@ -329,10 +329,12 @@ namespace ERP.Tests
             var ws = new LT_WebService_Access();
             Assert.True(ws.Set_Lt_Department_Ins_Upd_Del(new LT_Department_BO { _name = "Sales", _from = "09:00", _to = "18:00", _interval = "15", _status = "A", _c_code = "1", _op1 = 1 })._Result);
             Assert.True(ws.Set_Lt_Location_Ins_Upd_Del(new LT_User_Location_BO { _name = "Mirpur", _dept_uni_code = "1", _c_code = "1", _op1 = 1 })._Result);
+            Assert.True(ws.Set_Lt_Department_Ins_Upd_Del(new LT_Department_BO { _name = "Service", _from = "09:00", _to = "18:00", _interval = "15", _status = "A", _c_code = "1", _op1 = 1 })._Result);
+            Assert.True(ws.Set_Lt_Location_Ins_Upd_Del(new LT_User_Location_BO { _name = "Uttara", _dept_uni_code = "2", _c_code = "1", _op1 = 1 })._Result);
             Sign_In_As_Admin();
 
             Run("start LT_MainMenu_Tracker_Activity", "tap img_setup", "tap cv_user_setup", "type et_username rahim", "type et_password secret1",
-                "type et_fullname rahim uddin", "type et_mobile 01711111111", "tap btn_send", "tap btn_yes", "back", "tap btn_edit");
+                "type et_fullname rahim uddin", "type et_mobile 01711111111", "pick spin_department 1", "tap btn_send", "tap btn_yes", "back", "pick spin_department 0", "tap btn_edit");
             Assert.Equal("User_Search_Activity", Screen_Name);
             Run("type searchView rahim", "pick lv_user 0");
             Assert.Equal("LT_User_Setup_Activity", Screen_Name);
@@ -341,7 +343,8 @@ namespace ERP.Tests
             Assert.Contains("et_mobile (EditText): \"01711111111\"", form);
             Run("type et_mobile 01722222222", "tap btn_send", "tap btn_yes");
             var officer = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "rahim");
-            Assert.Equal(new[] { "01722222222", "secret1" }, new[] { officer.Str("_mob"), officer.Str("_pwd") });
+            // The officer's location, in the second department, is kept.
+            Assert.Equal(new[] { "01722222222", "secret1", "2" }, new[] { officer.Str("_mob"), officer.Str("_pwd"), officer.Str("_loc_id") });
             Assert.Equal(2, Stored("LT_User_BO").Count);
 
             // Back closes the dialog; after a save the next back reloads the lists and the one after leaves.
