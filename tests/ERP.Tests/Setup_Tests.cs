@@ -34,11 +34,11 @@ namespace ERP.Tests
             Sign_In_As_Admin();
         }
 
-        string Add_Product(string name, string rate)
+        string Add_Product(string name, string rate, int type = 0, int category = 0)
         {
             return Run("start Product_Setup_Activity", "type et_prd_name " + name, "type et_prd_name_bl " + name,
                 "type et_description Fresh", "type et_dealer_rate " + rate, "type et_retailer_rate " + rate, "type et_customer_rate " + rate,
-                "pick spinner_prd_type 0", "pick spinner_prd_cat 0", "pick spinner_company 0",
+                "pick spinner_prd_type " + type, "pick spinner_prd_cat " + category, "pick spinner_company 0",
                 "photo " + Photo_File(), "tap btn_take_photo", "tap btn_send", "tap btn_yes");
         }
 
@@ -219,13 +219,16 @@ namespace ERP.Tests
         public void A_product_saved_with_a_photo_is_edited_and_saved_again_without_a_new_photo()
         {
             Product_Lists();
-            Add_Product("Mango Juice", "120");
-            Run("back", "tap btn_edit", "pick lv_prd_list 0");
+            Set(new LT_WebService_Access().Set_Product_Category, "Nuts", "2");
+            Sign_In_As_Admin();
+            Add_Product("Salted Nuts", "120", 1, 1);
+            Run("back", "pick spinner_prd_type 0", "tap btn_edit", "pick lv_prd_list 0");
             Assert.Contains("img_view (ImageViewAsync): (image 2x2", Show());
             string saved = Run("type et_customer_rate 130", "tap btn_send", "tap btn_yes");
             Assert.DoesNotContain("Please add product photo.", saved);
             Assert.Contains("Information Updated Successfully.", saved);
-            Assert.Equal("130", Stored("Product_BO").Single().Str("_customer_rate"));
+            // The second category of the second type stays picked.
+            Assert.Equal(("130", "3"), (Stored("Product_BO").Single().Str("_customer_rate"), Stored("Product_BO").Single().Str("_cid")));
             Run("back", "back", "tap btn_edit", "pick lv_prd_list 0");
             Assert.Contains("img_view (ImageViewAsync): (image 2x2", Show());
         }
