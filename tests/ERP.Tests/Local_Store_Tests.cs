@@ -12,6 +12,8 @@ namespace ERP.Tests
         {
             var db = new DataBase();
             Assert.True(db.LT_User_Access_BO_CreateTable());
+            // An empty store gives a blank user, as a fresh install has before the first login.
+            Assert.Null(db.LT_User_Own_Info_Select()._uid);
             Assert.True(db.LT_User_Access_BO_Insert(new LT_User_Access_BO { _uid = "admin", _cc = "1", _pwd = "secret", _name = "Admin" }));
 
             Assert.Equal("admin", db.LT_User_Own_Info_Select()._uid);
@@ -37,6 +39,7 @@ namespace ERP.Tests
                 new Product_BO { _pid_unq = "P2", _pnm = "Oil", _st = "A" },
             });
             Assert.Empty(db.Product_BO_Select_Cart_Items());
+            Assert.Null(db.Product_BO_Select_Single("P9")._pnm);
 
             db.Product_BO_Update_Cart_Items("P2", "3", 120.5m, 2m);
             db.Product_BO_Update_Cart_Items("P2", "4", 120.5m, 2m);
