@@ -100,6 +100,8 @@ namespace ERP.Tests
 
             Run("back", "tap cv_order_to_invoice", "pick lv_sr_details 0");
             Assert.Equal("Order_Invoice_Send_Activity", Screen_Name);
+            // Minus stops Tea's quantity at zero, so one plus brings it back to 1.
+            Run("tap lv_product 1 btn_minus", "tap lv_product 1 btn_minus", "tap lv_product 1 btn_plus");
             Assert.Contains("Information Updated Successfully.", Run("tap btn_reopen", "tap btn_yes"));
             Assert.Equal("2", Status_Of("1"));
             Run("back", "tap cv_order_to_delivery", "pick lv_sr_details 0");
