@@ -245,7 +245,7 @@ namespace ERP.Tests
             Run("start LT_MainMenu_Sub_Setup_Activity", "tap cv_user_setup", "type et_username rahim", "type et_password secret1",
                 "type et_fullname rahim uddin", "type et_mobile 01711111111");
             Assert.Contains("dialog: Username cannot contain blank space.", Run("type et_username ra him", "tap btn_send", "tap btn_yes"));
-            Run("back", "type et_username rahim", "tap btn_send", "tap btn_yes");
+            Run("back", "type et_username rahim", "type et_email rahim@shop.info", "tap btn_send", "tap btn_yes");
             Assert.Contains("dialog: Information Saved Successfully.", Show());
             var officer = Stored("LT_User_BO").Single(u => u.Str("_user_name") == "rahim");
             Assert.Equal(new[] { "Rahim Uddin", "1", "A" }, new[] { officer.Str("_full_name"), officer.Str("_loc_id"), officer.Str("_st") });
