@@ -170,6 +170,7 @@ namespace ERP.Tests
             string ledger = Report_Text();
             Assert.Contains("Customer Ledger " + week_ago + " to " + Today + "\n", ledger);
             Assert.Contains("\nRahim Store (11)   Opening balance : 0\n", ledger);
+            Assert.EndsWith(".Xls application/vnd.ms-excel", Run("pick spinner_rpt_format 1", "tap btn_show"));
             Assert.Contains("\n   " + Today + "  Invoice 1  Debit 299  Balance 299\n", ledger);
             Assert.Contains("\n   " + Today + "  Collection 1  Credit 100  Balance 199\n", ledger);
 
