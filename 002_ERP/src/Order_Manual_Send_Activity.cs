@@ -325,8 +325,8 @@ namespace ERP
                     Load_ListView_MoreItems(_items_per_page);
                     _adapter_prd = new Listview_Adapter_Product_Cart(this, Resource.Layout.Product_Item, _list_current, _me._lang_type, _me._prd_image_show, 1, _user_group);
                     lv_product.Adapter = _adapter_prd;
-                    _adapter_prd._plus_button += air; ;
-                    _adapter_prd._minus_button += ais;
+                    _adapter_prd._plus_button += Prd_plus_button_Click; ;
+                    _adapter_prd._minus_button += Prd_minus_button_Click;
                 }
                 Update_CartView();
                 if (_list_current.Count == 0)
@@ -493,8 +493,8 @@ namespace ERP
                 }
                 _adapter_prd = new Listview_Adapter_Product_Cart(this, Resource.Layout.Product_Item, _list_current, _me._lang_type, _me._prd_image_show, 1, _user_group_code);
                 lv_product.Adapter = _adapter_prd;
-                _adapter_prd._plus_button += air;
-                _adapter_prd._minus_button += ais;
+                _adapter_prd._plus_button += Prd_plus_button_Click;
+                _adapter_prd._minus_button += Prd_minus_button_Click;
 
                 if (_list_current.Count == 0)
                 {
@@ -658,7 +658,7 @@ namespace ERP
 
         #endregion
 
-        private void air(object sender, EventArgs ea)
+        private void Prd_plus_button_Click(object sender, EventArgs ea)
         {
             Button b = sender as Button;
 
@@ -676,7 +676,7 @@ namespace ERP
             _adapter_prd.NotifyDataSetChanged();
             Update_CartView();
         }
-        private void ais(object sender, EventArgs ea)
+        private void Prd_minus_button_Click(object sender, EventArgs ea)
         {
             Button b = sender as Button;
 

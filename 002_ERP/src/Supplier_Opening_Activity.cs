@@ -323,7 +323,7 @@ namespace ERP
             return FilteredList;
         }
 
-        void bhp()
+        void Show_No_Record_Found()
         {
             new MyMessageForm().Succesfull_Message(this, "No record found.");
         }
