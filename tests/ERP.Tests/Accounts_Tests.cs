@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Issue 6: collections, expenses, payments, fund transfers, their reports and the officer ledger.</summary>
+    /// <summary>Collections, expenses, payments, fund transfers, their reports and the officer ledger.</summary>
     public class Accounts_Tests : Phone_Test
     {
         public Accounts_Tests()

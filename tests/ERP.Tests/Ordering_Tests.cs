@@ -8,7 +8,7 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 8: the ordering module's screens over the stand-in service. The module's main menu is
+    /// The ordering module's screens over the stand-in service. The module's main menu is
     /// opened with `start` (the licence check of the tracker menu stays); its order status tile
     /// lists all orders (through Order_History_Officer_Activity), its invoice and delivery tiles open the app's
     /// order screens (Order_Invoice_Send_Activity, Order_Delivery_Send_Activity).

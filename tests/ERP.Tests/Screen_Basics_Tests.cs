@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Issue 3: the first screens and the shared report viewer on the phone.</summary>
+    /// <summary>The first screens and the shared report viewer on the phone.</summary>
     public class Screen_Basics_Tests : Phone_Test
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Issue 4: the web-service client's contract (LT_WebService_Access).</summary>
+    /// <summary>The web-service client's contract (LT_WebService_Access).</summary>
     public class Service_Client_Tests : Phone_Test
     {
         [Fact]

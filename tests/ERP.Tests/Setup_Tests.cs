@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Issue 5: product and company setup, branches, sales locations and permissions.</summary>
+    /// <summary>Product and company setup, branches, sales locations and permissions.</summary>
     public class Setup_Tests : Phone_Test
     {
         public Setup_Tests()

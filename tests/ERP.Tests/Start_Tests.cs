@@ -8,7 +8,7 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 11: every job from the program's start. Each test starts the launcher and goes where a
+    /// Every job from the program's start. Each test starts the launcher and goes where a
     /// user goes; the company's products, locations and a customer are saved through the service
     /// first, as the setup screens save them.
     /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 7: purchases, opening stock, stock transfers, and the purchase, opening stock, stock,
+    /// Purchases, opening stock, stock transfers, and the purchase, opening stock, stock,
     /// transfer and supplier reports over the stand-in service.
     /// </summary>
     public class Stock_Tests : Phone_Test

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Issue 4: the supplier screens over the stand-in service.</summary>
+    /// <summary>The supplier screens over the stand-in service.</summary>
     public class Supplier_Tests : Phone_Test
     {
         public Supplier_Tests()

@@ -7,7 +7,7 @@ using Xunit;
 namespace ERP.Tests
 {
     /// <summary>
-    /// Issue 9: the tracking module's screens over the stand-in service: the tracker menu (opened with
+    /// The tracking module's screens over the stand-in service: the tracker menu (opened with
     /// the phone's start command, as no screen of the launcher's path opens it) and the screens it leads to.
     /// </summary>
     public class Tracker_Tests : Phone_Test

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Issue 10: client sign-up, forgot password by phone, profile, officers and users.</summary>
+    /// <summary>Client sign-up, forgot password by phone, profile, officers and users.</summary>
     public class Users_Tests : Phone_Test
     {
         public Users_Tests()
