@@ -567,14 +567,10 @@ namespace ERP
         {
             try
             {
-                for (int d = 0; d < this.list_department.Count; d++)
-                {
-                    if (new MyCommon_BLL().LT_Get_Location(this.list_department[d]._Code).Any(l => l._Code == bo._loc_id))
-                    {
-                        if (d != spinner_department.SelectedItemPosition) { this._pending_loc_id = bo._loc_id; this.spinner_department.SetSelection(d); }
-                        break;
-                    }
-                }
+                // A location's parent code is its department.
+                string loc_dept_id = new MyCommon_BLL().LT_Get_Location("0").Find(l => l._Code == bo._loc_id)?._Parent_Code;
+                int d = this.list_department.FindIndex(x => x._Code == loc_dept_id);
+                if (d >= 0 && d != spinner_department.SelectedItemPosition) { this._pending_loc_id = bo._loc_id; this.spinner_department.SetSelection(d); }
                 string dept_id = this.list_department[spinner_department.SelectedItemPosition]._Code;
                 this.list_location = new MyCommon_BLL().LT_Get_Location(dept_id);
                 new LT_Load_Spinner().LT_Load_Location(this, this.spinner_location, dept_id);
