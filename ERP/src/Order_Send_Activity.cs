@@ -540,7 +540,6 @@ namespace ERP
                     // are not truncated.
                     vat_amt = vat_amt + (((s._sale_qty * s._sale_rate - s._sale_qty * s._dis_rate) * s._vat_perc) / (decimal)100);
                 }
-                grand_total = net_amt + vat_amt + _me._delivery_charge;
                 new MyMessageForm().Set_TextView_Label(tv_total_item, "Total Items : " + _list_prd.Count.ToString(), "মোট আইটেম : " + 
                             new MyCommon_BLL().Convert_English_To_Native_Value(_list_prd.Count.ToString()));
                 new MyMessageForm().Set_TextView_Label(tv_total_qty, "Total Quantity : " + qty.ToString(), "মোট সংখ্যা : " + 
