@@ -171,11 +171,7 @@ namespace ERP
                 {
                     BO.LT_User_Access_BO LT_User_Access_BO = new BO.LT_User_Access_BO();
                     //User Validation---
-                    try
-                    {
-                        LT_User_Access_BO = new LT_WebService_Access().Get_LT_Valid_User(_uabo);
-                    }
-                    catch { LT_User_Access_BO = null; }
+                    LT_User_Access_BO = new LT_WebService_Access().Get_LT_Valid_User(_uabo);
                     if (LT_User_Access_BO == null)
                     {
                         RunOnUiThread(() =>
