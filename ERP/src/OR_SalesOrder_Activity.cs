@@ -207,12 +207,11 @@ namespace ERP
                 bo._option = Option.ToString();
                 bo._product_list = _list_cart;
                 bo._user_id = _me._uid;
-                bo._delivery_charge = _me._delivery_charge.ToString();
                 bo._xml_str = Get_XmlString_From_Object(bo);
                 try { bo._cust_id = list_customer[spinner_customer.SelectedItemPosition]._Code; } catch (Exception ex) { bo._cust_id = ""; }
                 try { bo._paymode_id = list_paymode[spinner_paymode.SelectedItemPosition]._Code; } catch (Exception ex) { bo._paymode_id = "0"; }
                 // The order goes to the location picked, or to the customer's own location when
-                // all locations are listed.
+                // all locations are listed, and takes that location's delivery charge.
                 try
                 {
                     bo._loc_id = list_location[spinner_location.SelectedItemPosition]._Code;
@@ -220,6 +219,7 @@ namespace ERP
                     {
                         bo._loc_id = list_customer[spinner_customer.SelectedItemPosition]._Parent_Code;
                     }
+                    bo._delivery_charge = new MyCommon_BLL().Convert_Decimal_Value(list_location.Find(l => l._Code == bo._loc_id)._Parent_Code).ToString();
                 }
                 catch (Exception ex) { }
             }

@@ -26,6 +26,8 @@ namespace ERP.Tests
                 ("Product_BO", new JsonObject { ["_cc"] = "1", ["_pid"] = "1", ["_pid_unq"] = "1", ["_pnm"] = "Soap", ["_st"] = "A", ["_sale_rate"] = 50, ["_dis_rate"] = 5, ["_vat_perc"] = 10, ["_customer_rate"] = "50", ["_customer_dis"] = "5", ["_customer_vat"] = "10" }),
                 ("Product_BO", new JsonObject { ["_cc"] = "1", ["_pid"] = "2", ["_pid_unq"] = "2", ["_pnm"] = "Tea", ["_st"] = "A", ["_sale_rate"] = 200, ["_dis_rate"] = 0, ["_vat_perc"] = 0, ["_customer_rate"] = "200", ["_customer_dis"] = "0", ["_customer_vat"] = "0" }),
                 ("Sales_Location", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Mirpur", ["_Name_Own"] = "Mirpur", ["_Parent_Code"] = "0" }),
+                ("Sales_Location", new JsonObject { ["_c_code"] = "1", ["_Code"] = "2", ["_Name"] = "Uttara", ["_Name_Own"] = "Uttara", ["_Parent_Code"] = "60" }),
+                ("LT_User_BO", new JsonObject { ["_user_id"] = "13", ["_user_name"] = "zaman", ["_full_name"] = "Zaman Traders", ["_cc"] = "1", ["_user_group_id"] = "4", ["_st"] = "A", ["_loc_id"] = "2", ["_mob"] = "01711000013" }),
                 ("Warehouse", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Dhaka", ["_Name_Own"] = "Dhaka" }));
             Start_Service();
             Sign_In_As_Admin();
@@ -121,6 +123,12 @@ namespace ERP.Tests
 
             Assert.Contains("application/pdf", Run("start OR_SalesOrder_Report_Activity", "tap btn_show"));
             Assert.Contains("\n1. 1  " + Today + "  Rahim Store  Delivery Done  348.5\n", Report_Text());
+
+            // An order for a customer of another location, picked under "All", takes that location's delivery charge, not the user's.
+            Run("start OR_SalesOrder_Activity", "pick spinner_customer 2", "pick spinner_product 0", "type et_qty 1", "tap btn_add",
+                "type et_contact 01711000013", "type et_delivery_address House 9, Road 4, Uttara", "tap btn_send", "tap yes_or_no_btn_yes");
+            var other = Stored("Order_BO").Single(o => o.Str("_cust_id") == "13");
+            Assert.Equal(("2", "60"), (other.Str("_loc_id"), other.Str("_delivery_charge")));
         }
 
         [Fact]
