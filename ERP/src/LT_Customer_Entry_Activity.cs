@@ -878,6 +878,7 @@ namespace ERP
             {
                 tv_cid.Text = "";
                 et_customer_name.Text = "";
+                et_comercial_name.Text = "";
                 et_customer_address.Text = "";
                 et_customer_email.Text = "";
                 et_customer_mobile.Text = "";
@@ -971,7 +972,9 @@ namespace ERP
                                         // must be written into cbo before the local save, so the
                                         // stored row carries the id the back office assigned.
                                         cbo._cid = _rbo._Ref_No;
-                                        _list_customer.Add(cbo);
+                                        // An update or delete replaces the customer's own row, and a deleted one is not kept.
+                                        _list_customer.RemoveAll(c => c._cid == cbo._cid);
+                                        if (Option != 3) _list_customer.Add(cbo);
 
                                         //Save Record to local DB
                                         db.LT_Customer_BO_CreateTable();
@@ -985,8 +988,8 @@ namespace ERP
 
                                     }
 
-                                    //Register Prospect Client for login
-                                    try
+                                    //Register Prospect Client for login; a deleted one is not registered
+                                    if (Option != 3) try
                                     {
                                         // The customer's mobile number becomes the login user id
                                         // and the backend id becomes _uid_Backend. Because of

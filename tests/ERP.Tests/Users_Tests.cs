@@ -67,6 +67,15 @@ namespace ERP.Tests
             signup = Stored("LT_Customer_SignUp").Single();
             Assert.Equal("Rahim General Store", signup.Str("_comm_nm"));
             Assert.Equal("1", signup.Str("_img_shop"));
+            Assert.Equal("Rahim General Store", db.LT_Customer_BO_Select(new LT_Customer_BO { _oid = "0", _lid = "0", _ctype = "0" }).Single()._comm_nm);
+
+            // Undo clears the whole form, and a delete drops the customer from the phone's own list too.
+            Run("back", "tap btn_undo");
+            Assert.Contains("et_comercial_name (EditText): \"\"", Show());
+            Run("start SignUp_Pending_Activity", "tap pending_img_edit");
+            Assert.Contains("Information Deleted Successfully.", Run("tap btn_delete", "tap btn_yes"));
+            Assert.Empty(Stored("LT_Customer_SignUp"));
+            Assert.Empty(db.LT_Customer_BO_Select(new LT_Customer_BO { _oid = "0", _lid = "0", _ctype = "0" }));
         }
 
         [Fact]
