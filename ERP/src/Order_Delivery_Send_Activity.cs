@@ -189,6 +189,20 @@ namespace ERP
                     }
                 }
                 catch { }
+                try
+                {
+                    // The disabled warehouse spinner shows the order's own warehouse, which is
+                    // the one sent back.
+                    for (int i = 0; i < _list_warehouse.Count; i++)
+                    {
+                        if (_sales_bo._wh_id.Equals(_list_warehouse[i]._Code))
+                        {
+                            spinner_warehouse.SetSelection(i);
+                            break;
+                        }
+                    }
+                }
+                catch { }
                 _list_prd = _sales_bo._product_list;
                 this.Populate_Product();
                 new MyMessageForm().Set_TextView_Label(tv_name_tile, "Name", "নাম");

@@ -28,7 +28,8 @@ namespace ERP.Tests
                 ("Sales_Location", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Mirpur", ["_Name_Own"] = "Mirpur", ["_Parent_Code"] = "0" }),
                 ("Sales_Location", new JsonObject { ["_c_code"] = "1", ["_Code"] = "2", ["_Name"] = "Uttara", ["_Name_Own"] = "Uttara", ["_Parent_Code"] = "60" }),
                 ("LT_User_BO", new JsonObject { ["_user_id"] = "13", ["_user_name"] = "zaman", ["_full_name"] = "Zaman Traders", ["_cc"] = "1", ["_user_group_id"] = "4", ["_st"] = "A", ["_loc_id"] = "2", ["_mob"] = "01711000013" }),
-                ("Warehouse", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Dhaka", ["_Name_Own"] = "Dhaka" }));
+                ("Warehouse", new JsonObject { ["_c_code"] = "1", ["_Code"] = "1", ["_Name"] = "Dhaka", ["_Name_Own"] = "Dhaka" }),
+                ("Warehouse", new JsonObject { ["_c_code"] = "1", ["_Code"] = "2", ["_Name"] = "Chittagong", ["_Name_Own"] = "Chittagong" }));
             Start_Service();
             Sign_In_As_Admin();
         }
@@ -104,10 +105,11 @@ namespace ERP.Tests
             Assert.Equal("Order_Invoice_Send_Activity", Screen_Name);
             // Minus stops Tea's quantity at zero, so one plus brings it back to 1.
             Run("tap lv_product 1 btn_minus", "tap lv_product 1 btn_minus", "tap lv_product 1 btn_plus");
-            Assert.Contains("Information Updated Successfully.", Run("tap btn_reopen", "tap btn_yes"));
+            Assert.Contains("Information Updated Successfully.", Run("pick spinner_warehouse 1", "tap btn_reopen", "tap btn_yes"));
             Assert.Equal("2", Status_Of("1"));
             Run("back", "tap cv_order_to_delivery", "pick lv_sr_details 0");
             Assert.Equal("Order_Delivery_Send_Activity", Screen_Name);
+            Assert.Contains("spinner_c_warehouse (Spinner) disabled: [1/2] \"Dhaka\"", Show());
             Assert.Contains("Information Updated Successfully.", Run("tap btn_approve", "tap btn_yes"));
             Assert.Equal("3", Status_Of("1"));
             Run("back", "tap cv_order_status");
