@@ -243,7 +243,7 @@ namespace ERP
         }
 
         /// <summary>
-        /// The gallery's picture (the "data" bitmap of the result) replaces the one shown.
+        /// The gallery's picture (the content address of the result) replaces the one shown.
         /// </summary>
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
@@ -252,8 +252,7 @@ namespace ERP
                 if (resultCode == Result.Ok)
                 {
                     base.OnActivityResult(requestCode, resultCode, data);
-                    Bitmap th = (Bitmap)data.Extras.Get("data");
-                    img_view.SetImageBitmap(th);
+                    img_view.SetImageURI(data.Data);
                     img_view.Visibility = ViewStates.Visible;
                 }
             }

@@ -331,9 +331,9 @@ namespace ERP
         }
 
         /// <summary>
-        /// Every OK result is handled the same way, whatever the request code. The result must
-        /// carry a Bitmap under the "data" extra, or the catch leaves the view unchanged. The base
-        /// handler is called only for OK results.
+        /// Every OK result is handled the same way, whatever the request code. The gallery's result
+        /// carries the picture's content address, which the view shows. The base handler is called
+        /// only for OK results.
         /// </summary>
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
@@ -343,8 +343,7 @@ namespace ERP
                 if (resultCode == Result.Ok)
                 {
                     base.OnActivityResult(requestCode, resultCode, data);
-                    Bitmap th = (Bitmap)data.Extras.Get("data");
-                    img_view.SetImageBitmap(th);
+                    img_view.SetImageURI(data.Data);
                     img_view.Visibility = ViewStates.Visible;
                 }
             }

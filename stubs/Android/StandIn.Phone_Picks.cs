@@ -32,7 +32,8 @@ namespace StandIn
                 var data = new Intent();
                 data.Data = Android.Net.Uri.FromFile(new Java.IO.File(file));
                 var bitmap = Android.Graphics.BitmapFactory.DecodeFile(file);
-                if (bitmap != null) data.PutExtra("data", bitmap);
+                // A gallery pick answers with the picture's address alone; a crop also hands back the bitmap.
+                if (bitmap != null && intent.Action != Intent.ActionPick) data.PutExtra("data", bitmap);
                 activity.Deliver_Result(code, Result.Ok, data);
                 return;
             }

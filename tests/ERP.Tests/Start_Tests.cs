@@ -146,6 +146,10 @@ namespace ERP.Tests
             Assert.Equal("1", Stored("Order_BO").Single().Str("_img_yn_1"));
             Assert.Equal("1_1.JPG", Assert.Single(Stored("SalesOrder_Photo")).Str("_image_file_nm"));
 
+            // The camera is turned away and a picture picked from the gallery is shown and sent instead.
+            Run("tap img_order2", "back", "tap btn_gallery", "photo " + Photo_File(), "tap btn_send", "tap btn_yes_save");
+            Assert.Equal("1", Stored("Order_BO").Single().Str("_img_yn_2"));
+
             Hand_Over("1");
             Run("back", "tap cv_history");
             Assert.Contains("[0] Ref. No. : 1 | Date : " + Today + " | Customer : Rahim Store | Address : House 5, Road 2, Mirpur | Total Product 2 | Amount : 363 | Status : Handover Done", Show());

@@ -38,8 +38,10 @@ namespace ERP.Tests
             Assert.Equal("171100000", login._uid);
             Assert.Equal(signup.Str("_cid"), login._uid_Backend);
 
-            Run("back");
-            foreach (var slot in new[] { "img_nid1", "img_nid2", "img_alvera", "img_shop_photo" })
+            // The first photo is picked from the gallery, the camera that opens being turned away.
+            Run("back", "tap img_nid1", "back", "tap btn_gallery", "photo " + Photo_File(), "tap btn_send", "tap btn_yes");
+            Assert.Equal("LT_Customer_Entry_Activity", Screen_Name);
+            foreach (var slot in new[] { "img_nid2", "img_alvera", "img_shop_photo" })
             {
                 Run("photo " + Photo_File(), "tap " + slot);
                 Assert.Equal("Picture_Capture_Upload_Activity", Screen_Name);
