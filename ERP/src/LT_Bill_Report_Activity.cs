@@ -277,8 +277,8 @@ namespace ERP
 
                 bo._user_id = _me._uid.ToString();
                 bo._cc = _me._cc.ToString();
-                // Operation 3 is the default. The bill and collection branches set it again before
-                // their calls.
+                // Operation 3 is the default. The bill, vehicle and collection branches set it again
+                // before their calls.
                 bo._option = 3;
 
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
@@ -324,6 +324,11 @@ namespace ERP
                             soBO._c_code = bo._cc;
                             soBO._op1 = 7;
                             rep_bo = new LT_WebService_Access().Report_Get_Sales_Order_Info_Customer(soBO);
+                        }
+                        else if (_option == MyEnum.LT_Activity_Options.vehicle_report.ToString())
+                        {
+                            bo._option = 3;
+                            rep_bo = new LT_WebService_Access().Get_Lt_Vehicle_Report(bo);
                         }
                         else if (_option == MyEnum.LT_Activity_Options.collection_report.ToString())
                         {

@@ -138,11 +138,11 @@ namespace ERP
                 btn_yes.Click += delegate
                 {
                     // The product is matched in the full list, not the filtered one, so a quantity
-                    // entered while filtering still goes into the set that is sent. If no id
-                    // matches, FirstOrDefault returns null and the assignment throws, which the
-                    // outer try does not catch inside this handler.
+                    // entered while filtering still goes into the set that is sent. A row whose id
+                    // is no longer in the list (it was reloaded meanwhile) takes no quantity.
                     string _prdid = e.View.FindViewById<TextView>(Resource.Id.LT_Adapter_Product_Opening_tv_prdid).Text;
                     var _prdbo = _list_all.Where(x => x._pid == _prdid).FirstOrDefault();
+                    if (_prdbo == null) { ad.Hide(); return; }
                     // The text is parsed as decimal for plus and minus but saved as an integer.
                     _prdbo._sale_qty = new MyCommon_BLL().Convert_Integer_Value(et_input.Text);
                     ad.Hide();
