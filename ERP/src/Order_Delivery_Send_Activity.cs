@@ -156,6 +156,14 @@ namespace ERP
                 // The order is loaded synchronously on the UI thread during creation, so the
                 // screen waits until the web call returns.
                 _sales_bo = new LT_WebService_Access().Get_Sales_Order_Customer_Single(cbo);
+                // A failed or empty load has no customer: the screen says so and closes, so no
+                // empty order can be approved.
+                if (_sales_bo == null || _sales_bo._cid == null)
+                {
+                    new MyMessageForm().Information_Message_Toast(this, "No record found.", "কোনো অর্ডার পাওয়া যায়নি |");
+                    this.Finish();
+                    return;
+                }
                 tv_name.Text = _sales_bo._cnm;
                 et_delivery_address.Text = _sales_bo._c_add;
                 et_contact.Text = _sales_bo._c_mob;

@@ -278,6 +278,9 @@ namespace ERP.Tests
             string delivery = Show();
             Assert.Contains("tv_delivery_charge_amount (TextView): \"AOA : 70.00\"", delivery);
             Assert.Contains("tv_grand_sales_total_amount (TextView): \"AOA : 169.00\"", delivery);
+            // An order the service does not give back closes the delivery screen, with nothing to approve.
+            Assert.Contains("No record found.", Run("back", "start Order_Delivery_Send_Activity salesid=9 option=delivery_pending"));
+            Assert.Equal("Order_Pending_Activity", Screen_Name);
         }
 
         [Fact]
